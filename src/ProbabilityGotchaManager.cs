@@ -1,0 +1,106 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class ProbabilityGotchaManager : MonoBehaviour
+{
+    public class ProbabilityGenerator
+    {
+        int totalRange;
+        List<KeyValuePair<int, IEnumerable<int>>> _probabilityWeightDic = new List<KeyValuePair<int, IEnumerable<int>>>();
+        public ProbabilityGenerator()
+        {
+
+        }
+
+        public void Clear()
+        {
+            _probabilityWeightDic.Clear();
+            totalRange = 0;
+        }
+
+        public void AddWeight(int id, float probability)
+        {
+            int minRange = 0;
+            int maxRange = System.Convert.ToInt32(probability * 100f);
+            totalRange += maxRange;
+
+            if (_probabilityWeightDic.Count > 0)
+            {
+                minRange = _probabilityWeightDic.ElementAt(_probabilityWeightDic.Count - 1).Value.Max();
+            }
+
+            IEnumerable<int> sequence = Enumerable.Range(minRange, maxRange + 1);
+            KeyValuePair<int, IEnumerable<int>> _idAndRange = new KeyValuePair<int, IEnumerable<int>>(id, sequence);
+
+            _probabilityWeightDic.Add(_idAndRange);
+        }
+
+        public int GetElementByProbability()
+        {
+            int val = UnityEngine.Random.Range(0, totalRange);
+            int ret = -1;
+            foreach (var pair in _probabilityWeightDic)
+            {
+                if (pair.Value.Contains(val))
+                {
+                    ret = pair.Key;
+                }
+            }
+
+            return ret;
+        }
+    }
+
+    ProbabilityGenerator _probabilityGenerator = new ProbabilityGenerator();
+
+    void Start()
+    {
+        ResetProbability();
+    }
+    public void ResetProbability()
+    {
+        _probabilityGenerator.Clear();
+
+        string[] _ownItemList = GLManager.saveDataTableList[6]["saveValue"].ToString().Split(',');
+        List<string> _ownItemList2 = new List<string>(_ownItemList);
+        List<int> _ownItemList3 = _ownItemList2.ConvertAll<int>(s => int.Parse(s));
+
+        for (int i = 0; i < GLManager.costumeDataTableList.Count; i++)
+        {
+            string[] _condition = GLManager.costumeDataTableList[i]["Cos_Condition"].ToString().Split(',');
+            if (!_condition.Contains("1"))
+                continue;
+            if (GLManager.costumeDataTableList[i]["Cos_Order"].ToString() == "-1")
+                continue;
+            int _id = int.Parse(GLManager.costumeDataTableList[i]["Cos_Id"].ToString());
+            float _prob = float.Parse(GLManager.costumeDataTableList[i]["Cos_Probability"].ToString());
+            int _grade = int.Parse(GLManager.costumeDataTableList[i]["Cos_Grade"].ToString());
+
+            if (_ownItemList3.Contains(_id))
+            {
+                float _haveItemCorrectionValue = 1.0f;
+                switch (_grade)
+                {
+                    case 1:
+                        _haveItemCorrectionValue = 1.0f;
+                        break;
+                    case 2:
+                    case 3:
+                        _haveItemCorrectionValue = 0.5f;
+                        break;
+                }
+                _prob *= _haveItemCorrectionValue;
+            }
+
+            _probabilityGenerator.AddWeight(_id, _prob);
+        }
+
+    }
+    public int GetElementByProbability()
+    {
+        ResetProbability();
+        return _probabilityGenerator.GetElementByProbability();
+    }
+}
