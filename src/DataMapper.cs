@@ -494,3 +494,47 @@ using System.Collections;
 		}
 		#endregion
 	}
+
+	public class CooltimeDataMapper : DataMapperList {
+		public override string dataSheetName {
+			get {return "CooltimeData";}
+		}
+
+		// if using custom members
+		//  these members must not mapped as field members
+		// ex : int my_variable = 1;
+		//      public string my_string = "example";
+
+		// override list
+		// ex : intList (Using the System.Collections.Generic.List<int>)
+		public override System.Collections.Generic.List<DataMapperTuple> data {
+			get {
+				if(this._data == null)
+					this._data = new System.Collections.Generic.List<DataMapperTuple>();
+
+				return this._data;
+			}
+		}
+	}
+
+	public class AreaDataMapper : DataMapperList {
+		public override string dataSheetName {
+			get {return "AreaData";}
+		}
+
+		// if using custom members
+		//  these members must not mapped as field members
+		// ex : int my_variable = 1;
+		//      public string my_string = "example";
+
+		// override list
+		// ex : intList (Using the System.Collections.Generic.List<int>)
+		public override System.Collections.Generic.List<DataMapperTuple> data {
+			get {
+				if(this._data == null)
+					this._data = new System.Collections.Generic.List<DataMapperTuple>();
+
+				return this._data;
+			}
+		}
+	}

@@ -20,7 +20,7 @@ namespace DradaVan {
 		/// Starts the recording.
 		/// </summary>
 		/// <param name="useFaceCam">If set to <c>true</c> use face camera.</param>
-		public static void StartRecording(bool useFaceCam) {
+		public static void StartRecording(bool useFaceCam = false) {
 
 			if (IsSupportFacecam () && useFaceCam && !Everyplay.FaceCamIsSessionRunning ()) {
 				if (Everyplay.FaceCamIsRecordingPermissionGranted ()) {

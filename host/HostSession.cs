@@ -1,0 +1,129 @@
+// The host's session: starts a scene of the table and runs the typed commands (DESIGN.md) on the engine's player loop.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class HostSession
+{
+	public HostSession() { EngineLoop.SceneBuilder = Scenes.Build; }
+
+	public bool Ended { get { return EngineLoop.QuitRequested; } }
+
+	// a fresh engine (data folder from PROGRAM_DATA) and the named scene
+	public void Start(string scene)
+	{
+		EngineLoop.Reset();
+		EngineLoop.LoadScene(scene);
+	}
+
+	// one command line; '#' starts a comment
+	public void Execute(string line)
+	{
+		int hash = line.IndexOf('#');
+		string[] words = (hash < 0 ? line : line.Substring(0, hash)).Trim().Split(new[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+			return;
+		string arg = words.Length > 1 ? words[1] : null;
+		switch (words[0])
+		{
+			case "wait":
+				Frames((int)Math.Round(Number(arg) * 60f));
+				break;
+			case "press":
+				Report(Send(EngineLoop.Components, "PointerDown", arg), "PointerDown");
+				Frames(1);
+				Report(Send(EngineLoop.Components, "PointerUp", arg), "PointerUp");
+				Frames(1);
+				break;
+			case "send":
+				int dot = arg.LastIndexOf('.');
+				string type = arg.Substring(0, dot);
+				object[] args = words.Length > 2 ? new object[] { words[2] } : new object[0];
+				Report(Send(EngineLoop.Components.Where(c => c.GetType().Name == type), arg.Substring(dot + 1), args), arg);
+				break;
+			case "touch":
+			case "drag":
+			case "release":
+				EngineLoop.MousePosition = new Vector3(Number(arg), Number(words[2]), 0f);
+				EngineLoop.MouseHeld = words[0] != "release";
+				Frames(1);
+				break;
+			case "key":
+				EngineLoop.KeysDown.Add((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+				Frames(1);
+				break;
+			case "hit":
+				Hit(arg);
+				break;
+			case "show":
+				Show();
+				break;
+			default:
+				Console.Error.WriteLine("unknown command: " + line);
+				break;
+		}
+	}
+
+	static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
+
+	static void Frames(int count)
+	{
+		for (int i = 0; i < count && !EngineLoop.QuitRequested; i++)
+			EngineLoop.Frame();
+	}
+
+	static void Report(bool sent, string method)
+	{
+		if (!sent)
+			Console.Error.WriteLine("no active component has " + method);
+	}
+
+	// calls the method on those of the components that are active and have it; a text argument is converted to the parameter's type
+	static bool Send(IEnumerable<Component> targets, string method, params object[] args)
+	{
+		bool any = false;
+		foreach (Component c in targets.Where(c => c.gameObject.activeInHierarchy).ToList())
+		{
+			MethodInfo m = EngineLoop.FindMethod(c.GetType(), method, args.Length);
+			if (m == null)
+				continue;
+			ParameterInfo[] parameters = m.GetParameters();
+			object[] values = args.Take(parameters.Length).Select((a, i) => a is string && parameters[i].ParameterType != typeof(string)
+				? Convert.ChangeType(a, parameters[i].ParameterType, CultureInfo.InvariantCulture) : a).ToArray();
+			EngineLoop.Invoke(c, m, values);
+			any = true;
+		}
+		return any;
+	}
+
+	// the ball touches a collider tagged so: a collision and a trigger contact on the ball's scripts, then a frame
+	static void Hit(string tag)
+	{
+		GameObject ball = EngineLoop.Components.Select(c => c.gameObject).FirstOrDefault(go => go.CompareTag("Ball"));
+		if (ball == null)
+		{
+			Console.Error.WriteLine("no object is tagged Ball");
+			return;
+		}
+		GameObject other = new GameObject(tag) { tag = tag };
+		other.transform.position = ball.transform.position;
+		Collider2D collider = other.AddComponent<BoxCollider2D>();
+		IEnumerable<Component> scripts = EngineLoop.Components.Where(c => c.gameObject == ball);
+		bool sent = Send(scripts, "OnCollisionEnter2D", new Collision2D(other));
+		Report(Send(scripts, "OnTriggerEnter2D", collider) || sent, "OnCollisionEnter2D or OnTriggerEnter2D");
+		UnityEngine.Object.Destroy(other);
+		Frames(1);
+	}
+
+	static void Show()
+	{
+		Console.WriteLine("scene " + EngineLoop.CurrentScene);
+		foreach (Text text in EngineLoop.Components.OfType<Text>())
+			if (text.enabled && text.gameObject.activeInHierarchy)
+				Console.WriteLine(text.gameObject.name + ": " + text.text.Replace("\n", "\\n"));
+	}
+}

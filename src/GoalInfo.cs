@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GoalInfo : MonoBehaviour
+{
+	public Animator _stageGoalAnimator;
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+// Starts the host as a player does (a process of its own, with its own data folder) and types commands into it.
+public class HostRun
+{
+	public readonly string DataDir = Path.Combine(Path.GetTempPath(), "program-test-" + Guid.NewGuid().ToString("N"));
+
+	public string Play(string commands, string scene = null, string lang = "en_US.UTF-8")
+	{
+		var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll") + (scene == null ? "" : " " + scene)) {
+			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
+			WorkingDirectory = AppContext.BaseDirectory
+		};
+		start.Environment["PROGRAM_DATA"] = DataDir;
+		start.Environment["LANG"] = lang;
+		using (var process = Process.Start(start))
+		{
+			var error = process.StandardError.ReadToEndAsync();
+			var output = process.StandardOutput.ReadToEndAsync();
+			process.StandardInput.Write(commands.Replace("; ", "\n") + "\n");
+			process.StandardInput.Close();
+			process.WaitForExit();
+			return output.Result + error.Result;
+		}
+	}
+}
