@@ -509,6 +509,13 @@ public class E {
 		SUNSET = 2
 	}
 
+	public enum WIND_GRADE_TYPE {
+		NONE = 0,
+		WEAK_RIGHT = 1,
+		MIDDLE_RIGHT = 2,
+		STRONG_RIGHT = 3
+	}
+
 	public enum WIND_DIRECTION_TYPE {
 		LEFT = 0,
 		RIGHT = 1

@@ -1,5 +1,5 @@
 using UnityEngine;
-using E;
+using static E;
 
 public class EventChecker : MonoBehaviour {
 	public UIManager _uiManager; 

@@ -136,7 +136,7 @@ public class FailCheckMachine : MonoBehaviour {
 
 		if (FailJudge () == true) {
 			if (_stageManager._isPracticeMode == true) {
-				_ballManager.StartCoroutine(_ballManager.PracticeJudge(false));
+				_ballManager.StartCoroutine(_ballManager.PracticeJudge(false, null));
 				yield break;
 			}
 			if(GameManager._instance._isStageMode == true)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using E;
+using static E;
 using RectTransform = UnityEngine.RectTransform;
 
 public class JumpManager : MonoBehaviour

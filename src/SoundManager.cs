@@ -164,7 +164,7 @@ public class SoundManager : MonoBehaviour
     {
         switch(type)
         {
-            case E.BGMTYPE.MAINBGM:
+            case E.BGMTYPE.INGAME:
                 if(_bgmAudioSource.isPlaying)
                 {
                     return;

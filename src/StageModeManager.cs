@@ -287,7 +287,7 @@ public class StageModeManager : MonoBehaviour
         switch (_i)
         {
             // 보상이 코인일 경우
-            case (int)E.STAGEMODE_REWARD_TYPE.COIN:
+            case (int)E.REWARD_TYPE.COIN:
                 _coinRewardObj.SetActive(true);
                 _coinRewardText.text = DataIOUtil.GetCurRewardValue().ToString();
                 GameManager._instance.GetCoin(DataIOUtil.GetCurRewardValue());
@@ -295,7 +295,7 @@ public class StageModeManager : MonoBehaviour
                 break;
 
             // 보상이 코스튬일 경우
-            case (int)E.STAGEMODE_REWARD_TYPE.COSTUME:
+            case (int)E.REWARD_TYPE.COSTUME:
                 _costumeRewardObj.SetActive(true);
                 int _c = DataIOUtil.GetCurRewardValue();
                 _rewardTitleText.text = DataIOUtil.GetCostumeName(_c);

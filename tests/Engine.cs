@@ -1,0 +1,29 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// tests that drive the engine in this process share its static state: one at a time
+[CollectionDefinition("engine", DisableParallelization = true)]
+public class EngineCollection { }
+
+public static class Engine
+{
+	// a fresh engine with a data folder of its own
+	public static void Reset()
+	{
+		Environment.SetEnvironmentVariable("PROGRAM_DATA", Path.Combine(Path.GetTempPath(), "program-test-" + Guid.NewGuid().ToString("N")));
+		EngineLoop.Reset();
+	}
+
+	// what the action prints
+	public static string Output(Action action)
+	{
+		TextWriter console = Console.Out;
+		var output = new StringWriter();
+		Console.SetOut(output);
+		try { action(); }
+		finally { Console.SetOut(console); }
+		return output.ToString();
+	}
+}
