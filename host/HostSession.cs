@@ -123,7 +123,7 @@ public class HostSession
 	{
 		Console.WriteLine("scene " + EngineLoop.CurrentScene);
 		foreach (Text text in EngineLoop.Components.OfType<Text>())
-			if (text.enabled && text.gameObject.activeInHierarchy)
+			if (text.enabled && text.gameObject.activeInHierarchy && text.text != "")
 				Console.WriteLine(text.gameObject.name + ": " + text.text.Replace("\n", "\\n"));
 	}
 }

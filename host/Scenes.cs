@@ -13,17 +13,22 @@ public class Scene
 	public readonly Dictionary<string, string> Tags = new Dictionary<string, string>();		// object name → tag
 	public readonly Dictionary<string, string> Shared = new Dictionary<string, string>();	// "Type._field" → the type whose object holds that component (instead of a fresh object)
 	public readonly Dictionary<string, int> Lengths = new Dictionary<string, int>();		// "Type._field" → array length
+	public readonly HashSet<string> Inactive = new HashSet<string>();						// "Type._field": a fresh object that the scene file keeps hidden at first
+	public readonly Dictionary<string, string> Parents = new Dictionary<string, string>();	// object name → the name of its parent object
+	public readonly HashSet<string> Persistent = new HashSet<string>();						// objects made only while their first type has no live instance (they keep themselves across scenes)
+	public Action Setup;																		// explicit lines run after the fields are filled
 
 	// each argument is a Type, or a Type[] for several components on one object
 	public Scene(params object[] objects) { Objects = objects.Select(o => o as Type[] ?? new[] { (Type)o }).ToArray(); }
 }
 
-public static class Scenes
+public static partial class Scenes
 {
 	const int DefaultLength = 10;
 
 	public static readonly Dictionary<string, Scene> Table = new Dictionary<string, Scene> {
 		{ "Loading", new Scene(typeof(LoadingManager)) },
+		{ "Game", Game() },
 	};
 
 	// the scene being built: which object holds each listed type, the scripts to fill, the main camera
@@ -43,7 +48,12 @@ public static class Scenes
 		_camera = null;
 		foreach (Type[] types in scene.Objects)
 		{
+			if (scene.Persistent.Contains(types[0].Name) && EngineLoop.Components.Any(types[0].IsInstanceOfType))
+				continue;
 			GameObject go = new GameObject(types[0].Name);
+			string parent;
+			if (scene.Parents.TryGetValue(go.name, out parent))
+				go.transform.parent = (GameObject.Find(parent) ?? new GameObject(parent)).transform;
 			string tag;
 			if (scene.Tags.TryGetValue(go.name, out tag))
 				go.tag = tag;
@@ -60,6 +70,8 @@ public static class Scenes
 		_camera.transform.position = new Vector3(0f, 0f, -10f);
 		for (int i = 0; i < _scripts.Count; i++)
 			Fill(_scripts[i], scene);
+		if (scene.Setup != null)
+			scene.Setup();
 		EngineLoop.EndSceneBuild();
 		return true;
 	}
@@ -87,8 +99,10 @@ public static class Scenes
 					continue;
 				string key = t.Name + "." + f.Name, holder;
 				int length;
-				f.SetValue(script, scene.Shared.TryGetValue(key, out holder) ? GetOrAdd(_holders[holder], f.FieldType)
+				f.SetValue(script, scene.Shared.TryGetValue(key, out holder) ? (f.FieldType == typeof(GameObject) ? _holders[holder] : (object)GetOrAdd(_holders[holder], f.FieldType))
 					: Value(f.FieldType, f.Name, script.transform, scene.Lengths.TryGetValue(key, out length) ? length : -1, false));
+				if (scene.Inactive.Contains(key))
+					((GameObject)f.GetValue(script)).SetActive(false);
 			}
 	}
 

@@ -19,37 +19,21 @@ public class GameManager : MonoBehaviour
 	public Snapshot _snapshot;
 	public Image _shutterImage;
 
-	[HideInInspector]
-	public int _score;
-	[HideInInspector]
-	public int _highScore;
-	[HideInInspector]
-	public int _coin;
-	[HideInInspector]
-	public int _life = 2;
-	[HideInInspector]
-	public int _curCostumeId;
-
-	[HideInInspector]
-	public bool _isPlaying;
-	[HideInInspector]
-	public bool _isPause;
-	[HideInInspector]
-	public bool _isWindTutorial;
-	[HideInInspector]
-	public bool _isCanPutting;
-	[HideInInspector]
-	public bool _isBallFlying;
-	[HideInInspector]
-	public bool _isIgnoreDie;
-	[HideInInspector]
-	public bool _isAdLifeUse;
-	[HideInInspector]
-	public bool _isRenewScore;
-	[HideInInspector]
-	public bool _isSpecialScore;
-	[HideInInspector]
-	public bool _isStageMode;
+	[HideInInspector] public int _score;
+	[HideInInspector] public int _highScore;
+	[HideInInspector] public int _coin;
+	[HideInInspector] public int _life = 2;
+	[HideInInspector] public int _curCostumeId;
+	[HideInInspector] public bool _isPlaying;
+	[HideInInspector] public bool _isPause;
+	[HideInInspector] public bool _isWindTutorial;
+	[HideInInspector] public bool _isCanPutting;
+	[HideInInspector] public bool _isBallFlying;
+	[HideInInspector] public bool _isIgnoreDie;
+	[HideInInspector] public bool _isAdLifeUse;
+	[HideInInspector] public bool _isRenewScore;
+	[HideInInspector] public bool _isSpecialScore;
+	[HideInInspector] public bool _isStageMode;
 
 	private bool _isAdGodAppear;
 
@@ -77,7 +61,8 @@ public class GameManager : MonoBehaviour
 
 		if (PlayerPrefs.GetString("SETVIEW").Equals("Result"))
 		{
-			// back from Gotcha
+			// back from Gotcha; practice may start from here, so putting is not held for START
+			_isFirstStart = false;
 			HideHomeUI();
 			if (PlayerPrefs.GetString("STAGEMODE_GO_RESULT", "FALSE").Equals("TRUE"))
 			{

@@ -26,9 +26,12 @@ namespace UnityEngine
 				_force += force;
 		}
 
-		// gravity and forces change the velocity, drag damps it (as Box2D does), and the velocity moves the transform
+		// gravity and forces change the velocity, drag damps it (as Box2D does), and the velocity moves the transform;
+		// a body at rest stays put (it stands for one resting on the ground, which nothing detects here) until a force or velocity moves it
 		internal void Step(float dt)
 		{
+			if (velocity.x == 0f && velocity.y == 0f && _force.x == 0f && _force.y == 0f)
+				return;
 			velocity = (velocity + (Physics2D.gravity * gravityScale + _force / mass) * dt) * (1f / (1f + dt * drag));
 			_force = Vector2.zero;
 			transform.position += (Vector3)(velocity * dt);
