@@ -1,0 +1,39 @@
+using System.IO;
+using Xunit;
+
+// endless mode in the Game scene, played through the host from its start
+public class EndlessTests
+{
+	const string Miss = HostRun.Shot + "hit OB; wait 3; ";
+
+	[Fact]
+	public void AShotHoledScoresPaysAndMovesOn()
+	{
+		string _output = new HostRun().Play(HostRun.FirstRun + HostRun.Shot + "hit Hole; wait 4; show");
+
+		Assert.Contains("_scoreText: 1\n_coinText: 3", _output);
+		Assert.Contains("quest event ScoreUp 1", _output);
+	}
+
+	[Fact]
+	public void AMissCostsALifeAndPutsTheBallBack()
+	{
+		string _output = new HostRun().Play(HostRun.FirstRun + HostRun.Shot + "wait 6; " + HostRun.Shot + "hit Hole; wait 4; show");
+
+		Assert.Contains("_scoreText: 1", _output);
+		Assert.DoesNotContain("Gameover", _output);
+	}
+
+	[Fact]
+	public void WithNoLifeLeftTheRunEndsAndTheBestScoreIsKept()
+	{
+		var _host = new HostRun();
+		string _output = _host.Play(HostRun.FirstRun + HostRun.Shot + "hit Hole; wait 4; " + Miss + Miss + Miss + "key Escape; wait 3; show; press RESTART; wait 3; show");
+
+		Assert.Contains("Analytics: Gameover Stage=Stage_2, Score=1", _output);
+		Assert.Contains("_practiceCountText: 5", _output);
+		Assert.Contains("0\thighScore\t1", File.ReadAllText(Path.Combine(_host.DataDir, "MASaveData.mag")));
+		Assert.EndsWith("scene Game\n_coinText: 3\n_startBestScoreText: BEST   1\n", _output);
+		Assert.Contains("BEST   1", _host.Play("wait 3; show"));
+	}
+}
