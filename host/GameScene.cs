@@ -1,7 +1,10 @@
 // The Game scene of the table: endless and stage mode, practice, jump stage, and the persistent objects the scripts expect.
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static partial class Scenes
 {
@@ -14,7 +17,7 @@ public static partial class Scenes
 			typeof(ParticleManager), typeof(JumpManager), typeof(MaskingManager), typeof(SplatterManager), typeof(PracticeButtonDwarfManager),
 			typeof(LabelInfo), typeof(LocalTextManager), typeof(CostumeManager), typeof(StoreManager), typeof(ConditionCostumeManager),
 			typeof(GroundInfoManager), typeof(Snapshot), typeof(DwarfManager), typeof(HeightManager), typeof(WindTutorialManager),
-			typeof(ConfigPopup), typeof(CostumeGetPopup), typeof(Ball_Lenth), typeof(fx_Effect), typeof(fx_CoinSet), typeof(InputManager),
+			typeof(ConfigPopup), typeof(CostumeGetPopup), typeof(Ball_Lenth), typeof(fx_Effect), typeof(fx_CoinSet), typeof(InputManager), typeof(EventChecker),
 			typeof(LabelManager), typeof(SoundManager), typeof(ShareManager),
 			new[] { typeof(DontDestroyManager), typeof(ImageContainerManager), typeof(ProbabilityGotchaManager) });
 		foreach (string persistent in new[] { "LabelManager", "SoundManager", "ShareManager", "DontDestroyManager" })
@@ -36,8 +39,47 @@ public static partial class Scenes
 		scene.Lengths["ImageContainerManager._costumeTumbSprites"] = 80;
 		foreach (string field in typeof(UIManager).GetFields().Where(f => f.FieldType == typeof(GameObject) && f.Name.Contains("Popup")).Select(f => f.Name))
 			scene.Inactive.Add("UIManager." + field);
+		// the buttons that show only when the game calls for them
+		scene.Inactive.Add("UIManager._adLifeObj");
+		scene.Inactive.Add("UIManager._goHomeObj");
+		// the popups of the store, the options and the hidden costume
+		foreach (string field in new[] { "StoreManager._storePopupObj", "StoreManager._functionalPopupObj", "StoreManager._functionalPurchasedPopupObj",
+			"ConfigPopup._optionPopupObj", "ConfigPopup._creditPopupObj", "CostumeGetPopup._popupObj" })
+			scene.Inactive.Add(field);
 		scene.Setup = PlaceFields;
+		scene.Setup += PlaceTexts;
 		return scene;
+	}
+
+	// texts inside the popup or label that shows them, as the scene file nests them; the result labels start hidden (LabelManager.SetLabel shows them),
+	// each with its caption, written in English in the scene file and listed in LocalTextManager, which swaps them for Korean
+	static void PlaceTexts()
+	{
+		StoreManager store = EngineLoop.Components.OfType<StoreManager>().First();
+		ConfigPopup config = EngineLoop.Components.OfType<ConfigPopup>().First();
+		CostumeGetPopup hidden = EngineLoop.Components.OfType<CostumeGetPopup>().First();
+		LabelInfo labels = EngineLoop.Components.OfType<LabelInfo>().First();
+		store._ownedCostumesText.transform.parent = store._storePopupObj.transform;
+		config._soundStateText.transform.parent = config._optionPopupObj.transform;
+		config._sfxStateText.transform.parent = config._optionPopupObj.transform;
+		hidden._costumeNameText.transform.parent = hidden._popupObj.transform;
+		Func<string, Transform> label = name => (Transform)typeof(LabelInfo).GetField(name + "Rect").GetValue(labels);
+		foreach (FieldInfo f in typeof(LabelInfo).GetFields().Where(f => f.FieldType == typeof(Text)))
+			((Text)f.GetValue(labels)).transform.parent = label(f.Name.Replace("Text", ""));
+		DataMapperList words;
+		GLManager.ParseCSVToTableList(GLManager.LoadFileFromResources("LocalTextData"), out words, "id");
+		var captions = new List<LocalTextManager.LocalText>();
+		foreach (var caption in new[] { Tuple.Create("_getGift", E.LOCALTEXT_KEY.GAME_LABEL_GETFREEGIFT), Tuple.Create("_giftTime", E.LOCALTEXT_KEY.GAME_LABEL_GIFTTIME),
+			Tuple.Create("_showAd", E.LOCALTEXT_KEY.GAME_LABEL_SHOWAD), Tuple.Create("_getCostume", E.LOCALTEXT_KEY.GAME_LABEL_GETCOSTUME),
+			Tuple.Create("_rate", E.LOCALTEXT_KEY.GAME_LABEL_RATE), Tuple.Create("_rateDone", E.LOCALTEXT_KEY.GAME_LABEL_RATECOMPLETE) })
+		{
+			Text text = new GameObject(caption.Item2.ToString()).AddComponent<Text>();
+			text.transform.parent = label(caption.Item1);
+			text.text = words[(int)caption.Item2]["eng"].ToString();
+			captions.Add(new LocalTextManager.LocalText { _text = text, _key = caption.Item2 });
+		}
+		EngineLoop.Components.OfType<LocalTextManager>().First()._texts = captions.ToArray();
+		labels.SetAllActiveFalse();
 	}
 
 	// the fields as the Field prefabs lay them out: the ball's start on the left, the hole on the right

@@ -62,6 +62,23 @@ public class HostSession
 			case "show":
 				Show();
 				break;
+			case "force":
+				// a 3D touch of that force for one frame, in the Force Touch plugin's touch list
+				InputManager.instance.touches.Add(new NativeTouch { force = Number(arg) });
+				Frames(1);
+				InputManager.instance.touches.Clear();
+				break;
+			case "shake":
+				// one shake: the phone dips and comes back, a frame each (TrajectoryManager.CoShakeCheck counts each return; three within 0.5 s cancel)
+				EngineLoop.Acceleration = new Vector3(0f, -0.3f, 0f);
+				Frames(1);
+				EngineLoop.Acceleration = Vector3.zero;
+				Frames(1);
+				break;
+			case "noad":
+				// the ad stand-in answers that no ad is there, for the rest of the session
+				AdSwitcherManager.isAdReady = false;
+				break;
 			default:
 				Console.Error.WriteLine("unknown command: " + line);
 				break;
@@ -125,5 +142,13 @@ public class HostSession
 		foreach (Text text in EngineLoop.Components.OfType<Text>())
 			if (text.enabled && text.gameObject.activeInHierarchy && text.text != "")
 				Console.WriteLine(text.gameObject.name + ": " + text.text.Replace("\n", "\\n"));
+		// the objects the scene file keeps hidden at first (popups, buttons) that are shown now
+		foreach (string key in Scenes.Table[EngineLoop.CurrentScene].Inactive)
+		{
+			string[] names = key.Split('.');
+			foreach (Component c in EngineLoop.Components.Where(c => c.GetType().Name == names[0]).ToList())
+				if (((GameObject)c.GetType().GetField(names[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(c)).activeInHierarchy)
+					Console.WriteLine("shown " + names[1]);
+		}
 	}
 }

@@ -29,6 +29,9 @@ public static partial class Scenes
 	public static readonly Dictionary<string, Scene> Table = new Dictionary<string, Scene> {
 		{ "Loading", new Scene(typeof(LoadingManager)) },
 		{ "Game", Game() },
+		{ "StageSelect", StageSelect() },
+		{ "Gotcha", Gotcha() },
+		{ "Tutorial", Tutorial() },
 	};
 
 	// the scene being built: which object holds each listed type, the scripts to fill, the main camera

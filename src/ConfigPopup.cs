@@ -57,7 +57,10 @@ public class ConfigPopup : MonoBehaviour
 
 	public void OnClickCreditButton()
 	{
-		GameManager._instance._uiManager.OpenPopup(E.POPUP_TYPE.CREDIT);
+		if (StageUIManager._instance)
+			StageUIManager._instance.OpenPopup(E.POPUP_TYPE.CREDIT);
+		else
+			GameManager._instance._uiManager.OpenPopup(E.POPUP_TYPE.CREDIT);
 	}
 
 	void SetSoundStateText()
@@ -66,9 +69,12 @@ public class ConfigPopup : MonoBehaviour
 		_sfxStateText.text = PlayerPrefs.GetString("SOUND_SFX_ONOFF", "TRUE").Equals("TRUE") ? "ON" : "OFF";
 	}
 
-	// the UI manager blocks the back key while the popup opens or closes
+	// the UI manager (StageUIManager in StageSelect) blocks the back key while the popup opens or closes
 	void UnblockBackKey()
 	{
-		GameManager._instance._uiManager._isBlockBackKey = false;
+		if (StageUIManager._instance)
+			StageUIManager._instance._isBlockBackKey = false;
+		else
+			GameManager._instance._uiManager._isBlockBackKey = false;
 	}
 }

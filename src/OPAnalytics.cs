@@ -57,7 +57,7 @@ public static class OPAnalytics
 		var eventData = new Dictionary<string, object>();
 
 		eventData.Add ("Count", string.Format ("Count_{0}", _adLabelViewCount));
-		eventData.Add ("Coin", OPAnalytics._coin);
+		eventData.Add ("Coin", _curCoin);
 
 		CustomEvent(eventName, eventData);
 	}

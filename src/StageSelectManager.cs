@@ -17,7 +17,7 @@ public class StageSelectManager : MonoBehaviour
 	public void StageSelect(int _stageId)
 	{
 		_readyStage = _stageId;
-		int _needBallValue = DataIOUtil.GetCurStageBall();
+		int _needBallValue = DataIOUtil.GetCurStageBall(_stageId);
 		int _ball = DataIOUtil.GetBall();
 
 		if(_ball < _needBallValue)

@@ -12,14 +12,14 @@ public class LoadingTests
 		var session = new HostSession();
 		Engine.Reset();
 		session.Start("Loading");
-		PlayerPrefs.SetString("LOADING_SCENE_NAME", "StageSelect");
+		PlayerPrefs.SetString("LOADING_SCENE_NAME", "Credits");
 		Slider slider = EngineLoop.Components.OfType<Slider>().Single();
 
 		session.Execute("wait 0.1");
 		Assert.InRange(slider.value, 0.05f, 0.89f);
-		string output = Engine.Output(() => session.Execute("wait 2"));
+		Engine.Output(() => session.Execute("wait 2"));
 
 		Assert.Equal(0.98f, slider.value);
-		Assert.Contains("scene StageSelect is missing", output);
+		Assert.Equal("StageSelect", EngineLoop.CurrentScene);
 	}
 }
