@@ -42,9 +42,9 @@ public static partial class Scenes
 		// the buttons that show only when the game calls for them
 		scene.Inactive.Add("UIManager._adLifeObj");
 		scene.Inactive.Add("UIManager._goHomeObj");
-		// the popups of the store, the options and the hidden costume
+		// the popups of the store, the options and the hidden costume; the free gift's buttons, shown by its animation events
 		foreach (string field in new[] { "StoreManager._storePopupObj", "StoreManager._functionalPopupObj", "StoreManager._functionalPurchasedPopupObj",
-			"ConfigPopup._optionPopupObj", "ConfigPopup._creditPopupObj", "CostumeGetPopup._popupObj" })
+			"ConfigPopup._optionPopupObj", "ConfigPopup._creditPopupObj", "CostumeGetPopup._popupObj", "UIManager._openBoxInFreeGiftObj", "UIManager._startButtonInFreeGiftObj" })
 			scene.Inactive.Add(field);
 		scene.Setup = PlaceFields;
 		scene.Setup += PlaceTexts;

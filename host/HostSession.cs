@@ -126,6 +126,13 @@ public class HostSession
 			Console.Error.WriteLine("no object is tagged Ball");
 			return;
 		}
+		Collider2D ballCollider = ball.GetComponent<Collider2D>();
+		if (ballCollider != null && !ballCollider.enabled)
+		{
+			Console.Error.WriteLine("the ball's collider is off: no contact");
+			Frames(1);
+			return;
+		}
 		GameObject other = new GameObject(tag) { tag = tag };
 		other.transform.position = ball.transform.position;
 		Collider2D collider = other.AddComponent<BoxCollider2D>();

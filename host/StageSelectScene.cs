@@ -8,8 +8,9 @@ public static partial class Scenes
 {
 	static Scene StageSelect()
 	{
-		var scene = new Scene(typeof(StageUIManager), typeof(StageSelectManager), typeof(AreaGroupManager), typeof(StageBallAdManager),
-			typeof(StoreManager), typeof(ConfigPopup), typeof(ShareManager),
+		// StoreManager first: its Start reads the owned costumes that the medal reward check (StageUIManager.Start) adds to
+		var scene = new Scene(typeof(StoreManager), typeof(StageUIManager), typeof(StageSelectManager), typeof(AreaGroupManager), typeof(StageBallAdManager),
+			typeof(ConfigPopup), typeof(ShareManager),
 			new[] { typeof(DontDestroyManager), typeof(ImageContainerManager), typeof(ProbabilityGotchaManager) });
 		scene.Persistent.Add("ShareManager");
 		scene.Persistent.Add("DontDestroyManager");

@@ -1,13 +1,11 @@
-using System;
 using UnityEngine;
 
 // the root of the stage map: its Area children hold one StagePointSpot a stage
 public class AreaGroup : MonoBehaviour
 {
+	// in the map's order, which is the stages' order
 	public StagePointSpot[] GetStagePointSpots()
 	{
-		StagePointSpot[] _spots = gameObject.GetComponentsInChildren<StagePointSpot>(true);
-		Array.Sort(_spots, (a, b) => a._stageId.CompareTo(b._stageId));
-		return _spots;
+		return gameObject.GetComponentsInChildren<StagePointSpot>(true);
 	}
 }

@@ -126,8 +126,10 @@ public class GameManager : MonoBehaviour
 		_uiManager._firstStartObj.SetActive(false);
 	}
 
+	// the coins of the run are kept: the scene reads the save table afresh
 	public void Retry()
 	{
+		GLManager.SaveData();
 		Application.LoadLevel("Game");
 	}
 

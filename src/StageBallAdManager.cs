@@ -35,7 +35,7 @@ public class StageBallAdManager : MonoBehaviour
 		StageUIManager._instance._adBallObj.SetActive(false);
 		StageUIManager._instance.GetBallByAd();
 
-		_cooltimeEnd = Time.realtimeSinceStartup + float.Parse(GLManager.stageModeAdCooltimeDataTableList[0]["stage_ad_cooltime"].ToString());
+		_cooltimeEnd = Time.realtimeSinceStartup + int.Parse(GLManager.stageModeAdCooltimeDataTableList[0]["stage_ad_cooltime"].ToString());
 		StartCoroutine(CoCooltime());
 	}
 

@@ -15,7 +15,7 @@ public static class StageUtility
 		return Array.Find(_spots, s => s._stageId == _stage);
 	}
 
-	// every stage's spot, in the order of the stage ids
+	// every stage's spot, in the map's order
 	public static StagePointSpot[] GetStagePointSpots()
 	{
 		return _spots;

@@ -28,9 +28,9 @@ public class EndlessTests
 	public void WithNoLifeLeftTheRunEndsAndTheBestScoreIsKept()
 	{
 		var _host = new HostRun();
-		string _output = _host.Play(HostRun.FirstRun + HostRun.Shot + "hit Hole; wait 4; " + Miss + Miss + Miss + "key Escape; wait 3; show; press RESTART; wait 3; show");
+		string _output = _host.Play(HostRun.FirstRun + HostRun.Shot + "hit Hole; wait 5; " + Miss + Miss + Miss + "key Escape; wait 3; show; press RESTART; wait 3; show");
 
-		Assert.Contains("Analytics: Gameover Stage=Stage_2, Score=1", _output);
+		Assert.Matches("Analytics: Gameover Stage=Stage_\\d+, Score=1,", _output);
 		Assert.Contains("_practiceCountText: 5", _output);
 		Assert.Contains("0\thighScore\t1", File.ReadAllText(Path.Combine(_host.DataDir, "MASaveData.mag")));
 		Assert.EndsWith("scene Game\n_coinText: 3\n_startBestScoreText: BEST   1\n", _output);

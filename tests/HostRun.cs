@@ -6,7 +6,7 @@ using System.IO;
 public class HostRun
 {
 	// the player's moves, typed as the README's commands: the first run from the host's start (Loading, then Game), and a shot up and to the right
-	public const string FirstRun = "wait 3; press START; wait 3; press HOWTOCANCEL; wait 0.5; ";
+	public const string FirstRun = "wait 3; press FIRSTSTART; wait 3; press HOWTOCANCEL; wait 0.5; ";
 	public const string Shot = "touch 360 700; wait 0.5; drag 460 800; wait 0.3; release 460 800; wait 0.5; ";
 
 	public readonly string DataDir = Path.Combine(Path.GetTempPath(), "program-test-" + Guid.NewGuid().ToString("N"));

@@ -12,7 +12,7 @@ public class LoadingTests
 		var session = new HostSession();
 		Engine.Reset();
 		session.Start("Loading");
-		PlayerPrefs.SetString("LOADING_SCENE_NAME", "Credits");
+		PlayerPrefs.SetString("LOADING_SCENE_NAME", "StageSelect");
 		Slider slider = EngineLoop.Components.OfType<Slider>().Single();
 
 		session.Execute("wait 0.1");

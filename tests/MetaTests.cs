@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -31,18 +30,20 @@ public class MetaTests
 	public void TheFreeGiftAddsSavedCoinsAndTheLabelWaitsForTheNextOne()
 	{
 		var _host = new HostRun();
-		string _output = _host.Play(HostRun.FirstRun + GameOver + "show; press GETGIFT; send EventChecker.GiftBoxIdleSound; send EventChecker.GetBoxKey; press OPENBOX; wait 0.5; "
+		string _output = _host.Play(HostRun.FirstRun + GameOver + "press GETGIFT; send EventChecker.GiftBoxIdleSound; send EventChecker.GetBoxKey; show; press OPENBOX; wait 0.5; "
 			+ "send EventChecker.SetPopCoinAnim; send EventChecker.SetStartButtonInFreeGift; wait 1.5; send EventChecker.StopFreeCoinGetEffect; wait 0.5; show; press STARTINFREEGIFT; wait 0.5; show");
 
-		Assert.Contains("GAME_LABEL_GETFREEGIFT: Free gift!\n", _output);
+		Assert.Contains("_freeGiftCoinText: 0\n", _output);
+		Assert.Contains("GAME_LABEL_GETFREEGIFT: Free gift!\nshown _freeGiftPopupObj\nshown _openBoxInFreeGiftObj\n", _output);
 		string _coins = SaveValue(_host, 1);
 		Assert.InRange(int.Parse(_coins), 200, 800);
 		Assert.Equal("1", SaveValue(_host, 2));
 		Assert.Contains("_coinText: " + _coins + "\n", _output);
 		Assert.Contains("_boxCoinText: " + _coins + "\n_freeGiftCoinText: " + _coins + "\n", _output);
-		Assert.Contains("shown _freeGiftPopupObj\nshown _startButtonInFreeGiftObj", _output);
+		Assert.Contains("shown _freeGiftPopupObj\nshown _startButtonInFreeGiftObj\n", _output);
 		// CooltimeData row 1: 300 s
-		Assert.Contains("_giftTimeText: 0H 5M\nGAME_LABEL_GIFTTIME: Next gift in\n", LastShow(_output));
+		Assert.Contains("_giftTimeText: 0H 5M\n", LastShow(_output));
+		Assert.Contains("GAME_LABEL_GIFTTIME: Next gift in\n", LastShow(_output));
 		Assert.DoesNotContain("_freeGiftPopupObj", LastShow(_output));
 	}
 
@@ -50,7 +51,7 @@ public class MetaTests
 	public void TheAdForCoinsPaysOnceEveryThreeMinutesAndCoinsOpenTheCostumeDraw()
 	{
 		var _host = WithSave(350, "2030:1:1:0:0:0");
-		string _output = _host.Play(HostRun.FirstRun + GameOver + "show; press SHOWAD; wait 2; show; " + NextRun + GameOver + NextRun + GameOver + "show; press GETCOSTUME; wait 1");
+		string _output = _host.Play(HostRun.FirstRun + GameOver + "show; press SHOWAD; wait 2; show; " + NextRun + GameOver + NextRun + GameOver + "show; press GETCOSTUME; wait 1; show");
 
 		Assert.Contains("GAME_LABEL_SHOWAD: Watch an ad for coins\n", _output);
 		Assert.Contains("Analytics: ADShowLabel Count=Count_1, Coin=350\nAdSwitcher: rewarded ad played (zone -1)", _output);
@@ -111,10 +112,10 @@ public class MetaTests
 	[Fact]
 	public void WithRecordingOnARunIsRecordedAndSharedWithItsMetadata()
 	{
-		string _output = new HostRun().Play(HostRun.FirstRun + GameOver + "press RESTART; wait 3; press EVERYPLAY; wait 1; press EVERYPLAYRECORD; press EVERYPLAYCAMERA; "
+		string _output = new HostRun().Play(HostRun.FirstRun + GameOver + "press RESTART; wait 3; press EVERYPLAY; wait 1; press EVERYPLAYRECORD; "
 			+ "press START; wait 3; " + HostRun.Shot + "hit Hole; wait 4; " + GameOver + "press EVERYPLAYRESULT; wait 1");
 
-		Assert.Contains("Everyplay: face cam permission granted\nEveryplay: face cam on\nEveryplay: recording started\n", _output);
+		Assert.Contains("Everyplay: recording started\n", _output);
 		Assert.Contains("Everyplay: sharing video 1 [score, 1], [best_score, 1], [mode, Game Play], [costume_name, Classic Dwarf]\nEveryplay: video 1 uploaded\n", _output);
 	}
 

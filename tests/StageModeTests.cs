@@ -21,7 +21,7 @@ public class StageModeTests
 	[Fact]
 	public void StageModeGoesThroughLoadingToTheMapWithBallsCoinsAndMedals()
 	{
-		string[] shows = Shows(new HostRun().Play("wait 3; press STAGEMODE; wait 1.5; show; wait 1.5; show"));
+		string[] shows = Shows(new HostRun().Play("wait 3; press STAGEMODE; wait 1.05; show; wait 2; show"));
 
 		Assert.StartsWith("Loading", shows[0]);
 		Assert.Equal("StageSelect\n" + string.Format(Balls, 15, 15) + "\n_coinText: 0\n_medalText: 0\n", shows[1]);
@@ -72,7 +72,7 @@ public class StageModeTests
 		var host = new HostRun();
 		string[] shows = Shows(host.Play(Enter + Go(0) + Miss + Miss + Hole + Hole + Result + "show; " + Go(0) + Hole + Hole + Result + "send AreaGroupManager.OnClickStage 1; show"));
 
-		Assert.StartsWith("StageSelect\n" + string.Format(Balls, 9, 15) + "\n_coinText: 100\n_medalText: 0\n", shows[0]);
+		Assert.StartsWith("StageSelect\n" + string.Format(Balls, 12, 15) + "\n_coinText: 100\n_medalText: 0\n", shows[0]);
 		Assert.StartsWith("StageSelect\n" + string.Format(Balls, 9, 15) + "\n_coinText: 100\n_medalText: 1\n", shows[1]);
 		Assert.Contains("_stageNumText: # 2", shows[1]);
 		Assert.Contains("0\tTRUE\tTRUE\tTRUE", File.ReadAllText(Path.Combine(host.DataDir, "MAStageClearSaveData2.mag")));
@@ -89,9 +89,9 @@ public class StageModeTests
 
 		Assert.Contains("_needBallInNeedBallPopupText: You need 5 balls", shows[0]);
 		Assert.Contains(string.Format(Balls, 6, 15), shows[1]);
-		Assert.Contains("shown _openLockPopupObj", shows[3]);
-		Assert.Contains(string.Format(Balls, 20, 20), shows[4]);
-		Assert.Contains("_stageNumText: # 6", shows[4]);
+		Assert.Contains("shown _openLockPopupObj", shows[2]);
+		Assert.Contains(string.Format(Balls, 20, 20), shows[3]);
+		Assert.Contains("_stageNumText: # 6", shows[3]);
 	}
 
 	[Fact]
@@ -102,7 +102,8 @@ public class StageModeTests
 		File.WriteAllText(Path.Combine(host.DataDir, "MAStageModeSaveData2.mag"), "Id\tSaveName\tSaveValue\n0\tCURSTAGE\t0\n1\tBALL\t15\n2\tOPEN_AREA\t0\n3\tMEDAL\t30\n");
 		string output = host.Play("wait 2; show", "StageSelect");
 
-		Assert.Contains("_medalRewardTitleText: Kung Fu Master\nshown _medalRewardPopupObj", output);
+		Assert.Contains("_medalRewardTitleText: Kung Fu Master", output);
+		Assert.Contains("shown _medalRewardPopupObj", output);
 		Assert.Contains("6\townedCostumes\t0,32", File.ReadAllText(Path.Combine(host.DataDir, "MASaveData.mag")));
 	}
 
