@@ -4,8 +4,6 @@ using Xunit;
 // endless mode in the Game scene, played through the host from its start
 public class EndlessTests
 {
-	const string Miss = HostRun.Shot + "hit OB; wait 3; ";
-
 	[Fact]
 	public void AShotHoledScoresPaysAndMovesOn()
 	{
@@ -28,7 +26,7 @@ public class EndlessTests
 	public void WithNoLifeLeftTheRunEndsAndTheBestScoreIsKept()
 	{
 		var _host = new HostRun();
-		string _output = _host.Play(HostRun.FirstRun + HostRun.Shot + "hit Hole; wait 5; " + Miss + Miss + Miss + "key Escape; wait 3; show; press RESTART; wait 3; show");
+		string _output = _host.Play(HostRun.FirstRun + HostRun.Shot + "hit Hole; wait 5; " + HostRun.Miss + HostRun.Miss + HostRun.Miss + "key Escape; wait 3; show; press RESTART; wait 3; show");
 
 		Assert.Matches("Analytics: Gameover Stage=Stage_\\d+, Score=1,", _output);
 		Assert.Contains("_practiceCountText: 5", _output);

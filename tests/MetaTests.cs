@@ -7,22 +7,14 @@ using Xunit;
 // the Game scene's labels, costumes, sharing and services, played through the host from its start
 public class MetaTests
 {
-	// three misses and the ad god's popup closed: the run ends in the result view; then the next run from there
-	const string Miss = HostRun.Shot + "hit OB; wait 3; ";
-	const string GameOver = Miss + Miss + Miss + "key Escape; wait 3; ";
+	// from the result view, the next run
 	const string NextRun = "press RESTART; wait 3; press START; wait 3; ";
 
 	// a fresh install's save data with these values; the gift time 2030:1:1:0:0:0 is years away
 	static HostRun WithSave(int coins, string giftTime, int giftIndex = 0)
 	{
-		var _host = new HostRun();
-		Directory.CreateDirectory(_host.DataDir);
-		File.WriteAllText(Path.Combine(_host.DataDir, "MASaveData.mag"), "saveID\tsaveName\tsaveValue\n0\thighScore\t0\n1\tcoin\t" + coins + "\n2\tgiftIndex\t" + giftIndex
-			+ "\n3\tgiftTime\t" + giftTime + "\n4\trateCheck\tFalse\n5\tselectedCostumeId\t0\n6\townedCostumes\t0\n");
-		return _host;
+		return new HostRun().Save(1, coins).Save(2, giftIndex).Save(3, giftTime);
 	}
-
-	static string SaveValue(HostRun host, int id) { return Regex.Match(File.ReadAllText(Path.Combine(host.DataDir, "MASaveData.mag")), "\n" + id + "\t\\w+\t([^\r\n]*)").Groups[1].Value; }
 
 	static string LastShow(string output) { return output.Substring(output.LastIndexOf("scene ")); }
 
@@ -30,14 +22,14 @@ public class MetaTests
 	public void TheFreeGiftAddsSavedCoinsAndTheLabelWaitsForTheNextOne()
 	{
 		var _host = new HostRun();
-		string _output = _host.Play(HostRun.FirstRun + GameOver + "press GETGIFT; send EventChecker.GiftBoxIdleSound; send EventChecker.GetBoxKey; show; press OPENBOX; wait 0.5; "
+		string _output = _host.Play(HostRun.FirstRun + HostRun.GameOver + "press GETGIFT; send EventChecker.GiftBoxIdleSound; send EventChecker.GetBoxKey; show; press OPENBOX; wait 0.5; "
 			+ "send EventChecker.SetPopCoinAnim; send EventChecker.SetStartButtonInFreeGift; wait 1.5; send EventChecker.StopFreeCoinGetEffect; wait 0.5; show; press STARTINFREEGIFT; wait 0.5; show");
 
 		Assert.Contains("_freeGiftCoinText: 0\n", _output);
 		Assert.Contains("GAME_LABEL_GETFREEGIFT: Free gift!\nshown _freeGiftPopupObj\nshown _openBoxInFreeGiftObj\n", _output);
-		string _coins = SaveValue(_host, 1);
+		string _coins = _host.SaveValue(1);
 		Assert.InRange(int.Parse(_coins), 200, 800);
-		Assert.Equal("1", SaveValue(_host, 2));
+		Assert.Equal("1", _host.SaveValue(2));
 		Assert.Contains("_coinText: " + _coins + "\n", _output);
 		Assert.Contains("_boxCoinText: " + _coins + "\n_freeGiftCoinText: " + _coins + "\n", _output);
 		Assert.Contains("shown _freeGiftPopupObj\nshown _startButtonInFreeGiftObj\n", _output);
@@ -51,7 +43,7 @@ public class MetaTests
 	public void TheAdForCoinsPaysOnceEveryThreeMinutesAndCoinsOpenTheCostumeDraw()
 	{
 		var _host = WithSave(350, "2030:1:1:0:0:0");
-		string _output = _host.Play(HostRun.FirstRun + GameOver + "show; press SHOWAD; wait 2; show; " + NextRun + GameOver + NextRun + GameOver + "show; press GETCOSTUME; wait 1; show");
+		string _output = _host.Play(HostRun.FirstRun + HostRun.GameOver + "show; press SHOWAD; wait 2; show; " + NextRun + HostRun.GameOver + NextRun + HostRun.GameOver + "show; press GETCOSTUME; wait 1; show");
 
 		Assert.Contains("GAME_LABEL_SHOWAD: Watch an ad for coins\n", _output);
 		Assert.Contains("Analytics: ADShowLabel Count=Count_1, Coin=350\nAdSwitcher: rewarded ad played (zone -1)", _output);
@@ -63,24 +55,24 @@ public class MetaTests
 		Assert.Contains("GAME_LABEL_GIFTTIME: Next gift in\nGAME_LABEL_GETCOSTUME: Get a new costume!\n", _third);
 		Assert.DoesNotContain("SHOWAD", _third);
 		Assert.Contains("scene Gotcha", _third);
-		Assert.Equal((350 + _adCoins).ToString(), SaveValue(_host, 1));
+		Assert.Equal((350 + _adCoins).ToString(), _host.SaveValue(1));
 	}
 
 	[Fact]
 	public void AfterFourDeathsTheGameAsksForARatingAndAfterSixOffersACostumeThatStaysUnpaid()
 	{
 		var _host = WithSave(0, "2030:1:1:0:0:0");
-		string _output = _host.Play(HostRun.FirstRun + GameOver + NextRun + GameOver + NextRun + GameOver + NextRun + GameOver + "show; press RATE; show; "
-			+ NextRun + GameOver + NextRun + GameOver + "show; press BUYCOSTUME; wait 1; show");
+		string _output = _host.Play(HostRun.FirstRun + HostRun.GameOver + NextRun + HostRun.GameOver + NextRun + HostRun.GameOver + NextRun + HostRun.GameOver + "show; press RATE; show; "
+			+ NextRun + HostRun.GameOver + NextRun + HostRun.GameOver + "show; press BUYCOSTUME; wait 1; show");
 
 		Assert.Contains("GAME_LABEL_RATE: Rate the game\n", _output);
 		Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.fenvora.lonelymitty\n", _output);
 		Assert.Contains("GAME_LABEL_RATECOMPLETE: Thanks for rating!\n", _output);
-		Assert.Equal("True", SaveValue(_host, 4));
+		Assert.Equal("True", _host.SaveValue(4));
 		string _name = Regex.Match(_output, "_buyCostumeLabelNameText: (.*)\n").Groups[1].Value;
 		string _id = Regex.Match(_output, "Android billing: purchase of costume_(\\d+) answered 1").Groups[1].Value;
 		Assert.Contains("\n" + _id + "\t" + _name + "\t", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "DataStorage", "CostumeData_AOS.txt")));
-		Assert.Equal("0", SaveValue(_host, 6));
+		Assert.Equal("0", _host.SaveValue(6));
 		Assert.DoesNotContain("NEW_COSTUME", File.ReadAllText(Path.Combine(_host.DataDir, "PlayerPrefs.json")));
 	}
 
@@ -94,7 +86,7 @@ public class MetaTests
 		// CostumeUnlockConditionData: one back shot (type 5) unlocks costume 41
 		Assert.Contains("_costumeNameText: Boxer\n", _output);
 		Assert.Contains("shown _popupObj\n", _output);
-		Assert.Equal("0,41", SaveValue(_host, 6));
+		Assert.Equal("0,41", _host.SaveValue(6));
 		Assert.Contains("_ownedCostumesText: Classic Dwarf\\nBoxer\nshown _storePopupObj\n", _output);
 		Assert.EndsWith("_soundStateText: ON\n_sfxStateText: ON\nshown _optionPopupObj\n", _output);
 	}
@@ -102,7 +94,7 @@ public class MetaTests
 	[Fact]
 	public void TheScoreAndTheSnapshotAreSharedWithAPicture()
 	{
-		string _output = new HostRun().Play(HostRun.FirstRun + GameOver + "press SHARE; wait 0.5; send UIManager.OpenSnapsotPopup; wait 1; show; press SHAREINSNAPSHOT; wait 0.5");
+		string _output = new HostRun().Play(HostRun.FirstRun + HostRun.GameOver + "press SHARE; wait 0.5; send UIManager.OpenSnapsotPopup; wait 1; show; press SHAREINSNAPSHOT; wait 0.5");
 
 		Assert.Contains("Analytics: Share ShareZone=Result\nAndroid Native: share \"My Score\" \"I got a 0\" with a 720x1280 picture\n", _output);
 		Assert.Contains("_snapshotText: My best shot in Endless mode\n", _output);
@@ -112,8 +104,8 @@ public class MetaTests
 	[Fact]
 	public void WithRecordingOnARunIsRecordedAndSharedWithItsMetadata()
 	{
-		string _output = new HostRun().Play(HostRun.FirstRun + GameOver + "press RESTART; wait 3; press EVERYPLAY; wait 1; press EVERYPLAYRECORD; "
-			+ "press START; wait 3; " + HostRun.Shot + "hit Hole; wait 4; " + GameOver + "press EVERYPLAYRESULT; wait 1");
+		string _output = new HostRun().Play(HostRun.FirstRun + HostRun.GameOver + "press RESTART; wait 3; press EVERYPLAY; wait 1; press EVERYPLAYRECORD; "
+			+ "press START; wait 3; " + HostRun.Shot + "hit Hole; wait 5; " + HostRun.GameOver + "press EVERYPLAYRESULT; wait 1");
 
 		Assert.Contains("Everyplay: recording started\n", _output);
 		Assert.Contains("Everyplay: sharing video 1 [score, 1], [best_score, 1], [mode, Game Play], [costume_name, Classic Dwarf]\nEveryplay: video 1 uploaded\n", _output);
@@ -133,7 +125,7 @@ public class MetaTests
 	public void PausingWithTheGiftHoursAwaySchedulesItsNotificationAndResumingCancelsIt()
 	{
 		// the twentieth gift: CooltimeData row 20, 4 hours
-		string _output = WithSave(0, "2015:7:1:0:0:0", 19).Play(HostRun.FirstRun + GameOver + "press GETGIFT; press OPENBOX; wait 1; "
+		string _output = WithSave(0, "2015:7:1:0:0:0", 19).Play(HostRun.FirstRun + HostRun.GameOver + "press GETGIFT; press OPENBOX; wait 1; "
 			+ "send SoundManager.OnApplicationPause true; send SoundManager.OnApplicationPause false");
 
 		Assert.Matches("Android Native: notification 1 \"Lonely One\" \"Free gift has arrived!\" at .+\nAndroid Native: 1 notifications cancelled\n", _output);
@@ -143,8 +135,8 @@ public class MetaTests
 	public void TheAdGodAndThePracticeSendTheirAnalytics()
 	{
 		// five game overs: the fifth result view leads to practice
-		string _output = new HostRun().Play(HostRun.FirstRun + Miss + Miss + Miss + "press ADGOD; wait 2; " + Miss + "wait 2; " + NextRun + GameOver + NextRun + GameOver
-			+ NextRun + GameOver + NextRun + GameOver + "wait 5; press PRACTICEINPOPUP; wait 3; send UIManager.SetPause; press INPAUSERESTART; wait 3");
+		string _output = new HostRun().Play(HostRun.FirstRun + HostRun.Miss + HostRun.Miss + HostRun.Miss + "press ADGOD; wait 2; " + HostRun.Miss + "wait 2; " + NextRun + HostRun.GameOver + NextRun + HostRun.GameOver
+			+ NextRun + HostRun.GameOver + NextRun + HostRun.GameOver + "wait 5; press PRACTICEINPOPUP; wait 3; send UIManager.SetPause; press INPAUSERESTART; wait 3");
 
 		Assert.Contains("Analytics: ADShowRevival Count=Count_1, Score=0\n", _output);
 		Assert.Matches("Analytics: Gameover Stage=Stage_0, Score=0, Coin=0, Wind=Wind_0, Time=\\d+, Costume=Costume_0, Perfect=0", _output);
@@ -154,7 +146,7 @@ public class MetaTests
 	[Fact]
 	public void InKoreanTheTextsComeFromTheKorColumn()
 	{
-		string _output = new HostRun().Play(HostRun.FirstRun + GameOver + "show", lang: "ko_KR.UTF-8");
+		string _output = new HostRun().Play(HostRun.FirstRun + HostRun.GameOver + "show", lang: "ko_KR.UTF-8");
 
 		Assert.Contains("_bestScoreText: 최고 기록   0\n", _output);
 		Assert.Contains("GAME_LABEL_GETFREEGIFT: 무료 선물!\n", _output);

@@ -9,8 +9,6 @@ public class PlayTests
 {
 	const string Start = "wait 3; press START; wait 3; ";
 	const string Aim = "touch 360 700; wait 0.5; drag 460 800; ";
-	const string Miss = HostRun.Shot + "hit OB; wait 3; ";
-	const string GameOver = Miss + Miss + Miss + "key Escape; wait 3; ";
 	// a shot of its own height, to tell it from the first
 	const string HighShot = "touch 360 700; wait 0.5; drag 460 900; wait 0.3; release 460 900; wait 0.5; ";
 
@@ -20,15 +18,10 @@ public class PlayTests
 		var _host = new HostRun();
 		Directory.CreateDirectory(_host.DataDir);
 		File.WriteAllText(Path.Combine(_host.DataDir, "PlayerPrefs.json"), "{" + prefs + "}");
-		File.WriteAllText(Path.Combine(_host.DataDir, "MASaveData.mag"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources/DataStorage/SaveData.txt"))
-			.Replace("highScore\t0", "highScore\t" + best));
-		return _host;
+		return _host.Save(0, best);
 	}
 
 	const string OneRunPlayed = "\"Ints\":{\"PLAY_COUNT_FOR_FLOW\":1}";
-
-	// what each `show` printed, with what followed it until the next
-	static string[] Shows(string output) { return output.Split("scene ").Skip(1).ToArray(); }
 
 	static string Height(string show) { return Regex.Match(show, "_heightText: .*").Value; }
 
@@ -36,7 +29,7 @@ public class PlayTests
 	public void TheCancelZoneA3DTouchAndThreeShakesCancelTheShotAndOfferTheAdLife()
 	{
 		// no life left: each press hides ADLIFE after 0.3 s, each cancel shows it again; a shot would end the run
-		string[] shows = Shows(Saved(OneRunPlayed).Play(Start + Miss + Miss + Aim + "send TrajectoryManager.CancelDownEnter; release 460 800; wait 0.5; show; "
+		string[] shows = HostRun.Shows(Saved(OneRunPlayed).Play(Start + HostRun.Miss + HostRun.Miss + Aim + "send TrajectoryManager.CancelDownEnter; release 460 800; wait 0.5; show; "
 			+ Aim + "force 4; release 460 800; wait 0.5; show; " + Aim + "shake; shake; shake; release 460 800; wait 7; show"));
 
 		Assert.All(shows, show => Assert.Contains("shown _adLifeObj", show));
@@ -48,8 +41,8 @@ public class PlayTests
 	public void AnAdGivesALifeBackOnceARunAndWithoutAdTheNoAdPopupOpens()
 	{
 		var _host = Saved(OneRunPlayed);
-		string[] shows = Shows(_host.Play(Start + Miss + Miss + "show; press ADLIFEINGAME; wait 2; show; " + Miss + "show; " + Miss + "show; press ADGOD; wait 2; show; " + Miss + "wait 1; show"));
-		string[] noAd = Shows(_host.Play(Start + Miss + Miss + "noad; press ADLIFEINGAME; wait 1; show; press NOADCHECK; wait 1; " + Miss + "press ADGOD; wait 1; show"));
+		string[] shows = HostRun.Shows(_host.Play(Start + HostRun.Miss + HostRun.Miss + "show; press ADLIFEINGAME; wait 2; show; " + HostRun.Miss + "show; " + HostRun.Miss + "show; press ADGOD; wait 2; show; " + HostRun.Miss + "wait 1; show"));
+		string[] noAd = HostRun.Shows(_host.Play(Start + HostRun.Miss + HostRun.Miss + "noad; press ADLIFEINGAME; wait 1; show; press NOADCHECK; wait 1; " + HostRun.Miss + "press ADGOD; wait 1; show"));
 
 		Assert.Contains("shown _adLifeObj\nAdSwitcher: rewarded ad played (zone -1)\nAnalytics: ADShowPlus Count=Count_1", shows[0]);
 		Assert.DoesNotContain("shown _adLifeObj", shows[1] + shows[2]);
@@ -65,7 +58,7 @@ public class PlayTests
 	public void WithABestOver19TheDevilJumpsToItsTensForALifeOrAnAd()
 	{
 		var _host = Saved(OneRunPlayed + ",\"Strings\":{\"WIND_TUTORIAL\":\"TRUE\"}", 25);
-		string[] shows = Shows(_host.Play("wait 3; press START; wait 2; show; press DEVILLIFE; wait 10; show; " + Miss + "show"));
+		string[] shows = HostRun.Shows(_host.Play("wait 3; press START; wait 2; show; press DEVILLIFE; wait 10; show; " + HostRun.Miss + "show"));
 		string _ad = _host.Play("wait 3; press START; wait 2; press DEVILAD; wait 10; show");
 		string _escape = _host.Play("wait 3; press START; wait 2; key Escape; wait 3; " + HostRun.Shot + "hit Hole; wait 5; show");
 
@@ -82,8 +75,8 @@ public class PlayTests
 	[Fact]
 	public void PracticeSpendsAChanceAndPlaysTheSameFieldUntilNoneIsLeft()
 	{
-		string[] shows = Shows(Saved("\"Ints\":{\"PLAY_COUNT_FOR_FLOW\":6,\"PRACTICE_CHANCE\":1}").Play(Start + GameOver + "show; press PRACTICE; wait 1; send EventChecker.PracticeCounting; wait 5; show; "
-			+ HostRun.Shot + "hit Hole; wait 4; show; " + HighShot + "hit OB; wait 3; show; press INPAUSERESTART; wait 3; " + Start + GameOver + "press PRACTICE; wait 1; show"));
+		string[] shows = HostRun.Shows(Saved("\"Ints\":{\"PLAY_COUNT_FOR_FLOW\":6,\"PRACTICE_CHANCE\":1}").Play(Start + HostRun.GameOver + "show; press PRACTICE; wait 1; send EventChecker.PracticeCounting; wait 5; show; "
+			+ HostRun.Shot + "hit Hole; wait 4; show; " + HighShot + "hit OB; wait 3; show; press INPAUSERESTART; wait 3; " + Start + HostRun.GameOver + "press PRACTICE; wait 1; show"));
 
 		Assert.Contains("_practiceCountText: 1", shows[0]);
 		Assert.Contains("AdSwitcher: rewarded ad played", shows[0]);
@@ -98,7 +91,7 @@ public class PlayTests
 	[Fact]
 	public void PauseStopsTimeUntilPlayAndRestartGoesHome()
 	{
-		string[] shows = Shows(new HostRun().Play(HostRun.FirstRun + HostRun.Shot + "hit Hole; wait 5; " + HighShot + "send UIManager.SetPause; wait 10; show; "
+		string[] shows = HostRun.Shows(new HostRun().Play(HostRun.FirstRun + HostRun.Shot + "hit Hole; wait 5; " + HighShot + "send UIManager.SetPause; wait 10; show; "
 			+ "press INPAUSEPLAY; wait 8; show; key Escape; wait 1; show; press INPAUSERESTART; wait 3; show"));
 
 		// the ball in the air is judged only once time runs again
@@ -115,7 +108,7 @@ public class PlayTests
 	{
 		var _host = new HostRun();
 		string _output = _host.Play("wait 3; key Escape; wait 1; show; press CANCELINEXITPOPUP; wait 1; show; key Escape; wait 1; press EXITINEXITPOPUP; show");
-		string[] shows = Shows(_output);
+		string[] shows = HostRun.Shows(_output);
 
 		Assert.Contains("shown _exitPopupObj", shows[0]);
 		Assert.DoesNotContain("shown", shows[1]);
@@ -130,9 +123,9 @@ public class PlayTests
 		const string Result = "wait 1; press STAGEMODE_RESULT; wait 4; ";
 		Func<int, string> go = stage => "send AreaGroupManager.OnClickStage " + stage + "; press GO_READYPOPUP; wait 5; ";
 		// each popup holds the first shot back until its button closes it
-		string[] first = Shows(new HostRun().Play(Start + "show; " + HostRun.Shot + "press HOWTOCANCEL; wait 0.5; show; " + HostRun.Shot + "show"));
+		string[] first = HostRun.Shows(new HostRun().Play(Start + "show; " + HostRun.Shot + "press HOWTOCANCEL; wait 0.5; show; " + HostRun.Shot + "show"));
 		// stage 3's second field is the first with wind
-		string[] windy = Shows(new HostRun().Play("wait 3; press STAGEMODE; wait 3; " + go(0) + Hole + Hole + Result + go(1) + Hole + Hole + Result + go(2) + Hole
+		string[] windy = HostRun.Shows(new HostRun().Play("wait 3; press STAGEMODE; wait 3; " + go(0) + Hole + Hole + Result + go(1) + Hole + Hole + Result + go(2) + Hole
 			+ "show; " + HostRun.Shot + "wait 6; show; press WINDTUTORIAL; wait 0.5; " + HostRun.Shot + "wait 6; show"));
 
 		Assert.Contains("shown _cancelPopupObj", first[0]);

@@ -8,20 +8,16 @@ public class StageModeTests
 {
 	const string Enter = "wait 3; press STAGEMODE; wait 3; ";
 	const string Hole = HostRun.Shot + "hit Hole; wait 4; ";
-	const string Miss = HostRun.Shot + "hit OB; wait 3; ";
 	const string Result = "wait 1; press STAGEMODE_RESULT; wait 4; ";
 	const string Balls = "_ballText: {0}<color=#7E8C8DFF>/{1}</color>";
 
 	// a pin's button, then GO in the ready popup: the stage starts in the Game scene
 	static string Go(int stage) { return "send AreaGroupManager.OnClickStage " + stage + "; press GO_READYPOPUP; wait 5; "; }
 
-	// what each `show` printed, in order
-	static string[] Shows(string output) { return output.Split("scene ").Skip(1).ToArray(); }
-
 	[Fact]
 	public void StageModeGoesThroughLoadingToTheMapWithBallsCoinsAndMedals()
 	{
-		string[] shows = Shows(new HostRun().Play("wait 3; press STAGEMODE; wait 1.05; show; wait 2; show"));
+		string[] shows = HostRun.Shows(new HostRun().Play("wait 3; press STAGEMODE; wait 1.05; show; wait 2; show"));
 
 		Assert.StartsWith("Loading", shows[0]);
 		Assert.Equal("StageSelect\n" + string.Format(Balls, 15, 15) + "\n_coinText: 0\n_medalText: 0\n", shows[1]);
@@ -30,7 +26,7 @@ public class StageModeTests
 	[Fact]
 	public void NextAndPrevPageTheAreas()
 	{
-		string[] shows = Shows(new HostRun().Play(Enter + "press NEXT_AREA; wait 1; show; press NEXT_AREA; wait 1; show; press PREV_AREA; wait 1; press PREV_AREA; wait 1; show"));
+		string[] shows = HostRun.Shows(new HostRun().Play(Enter + "press NEXT_AREA; wait 1; show; press NEXT_AREA; wait 1; show; press PREV_AREA; wait 1; press PREV_AREA; wait 1; show"));
 
 		Assert.EndsWith("shown _areaLockObj\n", shows[0]);
 		Assert.EndsWith("shown _areaLockObj\nshown _comingSoonObj\n", shows[1]);
@@ -40,7 +36,7 @@ public class StageModeTests
 	[Fact]
 	public void AnOpenStageShowsItsReadyPopupALockedOneNothing()
 	{
-		string[] shows = Shows(new HostRun().Play(Enter + "send AreaGroupManager.OnClickStage 1; show; send AreaGroupManager.OnClickStage 0; show; press CLOSE_READYPOPUP; show"));
+		string[] shows = HostRun.Shows(new HostRun().Play(Enter + "send AreaGroupManager.OnClickStage 1; show; send AreaGroupManager.OnClickStage 0; show; press CLOSE_READYPOPUP; show"));
 
 		Assert.DoesNotContain("_readyPopupObj", shows[0]);
 		Assert.Contains("_stageNumText: # 1\n_missionText: Clear with 1 misses or fewer\n_needBallText: -3\nshown _readyPopupObj", shows[1]);
@@ -50,7 +46,7 @@ public class StageModeTests
 	[Fact]
 	public void GoPaysTheBallsAndPlaysTheStageInTheGameScene()
 	{
-		string[] shows = Shows(new HostRun().Play(Enter + "send AreaGroupManager.OnClickStage 0; press GO_READYPOPUP; show; wait 5; show"));
+		string[] shows = HostRun.Shows(new HostRun().Play(Enter + "send AreaGroupManager.OnClickStage 0; press GO_READYPOPUP; show; wait 5; show"));
 
 		Assert.Contains(string.Format(Balls, 12, 15), shows[0]);
 		Assert.Equal("Game\n_scoreText: #1\n_coinText: 0\n_stageBallText: x 3\n", shows[1]);
@@ -59,7 +55,7 @@ public class StageModeTests
 	[Fact]
 	public void AMissCostsABallAndAHoleGoesOnToTheNextField()
 	{
-		string[] shows = Shows(new HostRun().Play(Enter + Go(0) + Miss + "show; " + Hole + "show; " + Hole + "show"));
+		string[] shows = HostRun.Shows(new HostRun().Play(Enter + Go(0) + HostRun.Miss + "show; " + Hole + "show; " + Hole + "show"));
 
 		Assert.Contains("_stageBallText: x 2", shows[0]);
 		Assert.DoesNotContain("CLEAR", shows[1]);
@@ -70,7 +66,7 @@ public class StageModeTests
 	public void AClearGivesTheRewardOnceAMedalWithBallsLeftAndOpensTheNextStage()
 	{
 		var host = new HostRun();
-		string[] shows = Shows(host.Play(Enter + Go(0) + Miss + Miss + Hole + Hole + Result + "show; " + Go(0) + Hole + Hole + Result + "send AreaGroupManager.OnClickStage 1; show"));
+		string[] shows = HostRun.Shows(host.Play(Enter + Go(0) + HostRun.Miss + HostRun.Miss + Hole + Hole + Result + "show; " + Go(0) + Hole + Hole + Result + "send AreaGroupManager.OnClickStage 1; show"));
 
 		Assert.StartsWith("StageSelect\n" + string.Format(Balls, 12, 15) + "\n_coinText: 100\n_medalText: 0\n", shows[0]);
 		Assert.StartsWith("StageSelect\n" + string.Format(Balls, 9, 15) + "\n_coinText: 100\n_medalText: 1\n", shows[1]);
@@ -84,7 +80,7 @@ public class StageModeTests
 		string play = Enter;
 		for (int stage = 0; stage < 4; stage++)
 			play += Go(stage) + Hole + Hole + Result;
-		string[] shows = Shows(new HostRun().Play(play + "send AreaGroupManager.OnClickStage 4; show; press CHECK_NEEDBALLPOPUP; press AD_BALL; wait 2; press AD_BALL; wait 2; show; "
+		string[] shows = HostRun.Shows(new HostRun().Play(play + "send AreaGroupManager.OnClickStage 4; show; press CHECK_NEEDBALLPOPUP; press AD_BALL; wait 2; press AD_BALL; wait 2; show; "
 			+ Go(4) + Hole + Hole + Hole + Result + "press NEXT_AREA; wait 1; show; press OPENLOCK; wait 5; send AreaGroupManager.OnClickStage 5; show"));
 
 		Assert.Contains("_needBallInNeedBallPopupText: You need 5 balls", shows[0]);
@@ -110,7 +106,7 @@ public class StageModeTests
 	[Fact]
 	public void TheMapsButtonsOpenTheStoreAndOptionsAndGoHomeReturnsToEndlessMode()
 	{
-		string[] shows = Shows(new HostRun().Play(Enter + "press COSTUME; show; key Escape; press OPTION; show; key Escape; press GO_HOME; wait 4; show"));
+		string[] shows = HostRun.Shows(new HostRun().Play(Enter + "press COSTUME; show; key Escape; press OPTION; show; key Escape; press GO_HOME; wait 4; show"));
 
 		Assert.Contains("shown _storePopupObj", shows[0]);
 		Assert.Contains("shown _optionPopupObj", shows[1]);
