@@ -36,19 +36,29 @@ public static partial class Scenes
 		scene.Lengths["TrajectoryManager._pointGroup1"] = 20;
 		scene.Lengths["TrajectoryManager._pointGroup2"] = 20;
 		scene.Lengths["SoundManager._sfxAudioClips"] = Enum.GetValues(typeof(E.SFXTYPE)).Length;
-		scene.Lengths["ImageContainerManager._costumeTumbSprites"] = 80;
+		scene.Lengths["ImageContainerManager._costumeTumbSprites"] = 87;
 		foreach (string field in typeof(UIManager).GetFields().Where(f => f.FieldType == typeof(GameObject) && f.Name.Contains("Popup")).Select(f => f.Name))
 			scene.Inactive.Add("UIManager." + field);
 		// the buttons that show only when the game calls for them
-		scene.Inactive.Add("UIManager._adLifeObj");
-		scene.Inactive.Add("UIManager._goHomeObj");
+		foreach (string field in new[] { "_adLifeObj", "_goHomeObj", "_recObj", "_everyPlayResultMenuObj", "_everyplayResultLinkObj", "_everyPlayPracticeMenuObj", "_gameCenterResultObj" })
+			scene.Inactive.Add("UIManager." + field);
+		scene.Inactive.Add("Snapshot._snapshotPopupObj");
 		// the popups of the store, the options and the hidden costume; the free gift's buttons, shown by its animation events
 		foreach (string field in new[] { "StoreManager._storePopupObj", "StoreManager._functionalPopupObj", "StoreManager._functionalPurchasedPopupObj",
 			"ConfigPopup._optionPopupObj", "ConfigPopup._creditPopupObj", "CostumeGetPopup._popupObj", "UIManager._openBoxInFreeGiftObj", "UIManager._startButtonInFreeGiftObj" })
 			scene.Inactive.Add(field);
 		scene.Setup = PlaceFields;
 		scene.Setup += PlaceTexts;
+		scene.Setup += LayWindZone;
 		return scene;
+	}
+
+	// StageManager's wind collider covers the field: the ball is in it whenever both are on (WindCheck turns it on after the shot, a Field contact off)
+	static void LayWindZone()
+	{
+		BoxCollider2D wind = EngineLoop.Components.OfType<StageManager>().First()._windCollider;
+		wind.gameObject.tag = "Wind";
+		EngineLoop.AddTriggerContact(EngineLoop.Components.OfType<BallManager>().First()._ballCollider, wind, true);
 	}
 
 	// texts inside the popup or label that shows them, as the scene file nests them; the result labels start hidden (LabelManager.SetLabel shows them),

@@ -1,4 +1,4 @@
-// The host's session: starts a scene of the table and runs the typed commands (DESIGN.md) on the engine's player loop.
+// The host's session: starts a scene of the table and runs the typed commands (the README lists them) on the engine's player loop.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -75,6 +75,11 @@ public class HostSession
 				EngineLoop.Acceleration = Vector3.zero;
 				Frames(1);
 				break;
+			case "app":
+				// the phone leaves the app (pause) or comes back to it (resume)
+				Report(Send(EngineLoop.Components, "OnApplicationPause", arg == "pause"), "OnApplicationPause");
+				Frames(1);
+				break;
 			case "noad":
 				// the ad stand-in answers that no ad is there, for the rest of the session
 				AdSwitcherManager.isAdReady = false;
@@ -117,7 +122,8 @@ public class HostSession
 		return any;
 	}
 
-	// the ball touches a collider tagged so: a collision and a trigger contact on the ball's scripts, then a frame
+	// the ball touches a collider tagged so: "Field" is solid (a collision, and its stay for that frame); any other tag is a trigger the ball stays in
+	// (OnTriggerEnter2D, then OnTriggerStay2D each physics step) until the ball's collider goes off, when it is holed or placed back; then a frame
 	static void Hit(string tag)
 	{
 		GameObject ball = EngineLoop.Components.Select(c => c.gameObject).FirstOrDefault(go => go.CompareTag("Ball"));
@@ -127,7 +133,7 @@ public class HostSession
 			return;
 		}
 		Collider2D ballCollider = ball.GetComponent<Collider2D>();
-		if (ballCollider != null && !ballCollider.enabled)
+		if (!ballCollider.enabled)
 		{
 			Console.Error.WriteLine("the ball's collider is off: no contact");
 			Frames(1);
@@ -136,10 +142,15 @@ public class HostSession
 		GameObject other = new GameObject(tag) { tag = tag };
 		other.transform.position = ball.transform.position;
 		Collider2D collider = other.AddComponent<BoxCollider2D>();
-		IEnumerable<Component> scripts = EngineLoop.Components.Where(c => c.gameObject == ball);
-		bool sent = Send(scripts, "OnCollisionEnter2D", new Collision2D(other));
-		Report(Send(scripts, "OnTriggerEnter2D", collider) || sent, "OnCollisionEnter2D or OnTriggerEnter2D");
-		UnityEngine.Object.Destroy(other);
+		if (tag == "Field")
+		{
+			IEnumerable<Component> scripts = EngineLoop.Components.Where(c => c.gameObject == ball);
+			Report(Send(scripts, "OnCollisionEnter2D", new Collision2D(other)), "OnCollisionEnter2D");
+			Send(scripts, "OnCollisionStay2D", new Collision2D(other));
+			UnityEngine.Object.Destroy(other);
+		}
+		else
+			EngineLoop.AddTriggerContact(ballCollider, collider, false);
 		Frames(1);
 	}
 

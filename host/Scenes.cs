@@ -1,4 +1,4 @@
-// The scene table: the components each scene holds (jobs.md §1); their fields are filled by reflection as a scene file would fill them.
+// The scene table: the components each scene holds; their fields are filled by reflection as a scene file would fill them.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,13 +8,13 @@ public static partial class Scenes
 {
 	static Scene StageSelect()
 	{
-		// StoreManager first: its Start reads the owned costumes that the medal reward check (StageUIManager.Start) adds to
-		var scene = new Scene(typeof(StoreManager), typeof(StageUIManager), typeof(StageSelectManager), typeof(AreaGroupManager), typeof(StageBallAdManager),
+		// StageUIManager first (the project's script order): its Awake loads the tables that StoreManager.Awake reads
+		var scene = new Scene(typeof(StageUIManager), typeof(StoreManager), typeof(StageSelectManager), typeof(AreaGroupManager), typeof(StageBallAdManager),
 			typeof(ConfigPopup), typeof(ShareManager),
 			new[] { typeof(DontDestroyManager), typeof(ImageContainerManager), typeof(ProbabilityGotchaManager) });
 		scene.Persistent.Add("ShareManager");
 		scene.Persistent.Add("DontDestroyManager");
-		scene.Lengths["ImageContainerManager._costumeTumbSprites"] = 80;
+		scene.Lengths["ImageContainerManager._costumeTumbSprites"] = 87;
 		scene.Lengths["SoundManager._sfxAudioClips"] = Enum.GetValues(typeof(E.SFXTYPE)).Length;
 		// popups, buttons, locks and touch blocks are hidden at first
 		foreach (string field in typeof(StageUIManager).GetFields().Where(f => f.FieldType == typeof(GameObject) && f.Name.EndsWith("Obj") && !f.Name.EndsWith("ParentObj")).Select(f => f.Name))

@@ -46,6 +46,7 @@ public class ConfigPopup : MonoBehaviour
 		SoundManager._instance.PlaySFX(E.SFXTYPE.BUTTON);
 		SoundManager._instance.SetSoundOnOff();
 		SetSoundStateText();
+		CountSoundOnOff();
 	}
 
 	public void OnClickSfxButton()
@@ -53,6 +54,14 @@ public class ConfigPopup : MonoBehaviour
 		SoundManager._instance.SetSoundSFXOnOff();
 		SoundManager._instance.PlaySFX(E.SFXTYPE.BUTTON);
 		SetSoundStateText();
+		CountSoundOnOff();
+	}
+
+	// switching sound counts toward its hidden costume in the game, whose popup offers it (StageSelect has neither)
+	void CountSoundOnOff()
+	{
+		if (!StageUIManager._instance)
+			ConditionCostumeManager._instance.CheckCostumeCondition(E.COSTUME_UNLOCK_CONDITION_TYPE.INGAME_SOUNDONOFF, 1);
 	}
 
 	public void OnClickCreditButton()

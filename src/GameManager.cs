@@ -296,6 +296,12 @@ public class GameManager : MonoBehaviour
 		SaveLastStageIndex();
 		GLManager.SaveData();
 		_uiManager.SetResultView();
+		// the result view has chosen the share menu while the run's video was recording: the video ends with the run
+		if (Everyplay.IsRecording())
+		{
+			Everyplay.StopRecording();
+			_uiManager.SetActive(E.UITYPE.REC, false);
+		}
 		_uiManager.PlayUIAnimation(E.UI_ANIM_TYPE.RESULT_IN);
 		yield return new WaitForSeconds(1f);
 		_snapshot.SetSnapShot();

@@ -15,13 +15,10 @@ public class StoreManager : MonoBehaviour
 	[HideInInspector]
 	public List<string> ownedCostumesId;
 
+	// the scene's data-loading manager (GameManager, StageUIManager) wakes first; the medal reward check in StageUIManager.Start needs the list
 	void Awake()
 	{
 		_instance = this;
-	}
-
-	void Start()
-	{
 		ownedCostumesId = new List<string>(GLManager.saveDataTableList[(int)E.SAVEDATATYPE.OWNEDCOSTUMESID]["saveValue"].ToString().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
 	}
 

@@ -7,7 +7,8 @@ public class EndlessTests
 	[Fact]
 	public void AShotHoledScoresPaysAndMovesOn()
 	{
-		string _output = new HostRun().Play(HostRun.FirstRun + HostRun.Shot + "hit Hole; wait 4; show");
+		// the ceiling is a trigger: on the way to the hole it leaves the hole perfect (3 coins)
+		string _output = new HostRun().Play(HostRun.FirstRun + HostRun.Shot + "hit Ceiling; wait 0.2; hit Hole; wait 4; show");
 
 		Assert.Contains("_scoreText: 1\n_coinText: 3", _output);
 		Assert.Contains("quest event ScoreUp 1", _output);
@@ -16,10 +17,12 @@ public class EndlessTests
 	[Fact]
 	public void AMissCostsALifeAndPutsTheBallBack()
 	{
-		string _output = new HostRun().Play(HostRun.FirstRun + HostRun.Shot + "wait 6; " + HostRun.Shot + "hit Hole; wait 4; show");
+		// a shot left flying, then one out of bounds: no life is left, and the ad life is offered
+		string[] shows = HostRun.Shows(PlayTests.Saved(PlayTests.OneRunPlayed).Play(PlayTests.Start + HostRun.Shot + "wait 6; " + HostRun.Miss + "show; " + HostRun.Shot + "hit Hole; wait 4; show"));
 
-		Assert.Contains("_scoreText: 1", _output);
-		Assert.DoesNotContain("Gameover", _output);
+		Assert.Contains("shown _adLifeObj", shows[0]);
+		Assert.Contains("_scoreText: 1", shows[1]);
+		Assert.DoesNotContain("Gameover", shows[1]);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -92,6 +93,20 @@ public class MetaTests
 	}
 
 	[Fact]
+	public void SwitchingSoundTenTimesAndFivePerfectHolesInARowEachOfferTheirOwnHiddenCostume()
+	{
+		var _host = new HostRun();
+		string _sound = _host.Play("wait 3; press INFO; " + string.Concat(Enumerable.Repeat("send ConfigPopup.OnClickSoundButton; send ConfigPopup.OnClickSfxButton; ", 5))
+			+ "show; send UIManager.OnClickGetButton; wait 1");
+		string _perfect = new HostRun().Play(HostRun.FirstRun + string.Concat(Enumerable.Repeat(HostRun.Shot + "hit Hole; wait 5; ", 5)) + "show");
+
+		// CostumeUnlockConditionData: sound switched 10 times (type 8) unlocks costume 81, five holes-in-one (type 3) costume 70
+		Assert.Contains("_costumeNameText: DJ\n", _sound);
+		Assert.Equal("0,81", _host.SaveValue(6));
+		Assert.EndsWith("_costumeNameText: Golfer\nshown _popupObj\n", _perfect);
+	}
+
+	[Fact]
 	public void TheScoreAndTheSnapshotAreSharedWithAPicture()
 	{
 		string _output = new HostRun().Play(HostRun.FirstRun + HostRun.GameOver + "press SHARE; wait 0.5; send UIManager.OpenSnapsotPopup; wait 1; show; press SHAREINSNAPSHOT; wait 0.5");
@@ -102,13 +117,17 @@ public class MetaTests
 	}
 
 	[Fact]
-	public void WithRecordingOnARunIsRecordedAndSharedWithItsMetadata()
+	public void WithRecordingOnARunIsRecordedUntilItEndsAndSharedWithItsMetadata()
 	{
-		string _output = new HostRun().Play(HostRun.FirstRun + HostRun.GameOver + "press RESTART; wait 3; press EVERYPLAY; wait 1; press EVERYPLAYRECORD; "
-			+ "press START; wait 3; " + HostRun.Shot + "hit Hole; wait 5; " + HostRun.GameOver + "press EVERYPLAYRESULT; wait 1");
+		// the recording switch, from the result view to the next run
+		const string SwitchRecording = "press RESTART; wait 3; press EVERYPLAY; wait 1; press EVERYPLAYRECORD; press START; wait 3; ";
+		string[] shows = HostRun.Shows(new HostRun().Play(HostRun.FirstRun + HostRun.GameOver + SwitchRecording + HostRun.Shot + "hit Hole; wait 5; " + HostRun.GameOver
+			+ "show; press EVERYPLAYRESULT; wait 1; " + SwitchRecording + HostRun.GameOver + "show"));
 
-		Assert.Contains("Everyplay: recording started\n", _output);
-		Assert.Contains("Everyplay: sharing video 1 [score, 1], [best_score, 1], [mode, Game Play], [costume_name, Classic Dwarf]\nEveryplay: video 1 uploaded\n", _output);
+		Assert.Contains("shown _everyPlayResultMenuObj\n", shows[0]);
+		Assert.Contains("Everyplay: sharing video 1 [score, 1], [best_score, 1], [mode, Game Play], [costume_name, Classic Dwarf]\nEveryplay: video 1 uploaded\n", shows[0]);
+		Assert.Contains("shown _everyplayResultLinkObj\n", shows[1]);
+		Assert.DoesNotContain("shown _everyPlayResultMenuObj", shows[1]);
 	}
 
 	[Fact]
@@ -122,13 +141,14 @@ public class MetaTests
 	}
 
 	[Fact]
-	public void PausingWithTheGiftHoursAwaySchedulesItsNotificationAndResumingCancelsIt()
+	public void LeavingTheAppWithTheGiftADayAwaySchedulesItsNotificationAndComingBackOrTheNextStartCancelsIt()
 	{
-		// the twentieth gift: CooltimeData row 20, 4 hours
-		string _output = WithSave(0, "2015:7:1:0:0:0", 19).Play(HostRun.FirstRun + HostRun.GameOver + "press GETGIFT; press OPENBOX; wait 1; "
-			+ "send SoundManager.OnApplicationPause true; send SoundManager.OnApplicationPause false");
+		var _host = WithSave(0, DateTime.Now.AddDays(1).ToString("yyyy:M:d:H:m:s"));
+		string _output = _host.Play("wait 3; app pause; app resume; key Escape; wait 1; press EXITINEXITPOPUP");
 
 		Assert.Matches("Android Native: notification 1 \"Lonely One\" \"Free gift has arrived!\" at .+\nAndroid Native: 1 notifications cancelled\n", _output);
+		Assert.Contains("Android Native: notification 2 \"Lonely One\"", _output);
+		Assert.Contains("Android Native: 1 notifications cancelled\n", _host.Play("wait 1"));
 	}
 
 	[Fact]

@@ -7,13 +7,13 @@ using Xunit;
 // the Game scene's play beyond the plain run (jobs 3, 9-15): cancels, ad lives, jump, practice, pause, exit, small popups; through the host from its start
 public class PlayTests
 {
-	const string Start = "wait 3; press START; wait 3; ";
+	internal const string Start = "wait 3; press START; wait 3; ";
 	const string Aim = "touch 360 700; wait 0.5; drag 460 800; ";
 	// a shot of its own height, to tell it from the first
 	const string HighShot = "touch 360 700; wait 0.5; drag 460 900; wait 0.3; release 460 900; wait 0.5; ";
 
 	// a returning player's data: PlayerPrefs as the engine stand-in keeps them (PlayerPrefs.json) and the save table with this best score
-	static HostRun Saved(string prefs, int best = 0)
+	internal static HostRun Saved(string prefs, int best = 0)
 	{
 		var _host = new HostRun();
 		Directory.CreateDirectory(_host.DataDir);
@@ -21,7 +21,7 @@ public class PlayTests
 		return _host.Save(0, best);
 	}
 
-	const string OneRunPlayed = "\"Ints\":{\"PLAY_COUNT_FOR_FLOW\":1}";
+	internal const string OneRunPlayed = "\"Ints\":{\"PLAY_COUNT_FOR_FLOW\":1}";
 
 	static string Height(string show) { return Regex.Match(show, "_heightText: .*").Value; }
 
@@ -119,14 +119,9 @@ public class PlayTests
 	[Fact]
 	public void TheFirstRunAndTheFirstWindyFieldExplainThemselvesFirst()
 	{
-		const string Hole = HostRun.Shot + "hit Hole; wait 5; ";
-		const string Result = "wait 1; press STAGEMODE_RESULT; wait 4; ";
-		Func<int, string> go = stage => "send AreaGroupManager.OnClickStage " + stage + "; press GO_READYPOPUP; wait 5; ";
 		// each popup holds the first shot back until its button closes it
 		string[] first = HostRun.Shows(new HostRun().Play(Start + "show; " + HostRun.Shot + "press HOWTOCANCEL; wait 0.5; show; " + HostRun.Shot + "show"));
-		// stage 3's second field is the first with wind
-		string[] windy = HostRun.Shows(new HostRun().Play("wait 3; press STAGEMODE; wait 3; " + go(0) + Hole + Hole + Result + go(1) + Hole + Hole + Result + go(2) + Hole
-			+ "show; " + HostRun.Shot + "wait 6; show; press WINDTUTORIAL; wait 0.5; " + HostRun.Shot + "wait 6; show"));
+		string[] windy = HostRun.Shows(new HostRun().Play(StageModeTests.ToTheFirstWindyField + "show; " + HostRun.Shot + "wait 6; show; press WINDTUTORIAL; wait 0.5; " + HostRun.Shot + "wait 6; show"));
 
 		Assert.Contains("shown _cancelPopupObj", first[0]);
 		Assert.DoesNotContain("Golf_Swing_100", first[0]);

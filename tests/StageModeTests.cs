@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 // stage mode: the StageSelect scene's map and buttons, and its stages played in the Game scene, through the host from its start
@@ -13,6 +14,9 @@ public class StageModeTests
 
 	// a pin's button, then GO in the ready popup: the stage starts in the Game scene
 	static string Go(int stage) { return "send AreaGroupManager.OnClickStage " + stage + "; press GO_READYPOPUP; wait 5; "; }
+
+	// stages 0 and 1 cleared, and stage 2 played to its second field: the first with wind, a weak one to the right
+	internal static readonly string ToTheFirstWindyField = Enter + Go(0) + Hole + Hole + Result + Go(1) + Hole + Hole + Result + Go(2) + Hole + "wait 1; ";
 
 	[Fact]
 	public void StageModeGoesThroughLoadingToTheMapWithBallsCoinsAndMedals()
@@ -111,5 +115,29 @@ public class StageModeTests
 		Assert.Contains("shown _storePopupObj", shows[0]);
 		Assert.Contains("shown _optionPopupObj", shows[1]);
 		Assert.Equal("Game\n_coinText: 0\n_startBestScoreText: BEST   0\n", shows[2]);
+	}
+}
+
+// the wind of a windy field, driven in this process to read the ball's velocity
+[Collection("engine")]
+public class WindTests
+{
+	[Fact]
+	public void TheWindPushesTheFlyingBallItsWayUntilTheBallTouchesAField()
+	{
+		var _session = new HostSession();
+		Engine.Reset();
+		_session.Start("Loading");
+		Engine.Output(() => Array.ForEach((StageModeTests.ToTheFirstWindyField + "press WINDTUTORIAL; wait 0.5; " + HostRun.Shot).Split("; "), _session.Execute));
+		Rigidbody2D _ball = EngineLoop.Components.OfType<BallManager>().First()._ballRigidbody;
+		float _x = _ball.velocity.x;
+		Engine.Output(() => _session.Execute("wait 0.5"));
+		// 30 steps of a force of 50 × deltaTime on a ball of 1 kg: 0.42 m/s more to the right
+		Assert.InRange(_ball.velocity.x - _x, 0.41f, 0.42f);
+
+		Engine.Output(() => _session.Execute("hit Field"));
+		_x = _ball.velocity.x;
+		Engine.Output(() => _session.Execute("wait 0.5"));
+		Assert.Equal(_x, _ball.velocity.x);
 	}
 }

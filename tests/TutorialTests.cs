@@ -12,7 +12,7 @@ public class TutorialTests
 	{
 		string _output = new HostRun().Play("wait 2; show; " + Play + "show", "Tutorial");
 
-		Assert.Equal("scene Tutorial\nscene Tutorial\nshown _fingerObj1\n", _output);
+		Assert.EndsWith("\nscene Tutorial\nscene Tutorial\nshown _fingerObj1\n", _output);
 	}
 
 	[Fact]

@@ -1,6 +1,8 @@
 // Stands in for Stan's Assets' Android Native Plugin: its singleton base, local notifications, preloader, share intent and billing.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 
 public abstract class SA_Singleton<T> : MonoBehaviour where T : MonoBehaviour {
@@ -20,25 +22,47 @@ public abstract class SA_Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 }
 
 public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManager> {
-	private Dictionary<int, DateTime> _dueTimes = new Dictionary<int, DateTime>();
+	private Dictionary<int, DateTime> _dueTimes;
 	private int _lastId;
 
+	// The phone keeps the scheduled notifications while the app is closed: a line each (id, due time in ticks) in the app's files.
+	private static string FilePath { get { return Path.Combine(Application.persistentDataPath, "notifications"); } }
+
+	private Dictionary<int, DateTime> DueTimes {
+		get {
+			if (_dueTimes == null) {
+				_dueTimes = new Dictionary<int, DateTime>();
+				if (File.Exists(FilePath))
+					foreach (string line in File.ReadAllLines(FilePath))
+						_dueTimes[int.Parse(line.Split('\t')[0])] = new DateTime(long.Parse(line.Split('\t')[1]));
+				_lastId = _dueTimes.Keys.DefaultIfEmpty(0).Max();
+			}
+			return _dueTimes;
+		}
+	}
+
+	private void Save() {
+		File.WriteAllLines(FilePath, DueTimes.Select(due => due.Key + "\t" + due.Value.Ticks));
+	}
+
 	public int ScheduleLocalNotification(string title, string message, int seconds) {
-		_lastId++;
-		_dueTimes[_lastId] = DateTime.Now.AddSeconds(seconds);
+		DueTimes[++_lastId] = DateTime.Now.AddSeconds(seconds);
+		Save();
 		Debug.Log("Android Native: notification " + _lastId + " \"" + title + "\" \"" + message + "\" at " + _dueTimes[_lastId]);
 		return _lastId;
 	}
 
 	public void CancelLocalNotification(int id, bool clearFromPrefs = true) {
-		if (_dueTimes.Remove(id)) {
+		if (DueTimes.Remove(id)) {
+			Save();
 			Debug.Log("Android Native: notification " + id + " cancelled");
 		}
 	}
 
 	public void CancelAllLocalNotifications() {
-		Debug.Log("Android Native: " + _dueTimes.Count + " notifications cancelled");
+		Debug.Log("Android Native: " + DueTimes.Count + " notifications cancelled");
 		_dueTimes.Clear();
+		Save();
 	}
 }
 

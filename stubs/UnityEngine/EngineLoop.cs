@@ -14,6 +14,7 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> _coroutines = new List<Coroutine>();
 		internal static readonly List<Object> _destroyQueue = new List<Object>();
 		static readonly List<GameObject> _built = new List<GameObject>();
+		static readonly List<TriggerContact> _contacts = new List<TriggerContact>();
 		static readonly Dictionary<Tuple<Type, string, int>, MethodInfo> _methods = new Dictionary<Tuple<Type, string, int>, MethodInfo>();
 		internal static bool _building, _mouseDown, _mouseUp;
 		static bool _mouseWasHeld;
@@ -46,6 +47,7 @@ namespace UnityEngine
 			_coroutines.Clear();
 			_destroyQueue.Clear();
 			_built.Clear();
+			_contacts.Clear();
 			_frame = 0;
 			_pendingScene = null;
 			_loading = null;
@@ -87,6 +89,7 @@ namespace UnityEngine
 				foreach (Rigidbody2D body in Components.OfType<Rigidbody2D>())
 					if (body.gameObject.activeInHierarchy)
 						body.Step(Time.fixedDeltaTime * Time.timeScale);
+				SendTriggerContacts();
 			}
 			Broadcast("Update");
 			Resume(false);
@@ -117,6 +120,53 @@ namespace UnityEngine
 				_pendingScene = null;
 				LoadScene(scene);
 			}
+		}
+
+		// the body's collider is inside the trigger: OnTriggerEnter2D to the body's scripts at the next physics step, then OnTriggerStay2D each step while both are on.
+		// The contact ends when either goes off (the ball holed or placed back); a zone (a trigger laid over the whole field) holds the body again whenever both are on.
+		public static void AddTriggerContact(Collider2D body, Collider2D trigger, bool zone)
+		{
+			_contacts.Add(new TriggerContact { Body = body, Trigger = trigger, Zone = zone });
+		}
+
+		class TriggerContact
+		{
+			public Collider2D Body, Trigger;
+			public bool Zone, Inside;
+		}
+
+		// a collider switched off leaves its triggers at once (a script may switch it back on in the same frame, the ball placed elsewhere)
+		internal static void EndTriggerContacts(Collider2D collider)
+		{
+			foreach (TriggerContact contact in _contacts.Where(c => ReferenceEquals(c.Body, collider) || ReferenceEquals(c.Trigger, collider)).ToArray())
+			{
+				contact.Inside = false;
+				if (!contact.Zone)
+					_contacts.Remove(contact);
+			}
+		}
+
+		static void SendTriggerContacts()
+		{
+			foreach (TriggerContact contact in _contacts.ToArray())
+			{
+				if (!IsOn(contact.Body) || !IsOn(contact.Trigger))
+				{
+					contact.Inside = false;
+					if (!contact.Zone || contact.Body._destroyed || contact.Trigger._destroyed)
+						_contacts.Remove(contact);
+					continue;
+				}
+				foreach (Component script in contact.Body.gameObject._components.ToArray())
+					if (script is MonoBehaviour)
+						Message(script, contact.Inside ? "OnTriggerStay2D" : "OnTriggerEnter2D", contact.Trigger);
+				contact.Inside = true;
+			}
+		}
+
+		static bool IsOn(Collider2D collider)
+		{
+			return !collider._destroyed && collider.enabled && collider.gameObject.activeInHierarchy;
 		}
 
 		// loads a scene now through the host's builder

@@ -24,17 +24,20 @@ namespace UnityEngine
 			return co;
 		}
 
-		// the object became active: Awake once, then OnEnable
+		// the object became active: Awake once, then OnEnable; as in Unity, a script hears OnApplicationPause(false) as it starts, after Awake
 		internal void Wake()
 		{
 			if (EngineLoop._building)
 				return;
-			if (!_awoken)
+			if (_awoken)
 			{
-				_awoken = true;
-				EngineLoop.Message(this, "Awake");
+				Enable();
+				return;
 			}
+			_awoken = true;
+			EngineLoop.Message(this, "Awake");
 			Enable();
+			EngineLoop.Message(this, "OnApplicationPause", false);
 		}
 
 		internal void Enable()

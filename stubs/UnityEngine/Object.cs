@@ -92,6 +92,8 @@ namespace UnityEngine
 				if (_enabled == value)
 					return;
 				_enabled = value;
+				if (!value && this is Collider2D)
+					EngineLoop.EndTriggerContacts((Collider2D)this);
 				MonoBehaviour script = this as MonoBehaviour;
 				if (ReferenceEquals(script, null))
 					return;
