@@ -12,7 +12,7 @@ public class TutorialTests
 	{
 		string _output = new HostRun().Play("wait 2; show; " + Play + "show", "Tutorial");
 
-		Assert.EndsWith("\nscene Tutorial\nscene Tutorial\nshown _fingerObj1\n", _output);
+		Assert.Equal("Android Native: 0 notifications cancelled\nscene Tutorial\nscene Tutorial\nshown _fingerObj1\n", _output);
 	}
 
 	[Fact]

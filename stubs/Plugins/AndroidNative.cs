@@ -33,8 +33,8 @@ public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManage
 			if (_dueTimes == null) {
 				_dueTimes = new Dictionary<int, DateTime>();
 				if (File.Exists(FilePath))
-					foreach (string line in File.ReadAllLines(FilePath))
-						_dueTimes[int.Parse(line.Split('\t')[0])] = new DateTime(long.Parse(line.Split('\t')[1]));
+					foreach (string[] cells in File.ReadAllLines(FilePath).Select(line => line.Split('\t')))
+						_dueTimes[int.Parse(cells[0])] = new DateTime(long.Parse(cells[1]));
 				_lastId = _dueTimes.Keys.DefaultIfEmpty(0).Max();
 			}
 			return _dueTimes;
