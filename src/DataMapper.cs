@@ -479,7 +479,7 @@ using System.Collections;
 		public object this[object key]
 		{
 			get {
-				String str = this._collection[key.ToString()].ToString();
+				String str = this._collection[key.ToString()] as String;
 
 				return str;
 			}

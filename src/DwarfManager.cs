@@ -24,7 +24,7 @@ public class DwarfManager : MonoBehaviour
 	{
 		while (GameManager._instance._isBallFlying)
 		{
-			if (Vector2.Distance(_ballTr.position, GetHolePos()) < 3f && _ballRigid.velocity.x < 2 && _ballRigid.velocity.y < 2)
+			if (Vector2.Distance(_ballTr.position, GetHolePos()) < 3f && Mathf.Abs(_ballRigid.velocity.x) < 2 && Mathf.Abs(_ballRigid.velocity.y) < 2)
 			{
 				_cameraMovementManager.SetCameraMovement(_ballTr, _maxZoomSize);
 				yield break;

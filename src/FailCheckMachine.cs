@@ -62,6 +62,7 @@ public class FailCheckMachine : MonoBehaviour {
 		}
 		ResetSaveValue();
 
+		StopAllCoroutines();
 		StartCoroutine(CoMachineCheck( _defaultDelay ));
 	}
 

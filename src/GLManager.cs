@@ -151,7 +151,7 @@ public class GLManager{
             int _resDataCount = GetDataCountFromResources(SHEETNAME_STAGECLEARSAVEDATA);
             
 
-            if((_tsvKeyCount + _tsvDataCount) != (_resKeyCount + _resDataCount)) {
+            if(_tsvKeyCount != _resKeyCount || _tsvDataCount != _resDataCount) {
                 // 먼저 기존 데이터 존재 상태로 데이터를 파싱해 놓은 뒤
                 byte[] _tsvBytes = GetBytesDataFromTSV(_filename);
                 string _tsvString = BytesToString(_tsvBytes);
@@ -221,7 +221,7 @@ public class GLManager{
     private static DataSheet MergeData(DataSheet _oldDataSheet, DataSheet _newDataSheet) {
         DataSheet _resultDataSheet = _newDataSheet;
 
-        for(int i = 0; i < _oldDataSheet._data.Count; i++) {
+        for(int i = 0; i < _oldDataSheet._data.Count && i < _resultDataSheet._data.Count; i++) {
             for(int j = 0; j < _oldDataSheet._keyList.Count; j++) {
                 _resultDataSheet._data[i][_oldDataSheet._keyList[j]] = _oldDataSheet._data[i][_oldDataSheet._keyList[j]];
             }
@@ -365,7 +365,7 @@ public class GLManager{
         _keyList = new List<string>();
         
         // CSV 파일을 줄단위로 끊어놓음
-        string[] _rows = _data.Split('\n');        
+        string[] _rows = _data.TrimEnd('\n').Split('\n');        
         
         for(int i = 0; i < _rows.Length; i++) {
             if(i == 0) {
@@ -383,7 +383,7 @@ public class GLManager{
                 string[] _splitElements = _rows[i].Split('\t');
 
                 for(int j = 0; j < _keyList.Count; j++) {
-                    _t.Add(_keyList[j], _splitElements[j]);                    
+                    _t.Add(_keyList[j], j < _splitElements.Length ? _splitElements[j] : string.Empty);                    
                 }
 
                 _sDictionary.Add(i - 1, _t);

@@ -238,6 +238,7 @@ public class GotchaManager : MonoBehaviour {
 
       if (_cameraSize <= _realCameraZoomInTargetValue) {
 	_cameraSize = _realCameraZoomInTargetValue;
+	Camera.main.orthographicSize = _cameraSize;
 	yield return new WaitForSeconds (1.0f);
         _mainAnimator.SetTrigger ("ShowResult");
 	yield break;

@@ -60,9 +60,11 @@ public class JumpManager : MonoBehaviour
     public void SetJump(JUMP_TYPE _jType)
     {
         SoundManager._instance.PlaySFX(SFXTYPE.DEVIL_DISAPPEAR);
+        _isStopZoomIn = _isStopZoomOut = _isPlayerScaleZero = false;
         switch (_jType)
         {
             case JUMP_TYPE.CONSUME_LIFE:
+                _isConsumeAd = false;
                 StartCoroutine(CoSetJump());
                 break;
             case JUMP_TYPE.CONSUME_AD:

@@ -45,6 +45,7 @@ public class LCSlingShot : MonoBehaviour {
 			InitializeBall();
 			if (Input.GetMouseButtonDown (0)) {
 				_SlingshotState = SlingshotState.UserPulling;
+				_ForceVector = Vector2.zero;
 				_StartingTouchPoint = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 				_StartingTouchPoint.z = 0f;
 			}

@@ -35,7 +35,7 @@ public static class OPAnalytics
 	{
 		_endTime = System.DateTime.Now;
 		_compareTime = _endTime - _startTime;
-		int _time = (int)(_compareTime.TotalSeconds % 3600) % 60;
+		int _time = (int)_compareTime.TotalSeconds;
 		var eventName = "Gameover";
 		var eventData = new Dictionary<string, object>();
 		eventData.Add ("Stage", string.Format ("Stage_{0}", _stageNum));
@@ -45,7 +45,7 @@ public static class OPAnalytics
 		eventData.Add ("Time", _time);
 		eventData.Add ("Costume", string.Format ("Costume_{0}", _costumeID));
 		eventData.Add ("Perfect", ConditionCostumeManager._instance._perfectOneRoundCount);
-		eventData.Add ("Percent_perfect", ((float)ConditionCostumeManager._instance._perfectOneRoundCount / (float)OPAnalytics._score) * 100);
+		eventData.Add ("Percent_perfect", ((float)ConditionCostumeManager._instance._perfectOneRoundCount / (float)System.Math.Max(OPAnalytics._score, 1)) * 100);
 
 		CustomEvent(eventName, eventData);
 	}
@@ -109,7 +109,7 @@ public static class OPAnalytics
 	{
 		_endTime = System.DateTime.Now;
 		_compareTime = _endTime - _startTime;
-		int _time = (int)(_compareTime.TotalSeconds % 3600) % 60;
+		int _time = (int)_compareTime.TotalSeconds;
 		var eventName = "PracticeEnd";
 		var eventData = new Dictionary<string, object>();
 		eventData.Add ("Stage", string.Format ("Stage_{0}", _stageNum));

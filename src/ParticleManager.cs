@@ -345,7 +345,8 @@ public class ParticleManager : MonoBehaviour
         {
             _fireflyParticles[_setFalseIndex].Stop();
             yield return new WaitForSeconds(5f);
-            _fireflyParticles[_setFalseIndex].gameObject.SetActive(false);
+            if (!_setFalseIndex.Equals(PlayerPrefs.GetInt("WindPower", 0)))
+                _fireflyParticles[_setFalseIndex].gameObject.SetActive(false);
         }
         yield return null;
     }

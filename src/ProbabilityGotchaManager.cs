@@ -28,10 +28,10 @@ public class ProbabilityGotchaManager : MonoBehaviour
 
             if (_probabilityWeightDic.Count > 0)
             {
-                minRange = _probabilityWeightDic.ElementAt(_probabilityWeightDic.Count - 1).Value.Max();
+                minRange = totalRange - maxRange;
             }
 
-            IEnumerable<int> sequence = Enumerable.Range(minRange, maxRange + 1);
+            IEnumerable<int> sequence = Enumerable.Range(minRange, maxRange);
             KeyValuePair<int, IEnumerable<int>> _idAndRange = new KeyValuePair<int, IEnumerable<int>>(id, sequence);
 
             _probabilityWeightDic.Add(_idAndRange);

@@ -17,6 +17,7 @@ public class SoundManager : MonoBehaviour
     public AudioClip[] _holeCupClips;
 
     private bool _isWaterfallMap;
+    private Coroutine _waterfallCoroutine;
 
     [HideInInspector]
     public int _gameoverCount;
@@ -123,17 +124,19 @@ public class SoundManager : MonoBehaviour
             return;
         }
         bool _onoff = true;
+        if (_waterfallCoroutine != null)
+            StopCoroutine(_waterfallCoroutine);
         if (_b == _onoff)
         {
             if (_waterfallAudioSource.volume >= 0.25f)
                 return;
-            StartCoroutine(CoWaterfallSoundIn());
+            _waterfallCoroutine = StartCoroutine(CoWaterfallSoundIn());
         }
         else if (_b != _onoff)
         {
             if (_waterfallAudioSource.volume <= 0.0f)
                 return;
-            StartCoroutine(CoWaterfallSoundOut());
+            _waterfallCoroutine = StartCoroutine(CoWaterfallSoundOut());
         }
         
     }

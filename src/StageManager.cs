@@ -256,6 +256,10 @@ public class StageManager : MonoBehaviour {
 			_stageWindPer3 = int.Parse(GLManager.jumpStageDataTableList[i]["stage_wind_per3"].ToString());
 			break;
 		}
+		// the loop's group, for a jump from below it too: the first whose maximum reaches the loop start stage
+		for(int i = GLManager.jumpStageDataTableList.Count - 1; i >= 0 && int.Parse(GLManager.jumpStageDataTableList[i]["stage_maximum"].ToString()) >= _loopStartStage; i--){
+			_jumpLoopStartStageGroupId = i;
+		}
 		_tempInt = Random.Range(1, 101);
 		if(_tempInt <= _stageFirstLevelPer){
 			_firstLevelIndex++;

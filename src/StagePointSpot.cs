@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 // a stage's pin on the map: its lock, clear and medal marks, the location pin when it is the current stage, and the path to the next stage
@@ -37,6 +38,13 @@ public class StagePointSpot : MonoBehaviour
 	{
 		SoundManager._instance.PlaySFX(E.SFXTYPE.SM_CHARACTERPULL);
 		_locationPinAnimator.Play("LocationPin_Pull", -1, 0);
+		StartCoroutine(CoHideLocationPin());
+	}
+
+	// the pin goes once its pull has played (0.55 s, as the map waits for it)
+	IEnumerator CoHideLocationPin()
+	{
+		yield return new WaitForSeconds(0.55f);
 		_locationPinObj.SetActive(false);
 	}
 

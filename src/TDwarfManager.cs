@@ -40,9 +40,9 @@ public class TDwarfManager : MonoBehaviour
         float _dis = Vector2.Distance(_ballTr.position, _tStageManager._groundInfos[_tStageManager._curIndex]._holePos.position);
         if (_dis < 3f)
         {
-            if(_ballRigid.velocity.x < 2)
+            if(Mathf.Abs(_ballRigid.velocity.x) < 2)
             {
-                if(_ballRigid.velocity.y < 2)
+                if(Mathf.Abs(_ballRigid.velocity.y) < 2)
                 {
                     _preDistance = _dis;
                     _tCameraMovementManager.SetCameraMovement(_ballTr, _maxZoomSize);
@@ -50,11 +50,8 @@ public class TDwarfManager : MonoBehaviour
                 }
             }
         }
-        else
-        {
-            yield return new WaitForSeconds(0.1f);
-            StartCoroutine(CoSlowZoomCheck());
-        }
+        yield return new WaitForSeconds(0.1f);
+        StartCoroutine(CoSlowZoomCheck());
     }
 
     public void SetDwarfShout()

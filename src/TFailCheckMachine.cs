@@ -31,6 +31,7 @@ public class TFailCheckMachine : MonoBehaviour
         _isChecking = true;
         _holePos = _tStageManager.GetHolePos();
         ResetSaveValue();
+        StopAllCoroutines();
         StartCoroutine(CoMachineCheck(_defaultDelay));
     }
 

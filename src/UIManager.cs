@@ -1825,6 +1825,7 @@ public class UIManager : MonoBehaviour
 
 	private void HandleUploadDidComplete(int videoId)
 	{
+		Everyplay.UploadDidComplete -= HandleUploadDidComplete;
 		OtherExpandClose();
 		_everyPlayResultMenuObj.SetActive(false);
 		_everyplayResultLinkObj.SetActive(true);
@@ -2078,6 +2079,10 @@ public class UIManager : MonoBehaviour
 		if (_delay <= 0f)
 		{
 			yield return null;
+		}
+		else
+		{
+			yield return new WaitForSeconds(_delay);
 		}
 		if (_isStopAdCoinGetEffect)
 		{

@@ -159,7 +159,7 @@ public class MetaTests
 			+ NextRun + HostRun.GameOver + NextRun + HostRun.GameOver + "wait 5; press PRACTICEINPOPUP; wait 3; send UIManager.SetPause; press INPAUSERESTART; wait 3");
 
 		Assert.Contains("Analytics: ADShowRevival Count=Count_1, Score=0\n", _output);
-		Assert.Matches("Analytics: Gameover Stage=Stage_0, Score=0, Coin=0, Wind=Wind_0, Time=\\d+, Costume=Costume_0, Perfect=0", _output);
+		Assert.Matches("Analytics: Gameover Stage=Stage_0, Score=0, Coin=0, Wind=Wind_0, Time=\\d+, Costume=Costume_0, Perfect=0, Percent_perfect=0\n", _output);
 		Assert.Matches("Analytics: PracticeEnd Stage=Stage_0, Time=\\d+\n", _output);
 	}
 

@@ -24,6 +24,20 @@ public class ServiceTests
 		EveryplayHelper.StopRecording();
 		Assert.False(Everyplay.IsRecording());
 		Assert.False(Everyplay.FaceCamIsSessionRunning());
+
+		// the permission given before: the face cam and the recording start at once
+		EveryplayHelper.StartRecording(true);
+		Assert.True(Everyplay.IsRecording());
+		Assert.True(Everyplay.FaceCamIsSessionRunning());
+	}
+
+	[Fact]
+	public void AnalyticsTimeAPracticeInWholeSeconds()
+	{
+		Engine.Reset();
+		OPAnalytics._startTime = System.DateTime.Now.AddSeconds(-90);
+
+		Assert.Contains("Analytics: PracticeEnd Stage=Stage_3, Time=90\n", Engine.Output(() => OPAnalytics.PracticeEnd(3)));
 	}
 
 	[Fact]

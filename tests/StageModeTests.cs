@@ -15,8 +15,9 @@ public class StageModeTests
 	// a pin's button, then GO in the ready popup: the stage starts in the Game scene
 	static string Go(int stage) { return "send AreaGroupManager.OnClickStage " + stage + "; press GO_READYPOPUP; wait 5; "; }
 
+	internal static readonly string FirstStageCleared = Enter + Go(0) + Hole + Hole + Result;
 	// stages 0 and 1 cleared, and stage 2 played to its second field: the first with wind, a weak one to the right
-	internal static readonly string ToTheFirstWindyField = Enter + Go(0) + Hole + Hole + Result + Go(1) + Hole + Hole + Result + Go(2) + Hole + "wait 1; ";
+	internal static readonly string ToTheFirstWindyField = FirstStageCleared + Go(1) + Hole + Hole + Result + Go(2) + Hole + "wait 1; ";
 
 	[Fact]
 	public void StageModeGoesThroughLoadingToTheMapWithBallsCoinsAndMedals()
@@ -139,5 +140,43 @@ public class WindTests
 		_x = _ball.velocity.x;
 		Engine.Output(() => _session.Execute("wait 0.5"));
 		Assert.Equal(_x, _ball.velocity.x);
+	}
+}
+
+// the stage map and its saved table, driven in this process to read them
+[Collection("engine")]
+public class StageMapTests
+{
+	[Fact]
+	public void GoingOnPullsTheLocationPinFromTheLastStageBeforeItGoes()
+	{
+		var _session = new HostSession();
+		Engine.Reset();
+		_session.Start("Loading");
+		Engine.Output(() => Array.ForEach((StageModeTests.FirstStageCleared + "send AreaGroupManager.OnClickStage 1; press GO_READYPOPUP; wait 1").Split("; "), _session.Execute));
+		GameObject _pin = EngineLoop.Components.OfType<StagePointSpot>().First(s => s._stageId == 0)._locationPinObj;
+
+		// 0.3 s into its pull
+		Assert.True(_pin.activeSelf);
+		Engine.Output(() => _session.Execute("wait 0.5"));
+		Assert.False(_pin.activeSelf);
+	}
+
+	[Fact]
+	public void AnOlderStageClearTableTakesTheShippedShapeAndKeepsItsValues()
+	{
+		Engine.Reset();
+		string _shipped = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "DataStorage", "StageClearSaveData2.txt"));
+		string _cleared = _shipped.Replace("\n0\tFALSE", "\n0\tTRUE");
+		string _saved = Path.Combine(Path.GetDirectoryName(Application.persistentDataPath), "MAStageClearSaveData2.mag");
+		// a column more and a row fewer; a row more and a last newline
+		string[] _older = { _cleared.Substring(0, _cleared.LastIndexOf('\n')).Replace("\n", "\tOld\n") + "\tOld", _cleared + "\n15\tFALSE\tFALSE\tFALSE\tFALSE\tFALSE\n" };
+
+		foreach (string _table in _older)
+		{
+			File.WriteAllText(_saved, _table);
+			GLManager.StageModeClearDataVersionCheck();
+			Assert.Equal(_cleared, File.ReadAllText(_saved));
+		}
 	}
 }

@@ -25,6 +25,7 @@ namespace DradaVan {
 			if (IsSupportFacecam () && useFaceCam && !Everyplay.FaceCamIsSessionRunning ()) {
 				if (Everyplay.FaceCamIsRecordingPermissionGranted ()) {
 					Everyplay.FaceCamStartSession ();
+					RealStartRecording ();
 				}
 				else {
 					Everyplay.FaceCamRecordingPermissionDelegate permissionCallback = null;

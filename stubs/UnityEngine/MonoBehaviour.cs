@@ -56,13 +56,23 @@ namespace UnityEngine
 			EngineLoop.Message(this, "OnDisable");
 		}
 
+		public void StopCoroutine(Coroutine routine)
+		{
+			routine._stopped = true;
+		}
+
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine co in EngineLoop._coroutines)
+				if (ReferenceEquals(co._owner, this))
+					co._stopped = true;
+		}
+
 		// the object became inactive or is destroyed: Unity also stops its coroutines
 		internal void Sleep()
 		{
 			Disable();
-			foreach (Coroutine co in EngineLoop._coroutines)
-				if (ReferenceEquals(co._owner, this))
-					co._stopped = true;
+			StopAllCoroutines();
 		}
 
 		internal override Object Copy()
