@@ -16,6 +16,16 @@ public static class Engine
 		EngineLoop.Reset();
 	}
 
+	// the host's session from its start (Loading, then Game), with these commands played
+	public static HostSession Play(string commands)
+	{
+		var session = new HostSession();
+		Reset();
+		session.Start("Loading");
+		Output(() => Array.ForEach(commands.Split("; "), session.Execute));
+		return session;
+	}
+
 	// what the action prints
 	public static string Output(Action action)
 	{

@@ -126,10 +126,7 @@ public class WindTests
 	[Fact]
 	public void TheWindPushesTheFlyingBallItsWayUntilTheBallTouchesAField()
 	{
-		var _session = new HostSession();
-		Engine.Reset();
-		_session.Start("Loading");
-		Engine.Output(() => Array.ForEach((StageModeTests.ToTheFirstWindyField + "press WINDTUTORIAL; wait 0.5; " + HostRun.Shot).Split("; "), _session.Execute));
+		HostSession _session = Engine.Play(StageModeTests.ToTheFirstWindyField + "press WINDTUTORIAL; wait 0.5; " + HostRun.Shot);
 		Rigidbody2D _ball = EngineLoop.Components.OfType<BallManager>().First()._ballRigidbody;
 		float _x = _ball.velocity.x;
 		Engine.Output(() => _session.Execute("wait 0.5"));
@@ -150,10 +147,7 @@ public class StageMapTests
 	[Fact]
 	public void GoingOnPullsTheLocationPinFromTheLastStageBeforeItGoes()
 	{
-		var _session = new HostSession();
-		Engine.Reset();
-		_session.Start("Loading");
-		Engine.Output(() => Array.ForEach((StageModeTests.FirstStageCleared + "send AreaGroupManager.OnClickStage 1; press GO_READYPOPUP; wait 1").Split("; "), _session.Execute));
+		HostSession _session = Engine.Play(StageModeTests.FirstStageCleared + "send AreaGroupManager.OnClickStage 1; press GO_READYPOPUP; wait 1");
 		GameObject _pin = EngineLoop.Components.OfType<StagePointSpot>().First(s => s._stageId == 0)._locationPinObj;
 
 		// 0.3 s into its pull
