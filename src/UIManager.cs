@@ -504,15 +504,15 @@ public class UIManager : MonoBehaviour
 
 	private bool _isPointDwarfActive;
 
-	private bool _isExpadingMenu;
+	private bool _isExpandingMenu;
 
-	private bool _isExpadingMenu2;
+	private bool _isExpandingEveryplayMenu;
 
-	private bool _isExpadingMenu3;
+	private bool _isExpandingGameCenterHomeMenu;
 
-	private bool _isExpadingMenu4;
+	private bool _isExpandingGameCenterResultMenu;
 
-	private bool _isExpadingMenu5;
+	private bool _isExpandingEveryplayPracticeMenu;
 
 	private void Awake()
 	{
@@ -546,9 +546,9 @@ public class UIManager : MonoBehaviour
 
 	private bool InfinitePracticeCheck()
 	{
-		if (GLManager.saveDataTableList[6]["saveValue"].ToString().Contains(","))
+		if (GLManager.saveDataTableList[(int)E.SAVEDATATYPE.OWNEDCOSTUMESID]["saveValue"].ToString().Contains(","))
 		{
-			string[] parts = GLManager.saveDataTableList[6]["saveValue"].ToString().Split(',');
+			string[] parts = GLManager.saveDataTableList[(int)E.SAVEDATATYPE.OWNEDCOSTUMESID]["saveValue"].ToString().Split(',');
 			int[] ids = new int[parts.Length];
 			for (int i = 0; i < parts.Length; i++)
 			{
@@ -670,32 +670,32 @@ public class UIManager : MonoBehaviour
 		SetActive(E.UITYPE.GAMECENTERRESULT, true);
 	}
 
-	public void SetActive(E.UITYPE _uiType, bool _bool)
+	public void SetActive(E.UITYPE _uiType, bool _isActive)
 	{
 		switch (_uiType)
 		{
 		case E.UITYPE.START:
-			_startObj.SetActive(_bool);
+			_startObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.FIRST_START:
 			SetPointDwarf(_firstStartObj, new Vector3(0f, -26f, 0.01f));
-			_firstStartObj.SetActive(_bool);
+			_firstStartObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.TITLE:
-			_titleObj.SetActive(_bool);
+			_titleObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.PAUSE:
-			_pauseObj.SetActive(_bool);
+			_pauseObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.SCORE:
-			_scoreObj.SetActive(_bool);
+			_scoreObj.SetActive(_isActive);
 			if (_gameManager._isStageMode)
 			{
 				_scoreText.text = string.Format("#{0}", DataIOUtil.GetCurStage() + 1);
 			}
 			break;
 		case E.UITYPE.COIN:
-			_coinObj.SetActive(_bool);
+			_coinObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.BESTLABEL:
 			if (_gameManager._isStageMode && !StageModeManager._instance._isSuccess)
@@ -707,39 +707,39 @@ public class UIManager : MonoBehaviour
 				_stringBuilder.Remove(0, _stringBuilder.Length);
 				_bestScoreText.text = _stringBuilder.AppendFormat("{0}   {1}", MALocalize.GetLocalizeText(E.LOCALTEXT_KEY.GAME_BESTSCORELABEL), _gameManager._highScore).ToString();
 			}
-			_bestLabelObj.SetActive(_bool);
+			_bestLabelObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.NEWBESTLABEL:
 			if (_gameManager._isStageMode)
 			{
 				_newBestScoreText.text = MALocalize.GetLocalizeText(E.LOCALTEXT_KEY.GAME_STAGEMODE_CLEARLABEL);
 			}
-			_newBestLabelObj.SetActive(_bool);
+			_newBestLabelObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.SHARE:
-			_shareObj.SetActive(_bool);
+			_shareObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.RESTART:
-			_restartObj.SetActive(_bool);
+			_restartObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.PRACTICE:
-			_practiceObj.SetActive(_bool);
+			_practiceObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.EXPANDMENU:
-			_expandMenuObj.SetActive(_bool);
+			_expandMenuObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.GAMECENTERRESULT:
-			_gameCenterResultObj.SetActive(_bool);
+			_gameCenterResultObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.EVERYPLAYMENU:
-			_everyPlayMenuObj.SetActive(_bool);
+			_everyPlayMenuObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.EVERYPLAY_RESULT_MENU:
-			_everyPlayResultMenuObj.SetActive(_bool);
+			_everyPlayResultMenuObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.COSTUME:
-			_costumeObj.SetActive(_bool);
-			if (_bool)
+			_costumeObj.SetActive(_isActive);
+			if (_isActive)
 			{
 				if (PlayerPrefs.GetString("NEW_COSTUME", "FALSE").Equals("TRUE") || PlayerPrefs.GetInt("PLAY_COUNT_FOR_FLOW", 0) == 2)
 				{
@@ -752,50 +752,50 @@ public class UIManager : MonoBehaviour
 			}
 			break;
 		case E.UITYPE.LIFE:
-			_lifeObj.SetActive(_bool);
+			_lifeObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.BACKGROUND:
 			if (_gameManager._isRenewScore)
 			{
 				_uiBackgroundImage.color = new Color32(253, 246, 188, 230);
 			}
-			_uiBackgroundObj.SetActive(_bool);
+			_uiBackgroundObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.MISSED:
 			SetMissedText();
-			_missedObj.SetActive(_bool);
+			_missedObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.STARTBESTLABEL:
-			_startBestLabelObj.SetActive(_bool);
+			_startBestLabelObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.EVERYPLAY_RESULT_LINK:
-			_everyplayResultLinkObj.SetActive(_bool);
+			_everyplayResultLinkObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.GAMECENTERHOME:
-			_gameCenterHomeObj.SetActive(_bool);
+			_gameCenterHomeObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.ADLIFE:
-			_adLifeObj.SetActive(_bool);
+			_adLifeObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.REC:
-			_recObj.SetActive(_bool);
+			_recObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.GO_HOME:
 			_pauseObj.SetActive(false);
-			_goHomeObj.SetActive(_bool);
+			_goHomeObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.EVERYPLAY_PRACTICE:
-			_everyPlayPracticeMenuObj.SetActive(_bool);
+			_everyPlayPracticeMenuObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.AD_LABEL_COIN:
-			_adLabelCoinObj.SetActive(_bool);
+			_adLabelCoinObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.RENEW_SCORE:
 			SetRenewText();
-			_renewScoreLabelObj.SetActive(_bool);
+			_renewScoreLabelObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.PERFECT_SCORE:
-			_perfectScoreObj.SetActive(_bool);
+			_perfectScoreObj.SetActive(_isActive);
 			if (_gameManager._score >= 100)
 			{
 				_perfectScoreRectTransform.anchoredPosition = new Vector2(291f, 194f);
@@ -803,14 +803,14 @@ public class UIManager : MonoBehaviour
 			_perfectScoreText.text = string.Format("{0}", ConditionCostumeManager._instance._perfectOneRoundCount);
 			break;
 		case E.UITYPE.STAGE_MODE:
-			_stageModeObj.SetActive(_bool);
+			_stageModeObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.STAGEMODE_BALL:
 			_stageBallText.text = string.Format("x {0}", StageModeManager._instance._curBall);
-			_stageModeBallObj.SetActive(_bool);
+			_stageModeBallObj.SetActive(_isActive);
 			break;
 		case E.UITYPE.STAGE_MODE_RESULT:
-			_stageModeResultObj.SetActive(_bool);
+			_stageModeResultObj.SetActive(_isActive);
 			break;
 		}
 	}
@@ -820,19 +820,19 @@ public class UIManager : MonoBehaviour
 		int textKey;
 		if (GameManager._instance._isStageMode)
 		{
-			textKey = UnityEngine.Random.Range(53, 58);
+			textKey = UnityEngine.Random.Range((int)E.LOCALTEXT_KEY.GAME_LINE_STAGEMODEFAIL_1, (int)E.LOCALTEXT_KEY.GAME_LINE_STAGEMODEFAIL_5 + 1);
 		}
 		else if (_gameManager._isRenewScore)
 		{
-			textKey = UnityEngine.Random.Range(45, 53);
+			textKey = UnityEngine.Random.Range((int)E.LOCALTEXT_KEY.GAME_LINE_BEST_1, (int)E.LOCALTEXT_KEY.GAME_LINE_BEST_8 + 1);
 		}
 		else if (_gameManager._highScore - 2 > _gameManager._score)
 		{
-			textKey = UnityEngine.Random.Range(26, 33);
+			textKey = UnityEngine.Random.Range((int)E.LOCALTEXT_KEY.GAME_LINE_MISSED_1, (int)E.LOCALTEXT_KEY.GAME_LINE_MISSED_7 + 1);
 		}
 		else
 		{
-			textKey = UnityEngine.Random.Range(33, 39);
+			textKey = UnityEngine.Random.Range((int)E.LOCALTEXT_KEY.GAME_LINE_NEARLY_1, (int)E.LOCALTEXT_KEY.GAME_LINE_NEARLY_6 + 1);
 		}
 		_missedText.text = MALocalize.GetLocalizeText((E.LOCALTEXT_KEY)textKey);
 	}
@@ -844,7 +844,7 @@ public class UIManager : MonoBehaviour
 			_renewScoreLabelText.text = MALocalize.GetLocalizeText(E.LOCALTEXT_KEY.GAME_LINE_STAGEMODESUCCESS);
 			return;
 		}
-		int textKey = UnityEngine.Random.Range(39, 45);
+		int textKey = UnityEngine.Random.Range((int)E.LOCALTEXT_KEY.GAME_LINE_RENEW_1, (int)E.LOCALTEXT_KEY.GAME_LINE_RENEW_6 + 1);
 		_renewScoreLabelText.text = MALocalize.GetLocalizeText((E.LOCALTEXT_KEY)textKey);
 	}
 
@@ -955,7 +955,7 @@ public class UIManager : MonoBehaviour
 			{
 				OtherExpandClose();
 			}
-			if (_isExpadingMenu2)
+			if (_isExpandingEveryplayMenu)
 			{
 				break;
 			}
@@ -968,17 +968,17 @@ public class UIManager : MonoBehaviour
 				_curExpandMenuType = E.EXPAND_MENU_TYPE.NULL;
 				break;
 			}
-			float space3 = 90f;
-			float delay3 = 0.001f;
-			RectTransform[] btnArr3 = new RectTransform[3] { _everyplayLinkBtn, _everyplayRecordBtn, _everyplayCameraBtn };
-			StartCoroutine(CoExpandMenu2(btnArr3, (_everyplaygBgImage.color == _greenColor) ? space3 : (0f - space3), delay3));
+			float space = 90f;
+			float delay = 0.001f;
+			RectTransform[] btnArr = new RectTransform[3] { _everyplayLinkBtn, _everyplayRecordBtn, _everyplayCameraBtn };
+			StartCoroutine(CoExpandEveryplayMenu(btnArr, (_everyplaygBgImage.color == _greenColor) ? space : -space, delay));
 			_everyplaygBgImage.color = ((_everyplaygBgImage.color == _greenColor) ? Color.white : _greenColor);
 			_everyplayIconImage.color = ((_everyplayIconImage.color == Color.white) ? _greenColor : Color.white);
 			string prefValue = PlayerPrefs.GetString("EVERYPLAY_CAMERA", "FALSE");
 			_everyplayCameraIconImage.sprite = ((prefValue == "TRUE") ? _everyplayCameraOnSprite : _everyplayCameraOffSprite);
 			prefValue = PlayerPrefs.GetString("EVERYPLAY_RECORD", "FALSE");
 			_everyplayRecordIconImage.sprite = ((prefValue == "TRUE") ? _everyplayRecordOnSprite : _everyplayRecordOffSprite);
-			_isExpadingMenu2 = true;
+			_isExpandingEveryplayMenu = true;
 			break;
 		}
 		case "EVERYPLAYPRACTICE":
@@ -988,7 +988,7 @@ public class UIManager : MonoBehaviour
 				return;
 			}
 			SoundManager._instance.PlaySFX(E.SFXTYPE.BUTTON_EXPEND);
-			if (_isExpadingMenu5)
+			if (_isExpandingEveryplayPracticeMenu)
 			{
 				break;
 			}
@@ -1001,22 +1001,21 @@ public class UIManager : MonoBehaviour
 				_curExpandMenuType = E.EXPAND_MENU_TYPE.NULL;
 				break;
 			}
-			float space2 = 90f;
-			float delay2 = 0.001f;
-			RectTransform[] btnArr2 = new RectTransform[3] { _everyplayPracticeLinkBtn, _everyplayPracticeRecordBtn, _everyplayPracticeCameraBtn };
-			StartCoroutine(CoExpandMenu5(btnArr2, (_everyplayPracticeBgImage.color == _greenColor) ? space2 : (0f - space2), delay2));
+			float space = 90f;
+			float delay = 0.001f;
+			RectTransform[] btnArr = new RectTransform[3] { _everyplayPracticeLinkBtn, _everyplayPracticeRecordBtn, _everyplayPracticeCameraBtn };
+			StartCoroutine(CoExpandEveryplayPracticeMenu(btnArr, (_everyplayPracticeBgImage.color == _greenColor) ? space : -space, delay));
 			_everyplayPracticeBgImage.color = ((_everyplayPracticeBgImage.color == _greenColor) ? Color.white : _greenColor);
 			_everyplayPracticeIconImage.color = ((_everyplayPracticeIconImage.color == Color.white) ? _greenColor : Color.white);
 			_everyplayPracticeCameraIconImage.sprite = (_isEveryplayPracticeCamera ? _everyplayPracticeCameraOnSprite : _everyplayPracticeCameraOffSprite);
 			_everyplayPracticeRecordIconImage.sprite = (_isEveryplayPracticeRecord ? _everyplayPracticeRecordOnSprite : _everyplayPracticeRecordOffSprite);
-			_isExpadingMenu5 = true;
+			_isExpandingEveryplayPracticeMenu = true;
 			break;
 		}
 		case "EVERYPLAYPRACTICECAMERA":
 		{
 			SoundManager._instance.PlaySFX(E.SFXTYPE.BUTTON);
-			bool isCameraOn = _isEveryplayPracticeCamera;
-			if (!isCameraOn)
+			if (!_isEveryplayPracticeCamera)
 			{
 				_isEveryplayPracticeCamera = true;
 				_everyplayPracticeCameraIconImage.sprite = _everyplayPracticeCameraOnSprite;
@@ -1033,8 +1032,7 @@ public class UIManager : MonoBehaviour
 		case "EVERYPLAYPRACTICERECORD":
 		{
 			SoundManager._instance.PlaySFX(E.SFXTYPE.BUTTON);
-			bool isRecordOn = _isEveryplayPracticeRecord;
-			if (!isRecordOn)
+			if (!_isEveryplayPracticeRecord)
 			{
 				_isEveryplayPracticeRecord = true;
 				_everyplayPracticeRecordIconImage.sprite = _everyplayPracticeRecordOnSprite;
@@ -1081,7 +1079,7 @@ public class UIManager : MonoBehaviour
 			{
 				OtherExpandClose();
 			}
-			if (_isExpadingMenu3)
+			if (_isExpandingGameCenterHomeMenu)
 			{
 				break;
 			}
@@ -1094,13 +1092,13 @@ public class UIManager : MonoBehaviour
 				_curExpandMenuType = E.EXPAND_MENU_TYPE.NULL;
 				break;
 			}
-			float space5 = 90f;
-			float delay5 = 0.001f;
-			RectTransform[] btnArr5 = new RectTransform[2] { _gameCenterHomeAchieveBtn, _gameCenterHomeLeaderBtn };
-			StartCoroutine(CoExpandMenu3(btnArr5, (_gameCenterHomeBgImage.color == _greenColor) ? space5 : (0f - space5), delay5));
+			float space = 90f;
+			float delay = 0.001f;
+			RectTransform[] btnArr = new RectTransform[2] { _gameCenterHomeAchieveBtn, _gameCenterHomeLeaderBtn };
+			StartCoroutine(CoExpandGameCenterHomeMenu(btnArr, (_gameCenterHomeBgImage.color == _greenColor) ? space : -space, delay));
 			_gameCenterHomeBgImage.color = ((_gameCenterHomeBgImage.color == _greenColor) ? Color.white : _greenColor);
 			_gameCenterHomeIconImage.color = ((_gameCenterHomeIconImage.color == Color.white) ? _greenColor : Color.white);
-			_isExpadingMenu3 = true;
+			_isExpandingGameCenterHomeMenu = true;
 			break;
 		}
 		case "GAMECENTERRESULT":
@@ -1120,7 +1118,7 @@ public class UIManager : MonoBehaviour
 			{
 				OtherExpandClose();
 			}
-			if (_isExpadingMenu4)
+			if (_isExpandingGameCenterResultMenu)
 			{
 				break;
 			}
@@ -1133,13 +1131,13 @@ public class UIManager : MonoBehaviour
 				_curExpandMenuType = E.EXPAND_MENU_TYPE.NULL;
 				break;
 			}
-			float space4 = 90f;
-			float delay4 = 0.001f;
-			RectTransform[] btnArr4 = new RectTransform[2] { _gameCenterResultAchieveBtn, _gameCenterResultLeaderBtn };
-			StartCoroutine(CoExpandMenu4(btnArr4, (_gameCenterResultBgImage.color == _greenColor) ? space4 : (0f - space4), delay4));
+			float space = 90f;
+			float delay = 0.001f;
+			RectTransform[] btnArr = new RectTransform[2] { _gameCenterResultAchieveBtn, _gameCenterResultLeaderBtn };
+			StartCoroutine(CoExpandGameCenterResultMenu(btnArr, (_gameCenterResultBgImage.color == _greenColor) ? space : -space, delay));
 			_gameCenterResultBgImage.color = ((_gameCenterResultBgImage.color == _greenColor) ? Color.white : _greenColor);
 			_gameCenterResultIconImage.color = ((_gameCenterResultIconImage.color == Color.white) ? _greenColor : Color.white);
-			_isExpadingMenu4 = true;
+			_isExpandingGameCenterResultMenu = true;
 			break;
 		}
 		case "EVERYPLAYLINK":
@@ -1149,8 +1147,7 @@ public class UIManager : MonoBehaviour
 		case "EVERYPLAYRECORD":
 		{
 			SoundManager._instance.PlaySFX(E.SFXTYPE.BUTTON);
-			string recordValue = PlayerPrefs.GetString("EVERYPLAY_RECORD", "FALSE");
-			switch (recordValue)
+			switch (PlayerPrefs.GetString("EVERYPLAY_RECORD", "FALSE"))
 			{
 			case "FALSE":
 				PlayerPrefs.SetString("EVERYPLAY_RECORD", "TRUE");
@@ -1166,8 +1163,7 @@ public class UIManager : MonoBehaviour
 		case "EVERYPLAYCAMERA":
 		{
 			SoundManager._instance.PlaySFX(E.SFXTYPE.BUTTON);
-			string cameraValue = PlayerPrefs.GetString("EVERYPLAY_CAMERA", "FALSE");
-			switch (cameraValue)
+			switch (PlayerPrefs.GetString("EVERYPLAY_CAMERA", "FALSE"))
 			{
 			case "FALSE":
 				PlayerPrefs.SetString("EVERYPLAY_CAMERA", "TRUE");
@@ -1267,10 +1263,10 @@ public class UIManager : MonoBehaviour
 			SoundManager._instance.PlaySFX(E.SFXTYPE.BUTTON);
 			OtherExpandClose();
 			PracticeButtonDwarfManager._instance.Reset();
-			SetCoinText(int.Parse(GLManager.saveDataTableList[1]["saveValue"].ToString()));
+			SetCoinText(int.Parse(GLManager.saveDataTableList[(int)E.SAVEDATATYPE.COIN]["saveValue"].ToString()));
 			SetLifeUI();
 			_gameManager._isPlaying = true;
-			_gameManager._curCostumeId = int.Parse(GLManager.saveDataTableList[5]["saveValue"].ToString());
+			_gameManager._curCostumeId = int.Parse(GLManager.saveDataTableList[(int)E.SAVEDATATYPE.SELECTEDCOSTUMEID]["saveValue"].ToString());
 			if (_gameManager._highScore > 19)
 			{
 				StartCoroutine(CoJumpDevilStart());
@@ -1505,8 +1501,7 @@ public class UIManager : MonoBehaviour
 				}
 			};
 			AndroidInAppPurchaseManager.ActionProductPurchased += purchasedCallback;
-			string sku = InAppManager.GetSkuByID(_buyCostumeId);
-			InAppManager.buyItem(sku);
+			InAppManager.buyItem(InAppManager.GetSkuByID(_buyCostumeId));
 			break;
 		}
 		case "WINDTUTORIAL":
@@ -1605,7 +1600,7 @@ public class UIManager : MonoBehaviour
 			Everyplay.SetMetadata("score", _gameManager._score);
 			Everyplay.SetMetadata("best_score", _gameManager._highScore);
 			Everyplay.SetMetadata("mode", "Game Play");
-			int costumeId = int.Parse(GLManager.saveDataTableList[5]["saveValue"].ToString());
+			int costumeId = int.Parse(GLManager.saveDataTableList[(int)E.SAVEDATATYPE.SELECTEDCOSTUMEID]["saveValue"].ToString());
 			string costumeName = GLManager.costumeDataTableList[costumeId]["Cos_Name"].ToString();
 			Everyplay.SetMetadata("costume_name", costumeName);
 			Everyplay.ShowSharingModal();
@@ -1777,9 +1772,9 @@ public class UIManager : MonoBehaviour
 			{
 				TapjoyUnity.Tapjoy.TrackEvent("[StageMode]", "Stage Mode Enter", Convert.ToInt64(PlayerPrefs.GetInt("PLAY_COUNT_FOR_FLOW", 0)));
 			}
-			catch (Exception e2)
+			catch (Exception e)
 			{
-				UnityEngine.Debug.Log(e2.ToString());
+				UnityEngine.Debug.Log(e.ToString());
 			}
 			StartCoroutine(CoChangeScene("StageSelect"));
 			break;
@@ -2442,8 +2437,8 @@ public class UIManager : MonoBehaviour
 		{
 		case E.EXPAND_MENU_TYPE.EVERYPLAY:
 		{
-			RectTransform[] btnArr3 = new RectTransform[3] { _everyplayLinkBtn, _everyplayRecordBtn, _everyplayCameraBtn };
-			StartCoroutine(CoExpandMenu2(btnArr3, (_everyplaygBgImage.color == _greenColor) ? space : (0f - space), delay));
+			RectTransform[] btnArr = new RectTransform[3] { _everyplayLinkBtn, _everyplayRecordBtn, _everyplayCameraBtn };
+			StartCoroutine(CoExpandEveryplayMenu(btnArr, (_everyplaygBgImage.color == _greenColor) ? space : -space, delay));
 			_everyplaygBgImage.color = ((_everyplaygBgImage.color == _greenColor) ? Color.white : _greenColor);
 			_everyplayIconImage.color = ((_everyplayIconImage.color == Color.white) ? _greenColor : Color.white);
 			string prefValue = PlayerPrefs.GetString("EVERYPLAY_CAMERA", "FALSE");
@@ -2454,16 +2449,16 @@ public class UIManager : MonoBehaviour
 		}
 		case E.EXPAND_MENU_TYPE.GAMECENTER_HOME:
 		{
-			RectTransform[] btnArr2 = new RectTransform[2] { _gameCenterHomeAchieveBtn, _gameCenterHomeLeaderBtn };
-			StartCoroutine(CoExpandMenu3(btnArr2, (_gameCenterHomeBgImage.color == _greenColor) ? space : (0f - space), delay));
+			RectTransform[] btnArr = new RectTransform[2] { _gameCenterHomeAchieveBtn, _gameCenterHomeLeaderBtn };
+			StartCoroutine(CoExpandGameCenterHomeMenu(btnArr, (_gameCenterHomeBgImage.color == _greenColor) ? space : -space, delay));
 			_gameCenterHomeBgImage.color = ((_gameCenterHomeBgImage.color == _greenColor) ? Color.white : _greenColor);
 			_gameCenterHomeIconImage.color = ((_gameCenterHomeIconImage.color == Color.white) ? _greenColor : Color.white);
 			break;
 		}
 		case E.EXPAND_MENU_TYPE.GAMECENTER_RESULT:
 		{
-			RectTransform[] btnArr4 = new RectTransform[2] { _gameCenterResultAchieveBtn, _gameCenterResultLeaderBtn };
-			StartCoroutine(CoExpandMenu4(btnArr4, (_gameCenterResultBgImage.color == _greenColor) ? space : (0f - space), delay));
+			RectTransform[] btnArr = new RectTransform[2] { _gameCenterResultAchieveBtn, _gameCenterResultLeaderBtn };
+			StartCoroutine(CoExpandGameCenterResultMenu(btnArr, (_gameCenterResultBgImage.color == _greenColor) ? space : -space, delay));
 			_gameCenterResultBgImage.color = ((_gameCenterResultBgImage.color == _greenColor) ? Color.white : _greenColor);
 			_gameCenterResultIconImage.color = ((_gameCenterResultIconImage.color == Color.white) ? _greenColor : Color.white);
 			break;
@@ -2471,7 +2466,7 @@ public class UIManager : MonoBehaviour
 		case E.EXPAND_MENU_TYPE.EVERYPLAY_PRACTICE:
 		{
 			RectTransform[] btnArr = new RectTransform[3] { _everyplayPracticeLinkBtn, _everyplayPracticeRecordBtn, _everyplayPracticeCameraBtn };
-			StartCoroutine(CoExpandMenu5(btnArr, (_everyplayPracticeBgImage.color == _greenColor) ? space : (0f - space), delay));
+			StartCoroutine(CoExpandEveryplayPracticeMenu(btnArr, (_everyplayPracticeBgImage.color == _greenColor) ? space : -space, delay));
 			_everyplayPracticeBgImage.color = ((_everyplayPracticeBgImage.color == _greenColor) ? Color.white : _greenColor);
 			_everyplayPracticeIconImage.color = ((_everyplayPracticeIconImage.color == Color.white) ? _greenColor : Color.white);
 			break;
@@ -2488,8 +2483,7 @@ public class UIManager : MonoBehaviour
 			{
 				return;
 			}
-			bool isPopupShown = _isShowPopup;
-			if (!isPopupShown)
+			if (!_isShowPopup)
 			{
 				if (_curExpandMenuType != E.EXPAND_MENU_TYPE.NULL)
 				{
@@ -2657,8 +2651,8 @@ public class UIManager : MonoBehaviour
 			_curPopupType = E.POPUP_TYPE.JUMP_DEVIL;
 			_isBlockBackKey = true;
 			_devilHighScoreText.text = string.Format(MALocalize.GetLocalizeText(E.LOCALTEXT_KEY.GAME_JUMPPOPUP_BESTSCORE), _gameManager._highScore);
-			int temp = (_gameManager._highScore / 10 - 1) * 10;
-			_devilJumpNumberText.text = string.Format(MALocalize.GetLocalizeText(E.LOCALTEXT_KEY.GAME_JUMPPOPUP_CONTENT), temp);
+			int jumpStage = (_gameManager._highScore / 10 - 1) * 10;
+			_devilJumpNumberText.text = string.Format(MALocalize.GetLocalizeText(E.LOCALTEXT_KEY.GAME_JUMPPOPUP_CONTENT), jumpStage);
 			_jumpDevilPopupObj.SetActive(true);
 			StartCoroutine(CoJumpDevilIn());
 			break;
@@ -2779,32 +2773,32 @@ public class UIManager : MonoBehaviour
 
 	private bool IsExpandingCheck()
 	{
-		if (_isExpadingMenu || _isExpadingMenu2 || _isExpadingMenu3 || _isExpadingMenu4 || _isExpadingMenu5)
+		if (_isExpandingMenu || _isExpandingEveryplayMenu || _isExpandingGameCenterHomeMenu || _isExpandingGameCenterResultMenu || _isExpandingEveryplayPracticeMenu)
 		{
 			return true;
 		}
 		return false;
 	}
 
-	private IEnumerator CoExpandMenu3(RectTransform[] btnArr, float space, float delay)
+	private IEnumerator CoExpandGameCenterHomeMenu(RectTransform[] btnArr, float space, float delay)
 	{
-		if (btnArr.Length == 0 || _isExpadingMenu3)
+		if (btnArr.Length == 0 || _isExpandingGameCenterHomeMenu)
 		{
 			yield break;
 		}
 		_isBlockBackKey = true;
 		bool isComplete = false;
-		_isExpadingMenu3 = true;
+		_isExpandingGameCenterHomeMenu = true;
 		float[] fromPosY = new float[btnArr.Length];
 		float[] toPosY = new float[btnArr.Length];
-		for (int i3 = 0; i3 < btnArr.Length; i3++)
+		for (int i = 0; i < btnArr.Length; i++)
 		{
-			fromPosY[i3] = btnArr[i3].anchoredPosition.y;
+			fromPosY[i] = btnArr[i].anchoredPosition.y;
 		}
-		for (int i2 = 0; i2 < btnArr.Length; i2++)
+		for (int i = 0; i < btnArr.Length; i++)
 		{
-			toPosY[i2] = fromPosY[i2];
-			toPosY[i2] += space;
+			toPosY[i] = fromPosY[i];
+			toPosY[i] += space;
 		}
 		float t = 0f;
 		while (!isComplete)
@@ -2825,29 +2819,29 @@ public class UIManager : MonoBehaviour
 			t += 0.2f;
 			yield return new WaitForSeconds(delay);
 		}
-		_isExpadingMenu3 = false;
+		_isExpandingGameCenterHomeMenu = false;
 		_isBlockBackKey = false;
 	}
 
 	private IEnumerator CoExpandMenu(RectTransform[] btnArr, float space, float delay)
 	{
-		if (btnArr.Length == 0 || _isExpadingMenu)
+		if (btnArr.Length == 0 || _isExpandingMenu)
 		{
 			yield break;
 		}
 		_isBlockBackKey = true;
 		bool isComplete = false;
-		_isExpadingMenu = true;
+		_isExpandingMenu = true;
 		float[] fromPosY = new float[btnArr.Length];
 		float[] toPosY = new float[btnArr.Length];
-		for (int i3 = 0; i3 < btnArr.Length; i3++)
+		for (int i = 0; i < btnArr.Length; i++)
 		{
-			fromPosY[i3] = btnArr[i3].anchoredPosition.y;
+			fromPosY[i] = btnArr[i].anchoredPosition.y;
 		}
-		for (int i2 = 0; i2 < btnArr.Length; i2++)
+		for (int i = 0; i < btnArr.Length; i++)
 		{
-			toPosY[i2] = fromPosY[i2];
-			toPosY[i2] += space;
+			toPosY[i] = fromPosY[i];
+			toPosY[i] += space;
 		}
 		float t = 0f;
 		while (!isComplete)
@@ -2868,29 +2862,29 @@ public class UIManager : MonoBehaviour
 			t += 0.2f;
 			yield return new WaitForSeconds(delay);
 		}
-		_isExpadingMenu = false;
+		_isExpandingMenu = false;
 		_isBlockBackKey = false;
 	}
 
-	private IEnumerator CoExpandMenu2(RectTransform[] btnArr, float space, float delay)
+	private IEnumerator CoExpandEveryplayMenu(RectTransform[] btnArr, float space, float delay)
 	{
-		if (btnArr.Length == 0 || _isExpadingMenu2)
+		if (btnArr.Length == 0 || _isExpandingEveryplayMenu)
 		{
 			yield break;
 		}
 		_isBlockBackKey = true;
 		bool isComplete = false;
-		_isExpadingMenu2 = true;
+		_isExpandingEveryplayMenu = true;
 		float[] fromPosY = new float[btnArr.Length];
 		float[] toPosY = new float[btnArr.Length];
-		for (int i3 = 0; i3 < btnArr.Length; i3++)
+		for (int i = 0; i < btnArr.Length; i++)
 		{
-			fromPosY[i3] = btnArr[i3].anchoredPosition.y;
+			fromPosY[i] = btnArr[i].anchoredPosition.y;
 		}
-		for (int i2 = 0; i2 < btnArr.Length; i2++)
+		for (int i = 0; i < btnArr.Length; i++)
 		{
-			toPosY[i2] = fromPosY[i2];
-			toPosY[i2] += space;
+			toPosY[i] = fromPosY[i];
+			toPosY[i] += space;
 		}
 		float t = 0f;
 		while (!isComplete)
@@ -2911,29 +2905,29 @@ public class UIManager : MonoBehaviour
 			t += 0.2f;
 			yield return new WaitForSeconds(delay);
 		}
-		_isExpadingMenu2 = false;
+		_isExpandingEveryplayMenu = false;
 		_isBlockBackKey = false;
 	}
 
-	private IEnumerator CoExpandMenu4(RectTransform[] btnArr, float space, float delay)
+	private IEnumerator CoExpandGameCenterResultMenu(RectTransform[] btnArr, float space, float delay)
 	{
-		if (btnArr.Length == 0 || _isExpadingMenu4)
+		if (btnArr.Length == 0 || _isExpandingGameCenterResultMenu)
 		{
 			yield break;
 		}
 		_isBlockBackKey = true;
 		bool isComplete = false;
-		_isExpadingMenu4 = true;
+		_isExpandingGameCenterResultMenu = true;
 		float[] fromPosY = new float[btnArr.Length];
 		float[] toPosY = new float[btnArr.Length];
-		for (int i3 = 0; i3 < btnArr.Length; i3++)
+		for (int i = 0; i < btnArr.Length; i++)
 		{
-			fromPosY[i3] = btnArr[i3].anchoredPosition.y;
+			fromPosY[i] = btnArr[i].anchoredPosition.y;
 		}
-		for (int i2 = 0; i2 < btnArr.Length; i2++)
+		for (int i = 0; i < btnArr.Length; i++)
 		{
-			toPosY[i2] = fromPosY[i2];
-			toPosY[i2] += space;
+			toPosY[i] = fromPosY[i];
+			toPosY[i] += space;
 		}
 		float t = 0f;
 		while (!isComplete)
@@ -2954,29 +2948,29 @@ public class UIManager : MonoBehaviour
 			t += 0.2f;
 			yield return new WaitForSeconds(delay);
 		}
-		_isExpadingMenu4 = false;
+		_isExpandingGameCenterResultMenu = false;
 		_isBlockBackKey = false;
 	}
 
-	private IEnumerator CoExpandMenu5(RectTransform[] btnArr, float space, float delay)
+	private IEnumerator CoExpandEveryplayPracticeMenu(RectTransform[] btnArr, float space, float delay)
 	{
-		if (btnArr.Length == 0 || _isExpadingMenu5)
+		if (btnArr.Length == 0 || _isExpandingEveryplayPracticeMenu)
 		{
 			yield break;
 		}
 		_isBlockBackKey = true;
 		bool isComplete = false;
-		_isExpadingMenu5 = true;
+		_isExpandingEveryplayPracticeMenu = true;
 		float[] fromPosY = new float[btnArr.Length];
 		float[] toPosY = new float[btnArr.Length];
-		for (int i3 = 0; i3 < btnArr.Length; i3++)
+		for (int i = 0; i < btnArr.Length; i++)
 		{
-			fromPosY[i3] = btnArr[i3].anchoredPosition.y;
+			fromPosY[i] = btnArr[i].anchoredPosition.y;
 		}
-		for (int i2 = 0; i2 < btnArr.Length; i2++)
+		for (int i = 0; i < btnArr.Length; i++)
 		{
-			toPosY[i2] = fromPosY[i2];
-			toPosY[i2] += space;
+			toPosY[i] = fromPosY[i];
+			toPosY[i] += space;
 		}
 		float t = 0f;
 		while (!isComplete)
@@ -2997,7 +2991,7 @@ public class UIManager : MonoBehaviour
 			t += 0.2f;
 			yield return new WaitForSeconds(delay);
 		}
-		_isExpadingMenu5 = false;
+		_isExpandingEveryplayPracticeMenu = false;
 		_isBlockBackKey = false;
 	}
 }
