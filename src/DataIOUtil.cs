@@ -51,18 +51,16 @@ public static class DataIOUtil
     ///>COST 게임내 재화 가져오기
     public static int GetCoin()
     {
-        return System.Int32.Parse(GLManager.saveDataTableList[1][KEY_SAVEDATA_SAVEVALUE].ToString());
+        return System.Int32.Parse(GLManager.saveDataTableList[(int)E.SAVEDATATYPE.COIN][KEY_SAVEDATA_SAVEVALUE].ToString());
     }
 
     ///>CUR AREA 인자로 받은 스테이지가 속한 영역 반환
     public static int GetCurArea(int stageId)
     {
-        int curStage = stageId;
-
         for (int i = 0; i < GLManager.areaDataTableList.Count; i++)
         {
             System.String[] stageGroup = GLManager.areaDataTableList[i][KEY_AREADATA_STAGEGROUP].ToString().Split('~');
-            if (System.Int32.Parse(stageGroup[0]) <= curStage && System.Int32.Parse(stageGroup[1]) >= curStage)
+            if (System.Int32.Parse(stageGroup[0]) <= stageId && System.Int32.Parse(stageGroup[1]) >= stageId)
                 return i;
         }
 
@@ -173,8 +171,7 @@ public static class DataIOUtil
         int curStage = GetCurStage();
         System.String[] fields = GLManager.stageModeDataTableList[curStage][KEY_STAGEMODEDATA_STAGEFIELDID].ToString().Split(',');
         List<string> tmpTList = new List<string>(fields);
-        List<int> tmpTList2 = tmpTList.ConvertAll<int>(s => int.Parse(s));
-        return tmpTList2.ToArray();
+        return tmpTList.ConvertAll<int>(s => int.Parse(s)).ToArray();
     }
 
     ///>CUR STAGE 현재 스테이지의 측풍데이터 배열로 반환
@@ -183,8 +180,7 @@ public static class DataIOUtil
         int curStage = GetCurStage();
         System.String[] Winds = GLManager.stageModeDataTableList[curStage][KEY_STAGEMODEDATA_STAGEWINDCONDITION].ToString().Split(',');
         List<string> tmpTList = new List<string>(Winds);
-        List<int> tmpTList2 = tmpTList.ConvertAll<int>(s => int.Parse(s));
-        return tmpTList2.ToArray();
+        return tmpTList.ConvertAll<int>(s => int.Parse(s)).ToArray();
     }
 
     ///>CUR STAGE 현재 스테이지의 공볼수 데이터 반환
@@ -230,10 +226,9 @@ public static class DataIOUtil
     ///>COSTUME 보유중인 의상 id를 int 배열로 반환
     public static int[] GetOwnedCostumeIds()
     {
-        string[] ownedCostumes = GLManager.saveDataTableList[6][KEY_SAVEDATA_SAVEVALUE].ToString().Split(',');
+        string[] ownedCostumes = GLManager.saveDataTableList[(int)E.SAVEDATATYPE.OWNEDCOSTUMESID][KEY_SAVEDATA_SAVEVALUE].ToString().Split(',');
         List<string> tmpTList = new List<string>(ownedCostumes);
-        List<int> tmpTList2 = tmpTList.ConvertAll<int>(s => int.Parse(s));
-        return tmpTList2.ToArray();
+        return tmpTList.ConvertAll<int>(s => int.Parse(s)).ToArray();
     }
 
     ///>COSTUME_UI 시스템 언어에 맞는 의상 이름 반환
@@ -259,8 +254,8 @@ public static class DataIOUtil
     ///>SCD 현재 스테이지의 Clear 값 반환
     public static string GetCurStageClearValue()
     {
-        int curStarge = GetCurStage();
-        return GLManager.stageClearSaveDataTableList[curStarge][KEY_STAGECLEARSAVEDATA_CLEAR].ToString();
+        int curStage = GetCurStage();
+        return GLManager.stageClearSaveDataTableList[curStage][KEY_STAGECLEARSAVEDATA_CLEAR].ToString();
     }
 
     ///>SCD 해당 스테이지의 Clear 값 반환
@@ -333,34 +328,25 @@ public static class DataIOUtil
     ///>STG/ARA_ID LIST
     public static List<int> GetStageIds()
     {
-        DataMapperList dml = GLManager.stageModeDataTableList;
-        List<int> arrForAllStageId = dml.ConvertAll<int>
+        return GLManager.stageModeDataTableList.ConvertAll<int>
         (
             h => int.Parse(h[KEY_STAGEMODEDATA_STAGEID].ToString())
         );
-        return arrForAllStageId;
     }
 
     ///>STG/ARA_ID LIST
     public static List<int> GetAreaIds()
     {
-        DataMapperList dml = GLManager.areaDataTableList;
-        List<int> arrForAllAreaId = dml.ConvertAll<int>
+        return GLManager.areaDataTableList.ConvertAll<int>
         (
             h => int.Parse(h[KEY_AREADATA_AREAID].ToString())
         );
-        return arrForAllAreaId;
     }
 
     ///>STG/ARA_ID 파라미터 스테이지에 해당하는 보상타입반환
     public static int GetStageRewardType(int stageId)
     {
-        int rewardtype = -1;
-
-        System.String str = GLManager.stageModeDataTableList[stageId][KEY_STAGEMODEDATA_STAGEREWARDTYPE].ToString();
-        rewardtype = System.Int32.Parse(str);
-
-        return rewardtype;
+        return System.Int32.Parse(GLManager.stageModeDataTableList[stageId][KEY_STAGEMODEDATA_STAGEREWARDTYPE].ToString());
     }
     #endregion
 
@@ -421,7 +407,7 @@ public static class DataIOUtil
     ///>COST 선택한 의상의 id를 넣으면서 데이터 세이브
     public static void SetSelectedCostumeId(int _id)
     {
-        GLManager.saveDataTableList[5][KEY_SAVEDATA_SAVEVALUE] = _id;
+        GLManager.saveDataTableList[(int)E.SAVEDATATYPE.SELECTEDCOSTUMEID][KEY_SAVEDATA_SAVEVALUE] = _id;
         DataIOUtil.SaveData();
     }
     #endregion
@@ -452,26 +438,26 @@ public static class DataIOUtil
     ///>CUR STAGE StageModeSaveData를 읽어 현재 스테이지 반환
     public static int GetCurStage()
     {
-        return System.Int32.Parse(GLManager.stageModeSaveDataTableList[0][KEY_STAGEMODESAVEDATA_SAVEVALUE].ToString());
+        return System.Int32.Parse(GLManager.stageModeSaveDataTableList[(int)E.STAGEMODE_SAVE_DATA_TYPE.CURSTAGE][KEY_STAGEMODESAVEDATA_SAVEVALUE].ToString());
     }
 
     ///>COST StageModeSaveData를 읽어 현재 가지고있는 볼 반환
     public static int GetBall()
     {
-        return System.Int32.Parse(GLManager.stageModeSaveDataTableList[1][KEY_STAGEMODESAVEDATA_SAVEVALUE].ToString());
+        return System.Int32.Parse(GLManager.stageModeSaveDataTableList[(int)E.STAGEMODE_SAVE_DATA_TYPE.BALL][KEY_STAGEMODESAVEDATA_SAVEVALUE].ToString());
     }
 
     ///>CUR AREA StageModeSaveData를 읽어 현재열린 Area 반환
     public static int GetOpenArea()
     {
-        return System.Int32.Parse(GLManager.stageModeSaveDataTableList[2][KEY_STAGEMODESAVEDATA_SAVEVALUE].ToString());
+        return System.Int32.Parse(GLManager.stageModeSaveDataTableList[(int)E.STAGEMODE_SAVE_DATA_TYPE.OPEN_AREA][KEY_STAGEMODESAVEDATA_SAVEVALUE].ToString());
     }
 
 
     ///>COST StageModeSaveData를 읽어 현재 획득메달수 반환
     public static int GetMedal()
     {
-        return System.Int32.Parse(GLManager.stageModeSaveDataTableList[3][KEY_STAGEMODESAVEDATA_SAVEVALUE].ToString());
+        return System.Int32.Parse(GLManager.stageModeSaveDataTableList[(int)E.STAGEMODE_SAVE_DATA_TYPE.MEDAL][KEY_STAGEMODESAVEDATA_SAVEVALUE].ToString());
     }
 
     ///>COST 인자로 타입을받아 StageModeSaveData에 object를 넣어 SaveStageModeData시 세이브를 해줌

@@ -479,9 +479,7 @@ using System.Collections;
 		public object this[object key]
 		{
 			get {
-				String str = this._collection[key.ToString()] as String;
-
-				return str;
+				return this._collection[key.ToString()] as String;
 			}
 			set {
 				this._collection[key.ToString()] = value.ToString();

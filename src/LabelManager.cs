@@ -20,7 +20,7 @@ public class LabelManager : MonoBehaviour
 	private E.LABELTYPE					_labeltype1;
 	private E.LABELTYPE					_labeltype2;
 
-	private int							_buyCostumeLabelContition;
+	private int							_buyCostumeLabelCondition;
 
 	[HideInInspector]
 	public int							_giftIndex;
@@ -36,7 +36,7 @@ public class LabelManager : MonoBehaviour
 	private List<int>					_buyCostumeIndexes = new List<int>();
 	private List<int>					_needCostumeIndexes = new List<int>();
 	private string[]					_myCostumes;
-	private string[]					_tempStrings;
+	private string[]					_costumeConditions;
 
 	private bool 						_timerStop;
 	private bool						_isInit;
@@ -67,9 +67,9 @@ public class LabelManager : MonoBehaviour
 		_isInit = true;
 
 		//선물까지 남은 시간 세팅
-		date = GLManager.saveDataTableList[3]["saveValue"].ToString().Split(':');
-		_giftIndex = int.Parse(GLManager.saveDataTableList[2]["saveValue"].ToString());
-		_rateCheckString = GLManager.saveDataTableList[4]["saveValue"].ToString();
+		date = GLManager.saveDataTableList[(int)E.SAVEDATATYPE.GIFTTIME]["saveValue"].ToString().Split(':');
+		_giftIndex = int.Parse(GLManager.saveDataTableList[(int)E.SAVEDATATYPE.GIFTINDEX]["saveValue"].ToString());
+		_rateCheckString = GLManager.saveDataTableList[(int)E.SAVEDATATYPE.RATE]["saveValue"].ToString();
 
 		_giftTime = new DateTime(int.Parse(date[0]), int.Parse(date[1]), int.Parse(date[2]), int.Parse(date[3]), int.Parse(date[4]), int.Parse(date[5]));
 		_curTime = DateTime.Now;
@@ -83,19 +83,19 @@ public class LabelManager : MonoBehaviour
 	public void SetLabel()
 	{
 		LabelInfo._instance.SetAllActiveFalse();
-		_buyCostumeLabelContition = 0;
+		_buyCostumeLabelCondition = 0;
 
 		//라벨 타입 정하기
 		if (_compareTime.TotalSeconds <= 0)		//선물 받을 수 있을때
 			_labeltype1 = E.LABELTYPE.GETGIFT;
 		else if (_adCompareTime.TotalSeconds <= 0)		//광고
 		{
-			_buyCostumeLabelContition++;
+			_buyCostumeLabelCondition++;
 			_labeltype1 = E.LABELTYPE.SHOWAD;
 		}
 		else
 		{
-			_buyCostumeLabelContition++;
+			_buyCostumeLabelCondition++;
 			_labeltype1 = E.LABELTYPE.GIFTTIME;
 		}
 
@@ -108,7 +108,7 @@ public class LabelManager : MonoBehaviour
 		}
 		else
 		{
-			_buyCostumeLabelContition++;
+			_buyCostumeLabelCondition++;
 			SetRequireCoinText();
 			_labeltype2 = E.LABELTYPE.REQUIRECOIN;
 		}
@@ -118,7 +118,7 @@ public class LabelManager : MonoBehaviour
 
 	private void ShowLabel()
 	{
-		if (_buyCostumeLabelContition < 2 || _deathCountForBuyCostume < 6 || !NeedCostume())
+		if (_buyCostumeLabelCondition < 2 || _deathCountForBuyCostume < 6 || !NeedCostume())
 		{
 			switch (PlayerPrefs.GetInt("PLAY_COUNT_FOR_FLOW", 1))
 			{
@@ -221,10 +221,10 @@ public class LabelManager : MonoBehaviour
 
 				if (GLManager.costumeDataTableList[i]["Cos_Condition"].ToString().Contains(","))
 				{
-					_tempStrings = GLManager.costumeDataTableList[i]["Cos_Condition"].ToString().Split(',');
-					for (int j = 0; j < _tempStrings.Length; j++)
+					_costumeConditions = GLManager.costumeDataTableList[i]["Cos_Condition"].ToString().Split(',');
+					for (int j = 0; j < _costumeConditions.Length; j++)
 					{
-						if (_tempStrings[j].Equals("2"))
+						if (_costumeConditions[j].Equals("2"))
 						{
 							_buyCostumeIndexes.Add(int.Parse(GLManager.costumeDataTableList[i]["Cos_Id"].ToString()));
 							break;
@@ -237,8 +237,8 @@ public class LabelManager : MonoBehaviour
 			Debug.Log("buyCostume List Count = " + _buyCostumeIndexes.Count);
 		}
 
-		if (GLManager.saveDataTableList[6]["saveValue"].ToString().Contains(","))
-			_myCostumes = GLManager.saveDataTableList[6]["saveValue"].ToString().Split(',');
+		if (GLManager.saveDataTableList[(int)E.SAVEDATATYPE.OWNEDCOSTUMESID]["saveValue"].ToString().Contains(","))
+			_myCostumes = GLManager.saveDataTableList[(int)E.SAVEDATATYPE.OWNEDCOSTUMESID]["saveValue"].ToString().Split(',');
 		else
 			_myCostumes = new string[]{"0"};
 		_myCostumeIndexes = new int[_myCostumes.Length];

@@ -63,9 +63,9 @@ public class ProbabilityGotchaManager : MonoBehaviour
     {
         _probabilityGenerator.Clear();
 
-        string[] _ownItemList = GLManager.saveDataTableList[6]["saveValue"].ToString().Split(',');
+        string[] _ownItemList = GLManager.saveDataTableList[(int)E.SAVEDATATYPE.OWNEDCOSTUMESID]["saveValue"].ToString().Split(',');
         List<string> _ownItemList2 = new List<string>(_ownItemList);
-        List<int> _ownItemList3 = _ownItemList2.ConvertAll<int>(s => int.Parse(s));
+        List<int> _ownedCostumeIds = _ownItemList2.ConvertAll<int>(s => int.Parse(s));
 
         for (int i = 0; i < GLManager.costumeDataTableList.Count; i++)
         {
@@ -78,7 +78,7 @@ public class ProbabilityGotchaManager : MonoBehaviour
             float _prob = float.Parse(GLManager.costumeDataTableList[i]["Cos_Probability"].ToString());
             int _grade = int.Parse(GLManager.costumeDataTableList[i]["Cos_Grade"].ToString());
 
-            if (_ownItemList3.Contains(_id))
+            if (_ownedCostumeIds.Contains(_id))
             {
                 float _haveItemCorrectionValue = 1.0f;
                 switch (_grade)
