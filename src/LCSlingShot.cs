@@ -59,7 +59,7 @@ public class LCSlingShot : MonoBehaviour {
 				_ForceVector = vecDistance.normalized * distance * _ThrowSpeed;
 				Display_TrajectoryLineRenderer2 ();
 			} else { 
-				SetTrajectoryLineRenderesActive (false); 
+				SetTrajectoryLineRenderersActive (false); 
 				_SlingshotState = SlingshotState.Idle;
 				if (_BallThrown != null) 
 					this._BallThrown(this, System.EventArgs.Empty);  
@@ -76,12 +76,12 @@ public class LCSlingShot : MonoBehaviour {
 	}
 
 	// ----------- functions to predict
-	void SetTrajectoryLineRenderesActive(bool active) {
+	void SetTrajectoryLineRenderersActive(bool active) {
 		_TrajectoryLineRenderer.enabled = active;
 	}
 
 	void Display_TrajectoryLineRenderer2() {
-		SetTrajectoryLineRenderesActive (true);
+		SetTrajectoryLineRenderersActive (true);
 		Vector2[] trajectory = new Vector2[_SegmentCount];
 		trajectory [0] = (Vector2)_BallToThrow.transform.position;
 		for (int i = 1; i < _SegmentCount; ++i) {

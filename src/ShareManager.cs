@@ -45,8 +45,8 @@ public class ShareManager : MonoBehaviour
         }
     }
 
-    private static string TwitterAndroidPacakgeName = "com.twitter.android";
-    private static string FacebookAndroidPacakgeName = "com.facebook.katana";
+    private static string TwitterAndroidPackageName = "com.twitter.android";
+    private static string FacebookAndroidPackageName = "com.facebook.katana";
 
 
 

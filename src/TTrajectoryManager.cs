@@ -361,7 +361,7 @@ public class TTrajectoryManager : MonoBehaviour
 		float timeDelta = velocity * 0.005f;
 		int visibleCount = (int)velocity + 12;
 		float firstMountainY = -10f;
-		bool isFieldChangeO = false;
+		bool isFieldChanged = false;
 		time += 0.01f;
 
 		for(int i = 0; i < _points.Length; ++i)
@@ -377,13 +377,13 @@ public class TTrajectoryManager : MonoBehaviour
 
 			_points[i]._pointSprite.color = Color.white;
 
-			if(isFieldChangeO == true)
+			if(isFieldChanged == true)
 			{
 				_points[i]._pointSprite.color = _invisibleColor;
 			}
 			else if(_points[i]._isFieldOn == true)
 			{
-				isFieldChangeO = true;
+				isFieldChanged = true;
 				_points[i]._pointSprite.color = _invisibleColor;
 			}
 

@@ -348,7 +348,7 @@ public class TrajectoryManager : MonoBehaviour {
         float angle = Mathf.Rad2Deg * (Mathf.Atan2(pVelocity.y, pVelocity.x));
         float fTime = 0.01f;
 
-        float i = velocity * 0.005f;
+        float timeStep = velocity * 0.005f;
         int maxPoints = (int)velocity + 12; // max trajectory ball count
 
         float maxHeight = -10f;
@@ -414,7 +414,7 @@ public class TrajectoryManager : MonoBehaviour {
             } else {
                 _points[n].gameObject.SetActive(true);
             }
-            fTime += i;
+            fTime += timeStep;
             } // else end.
         }
     }
