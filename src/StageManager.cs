@@ -42,7 +42,7 @@ public class StageManager : MonoBehaviour {
 	
 	//temp value
 	private Vector3 _tempPos;
-	private int _tempInt;
+	private int _randomValue;
 	[HideInInspector] public bool _isWindy;
 	[HideInInspector] public bool _isPerfect = true;
 	private int _fieldCount;
@@ -53,7 +53,7 @@ public class StageManager : MonoBehaviour {
 	private bool _isJumpMode;
 	
 	//for Cache
-	private Object _tempObj;
+	private Object _fieldPrefab;
 	public GameObject _curFieldObj;
 	public GameObject _nextFieldObj;
 	private int _firstLevelIndex = -1;			//init
@@ -92,8 +92,8 @@ public class StageManager : MonoBehaviour {
 		_uiManager.SetScoreText();
 		_uiManager.SetActive(E.UITYPE.PERFECT_SCORE, true);
 		//create
-		_tempObj = Resources.Load(_prefabPath + "Field_" + _curFieldIndex);
-		_curFieldObj = Instantiate(_tempObj, Vector3.zero, Quaternion.identity) as GameObject;
+		_fieldPrefab = Resources.Load(_prefabPath + "Field_" + _curFieldIndex);
+		_curFieldObj = Instantiate(_fieldPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 		_curFieldObj.SetActive(true);
 		_curFieldObj.transform.localPosition = Vector3.zero;
 		//start position
@@ -111,8 +111,8 @@ public class StageManager : MonoBehaviour {
 	public void InitStageForStageModeResultView() {
 		_curFieldIndex = PlayerPrefs.GetInt("STAGEMODE_LAST_FIELD_INDEX");
 		//create
-		_tempObj = Resources.Load(_prefabPath + "Field_" + _curFieldIndex);
-		_curFieldObj = Instantiate(_tempObj, Vector3.zero, Quaternion.identity) as GameObject;
+		_fieldPrefab = Resources.Load(_prefabPath + "Field_" + _curFieldIndex);
+		_curFieldObj = Instantiate(_fieldPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 		_curFieldObj.SetActive(true);
 		_curFieldObj.transform.localPosition = Vector3.zero;
 		//start position
@@ -137,10 +137,10 @@ public class StageManager : MonoBehaviour {
 			_globalFieldList[i] = new System.Collections.Generic.List<int>();
 		}
 		//assign
-		int _tempInt = 0;
+		int _fieldLevel = 0;
 		for(int i = 0; i < GLManager.fieldDataTableList.Count; i++){
-			_tempInt = int.Parse(GLManager.fieldDataTableList[i]["field_level"].ToString());
-			_globalFieldList[_tempInt].Add(i);
+			_fieldLevel = int.Parse(GLManager.fieldDataTableList[i]["field_level"].ToString());
+			_globalFieldList[_fieldLevel].Add(i);
 		}
 		//shuffle
 		ShuffleFields();
@@ -195,8 +195,8 @@ public class StageManager : MonoBehaviour {
 		}
 		
 		//create
-		_tempObj = Resources.Load(_prefabPath + "Field_" + _curFieldIndex);
-		_curFieldObj = Instantiate(_tempObj, Vector3.zero, Quaternion.identity) as GameObject;
+		_fieldPrefab = Resources.Load(_prefabPath + "Field_" + _curFieldIndex);
+		_curFieldObj = Instantiate(_fieldPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 		_curFieldObj.SetActive(true);
 		_curFieldObj.transform.parent = _fieldObj.transform;
 		_curFieldObj.transform.localPosition = Vector3.zero;		
@@ -260,14 +260,14 @@ public class StageManager : MonoBehaviour {
 		for(int i = GLManager.jumpStageDataTableList.Count - 1; i >= 0 && int.Parse(GLManager.jumpStageDataTableList[i]["stage_maximum"].ToString()) >= _loopStartStage; i--){
 			_jumpLoopStartStageGroupId = i;
 		}
-		_tempInt = Random.Range(1, 101);
-		if(_tempInt <= _stageFirstLevelPer){
+		_randomValue = Random.Range(1, 101);
+		if(_randomValue <= _stageFirstLevelPer){
 			_firstLevelIndex++;
 			if(_globalFieldList[_stageFirstLevel].Count == _firstLevelIndex){
 				_firstLevelIndex = 0;
 			}
 			_curFieldIndex = _globalFieldList[_stageFirstLevel][_firstLevelIndex];
-		} else if(_tempInt <= _stageSecondLevelPer + _stageFirstLevelPer){
+		} else if(_randomValue <= _stageSecondLevelPer + _stageFirstLevelPer){
 			_secondLevelIndex++;
 			if(_globalFieldList[_stageSecondLevel].Count == _secondLevelIndex){
 				_secondLevelIndex = 0;
@@ -282,8 +282,8 @@ public class StageManager : MonoBehaviour {
 		}
 		
 		//create
-		_tempObj = Resources.Load(_prefabPath + "Field_" + _curFieldIndex);
-		_curFieldObj = Instantiate(_tempObj, Vector3.zero, Quaternion.identity) as GameObject;
+		_fieldPrefab = Resources.Load(_prefabPath + "Field_" + _curFieldIndex);
+		_curFieldObj = Instantiate(_fieldPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 		_curFieldObj.transform.parent = _fieldObj.transform;
 		_curFieldObj.transform.localPosition = new Vector3(_fieldCount * 20, 0f, 0f);
 		_curFieldObj.SetActive(true);
@@ -361,8 +361,8 @@ public class StageManager : MonoBehaviour {
 		}
 		
 		//init
-		int _tempInt = _curFieldIndex;
-		GameObject _tempGameObject = _curFieldObj;
+		int _prevFieldIndex = _curFieldIndex;
+		GameObject _prevFieldObj = _curFieldObj;
 		_curFieldIndex = _nextFieldIndex;
 		_curFieldObj = _nextFieldObj;
 		if(GLManager.fieldDataTableList[_curFieldIndex]["field_waterfall"].ToString().Equals("1")){
@@ -383,7 +383,7 @@ public class StageManager : MonoBehaviour {
         iTween.MoveTo(_fieldObj, iTween.Hash("position", _targetPos, "time", 1.5f, "easetype", iTween.EaseType.easeOutQuart));
 		yield return new WaitForSeconds(1.6f);
 		//destroy
-		Destroy(_tempGameObject);
+		Destroy(_prevFieldObj);
 		
 		//start position
 		_startPos = GroundInfoManager._instance.GetStartPos(_curFieldIndex);
@@ -459,15 +459,15 @@ public class StageManager : MonoBehaviour {
 		_curStage++;
 		_fieldCount++;
 		//select wind
-		_tempInt = Random.Range(1, 101);
+		_randomValue = Random.Range(1, 101);
 		if(_stageWindPer1 == 0 && _stageWindPer2 == 0 && _stageWindPer3 == 0){
 			SetWind(false, 0);
 		}else{
-			if(_stageWindPer1 != 0 && _tempInt <= _stageWindPer1){
+			if(_stageWindPer1 != 0 && _randomValue <= _stageWindPer1){
 				SetWind(true, 1);
-			} else if(_stageWindPer2 != 0 && _tempInt <= _stageWindPer1 + _stageWindPer2){
+			} else if(_stageWindPer2 != 0 && _randomValue <= _stageWindPer1 + _stageWindPer2){
 				SetWind(true, 2);
-			} else if(_stageWindPer3 != 0 && _tempInt <= _stageWindPer1 + _stageWindPer2 + _stageWindPer3){
+			} else if(_stageWindPer3 != 0 && _randomValue <= _stageWindPer1 + _stageWindPer2 + _stageWindPer3){
 				SetWind(true, 3);
 			} else {
 				SetWind(false, 0);
@@ -527,15 +527,15 @@ public class StageManager : MonoBehaviour {
 		}
 		
 		//select field
-		_tempInt = Random.Range(1, 101);
+		_randomValue = Random.Range(1, 101);
 		while(true){
-			if(_tempInt <= _stageFirstLevelPer){
+			if(_randomValue <= _stageFirstLevelPer){
 				_firstLevelIndex++;
 				if(_globalFieldList[_stageFirstLevel].Count == _firstLevelIndex){
 					_firstLevelIndex = 0;
 				}
 				_nextFieldIndex = _globalFieldList[_stageFirstLevel][_firstLevelIndex];
-			} else if(_tempInt <= _stageSecondLevelPer + _stageFirstLevelPer){
+			} else if(_randomValue <= _stageSecondLevelPer + _stageFirstLevelPer){
 				_secondLevelIndex++;
 				if(_globalFieldList[_stageSecondLevel].Count == _secondLevelIndex){
 					_secondLevelIndex = 0;
@@ -558,8 +558,8 @@ public class StageManager : MonoBehaviour {
 		}
 		
 		//create
-		_tempObj = Resources.Load(_prefabPath + "Field_" + _nextFieldIndex);
-		_nextFieldObj = Instantiate(_tempObj, Vector3.zero, Quaternion.identity) as GameObject;
+		_fieldPrefab = Resources.Load(_prefabPath + "Field_" + _nextFieldIndex);
+		_nextFieldObj = Instantiate(_fieldPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 		_nextFieldObj.transform.parent = _fieldObj.transform;
 		_nextFieldObj.transform.localPosition = new Vector3(_fieldCount * 20, 0f, 0f);
 		_nextFieldObj.SetActive(true);
@@ -573,8 +573,8 @@ public class StageManager : MonoBehaviour {
 			this._isWindy = false;
 			break;
 		case true:
-			_tempInt = Random.Range(0, 2);
-			switch(_tempInt){
+			_randomValue = Random.Range(0, 2);
+			switch(_randomValue){
 			case 0:
 				_windDirectionType = E.WIND_DIRECTION_TYPE.LEFT;
 				break;
@@ -612,12 +612,12 @@ public class StageManager : MonoBehaviour {
 	
 	//wind
 	public void WindCheck() {
-		if((_isWindy)){
+		if(_isWindy){
 			_windCollider.enabled = true;
 		}
 	}
 	public void SetOffWindCollider() {
-		if(!(_isWindy)){
+		if(!_isWindy){
 			return;
 		}
 		_windCollider.enabled = false;
