@@ -97,14 +97,14 @@ public class GLManager{
     #region LOCALCOSTUMETEXTDATA
     private const string SHEETNAME_LOCALCOSTUMETEXTDATA = "LocalCostumeTextData";
     private const string FIRSTKEY_LOCALCOSTUMETEXTDATA = "Cos_Id";
-    #endregion LOCALTEXTDATA
+    #endregion LOCALCOSTUMETEXTDATA
 	
 	
 	public static List<string> saveKeyList; // string saveID;	string saveName;	string saveValue
 	
     private GLManager(){}
     
-    private static string tempString = string.Empty;
+    private static string saveCsvText = string.Empty;
 
     public static DataMapperList saveDataTableList = new SaveDataMapper();
     public static DataMapperList stageDataTableList = new StageDataMapper();
@@ -142,9 +142,7 @@ public class GLManager{
 
     public static void StageModeClearDataVersionCheck() {
         string _filename = string.Format("{0}{1}", "MA", SHEETNAME_STAGECLEARSAVEDATA);
-        bool _isExist = CheckTSVExist(SHEETNAME_STAGECLEARSAVEDATA);
-
-        if(_isExist) {
+        if(CheckTSVExist(SHEETNAME_STAGECLEARSAVEDATA)) {
             int _tsvKeyCount = GetKeyCountFromTSV(_filename);
             int _tsvDataCount = GetDataCountFromTSV(_filename);
             int _resKeyCount = GetKeyCountFromResources(SHEETNAME_STAGECLEARSAVEDATA);
@@ -325,9 +323,7 @@ public class GLManager{
     }
     
     private static void CreateTSV(string _fileName) {
-        byte[] _resBytes = GetBytesDataFromResources(_fileName);
-
-        SaveTSV("MA" + _fileName, _resBytes);
+        SaveTSV("MA" + _fileName, GetBytesDataFromResources(_fileName));
     }
 
     private static void SaveTSV(string _fileName, byte[] _bytes) {
@@ -392,51 +388,51 @@ public class GLManager{
     }
 
     public static void VersionCheckAndDelete() {
-        string _const1 = string.Empty;
-        string _const2 = string.Empty;
-        string _const3 = string.Empty;
-        string _const4 = string.Empty;
-        string _const5 = string.Empty;
-        string _const6 = string.Empty;
-        string _const7 = string.Empty;
+        string _stageDataPath = string.Empty;
+        string _expertStageDataPath = string.Empty;
+        string _jumpStageDataPath = string.Empty;
+        string _fieldDataPath = string.Empty;
+        string _costumeDataPath = string.Empty;
+        string _costumeUnlockConditionDataPath = string.Empty;
+        string _areaDataPath = string.Empty;
 
-        string _const8 = string.Empty;
-        string _const9 = string.Empty;
-        string _const10 = string.Empty;
-        string _const11 = string.Empty;
-        string _const12 = string.Empty;
+        string _stageModeDataPath = string.Empty;
+        string _stageModeAdCooltimeDataPath = string.Empty;
+        string _cooltimeDataPath = string.Empty;
+        string _localTextDataPath = string.Empty;
+        string _localCostumeTextDataPath = string.Empty;
 
-        _const1 = GetPath(GetRealFilename(SHEETNAME_STAGEDATA));
-        _const2 = GetPath(GetRealFilename(SHEETNAME_EXPERTSTAGEDATA));
-        _const3 = GetPath(GetRealFilename(SHEETNAME_JUMPSTAGEDATA));
-        _const4 = GetPath(GetRealFilename(SHEETNAME_FIELDDATA));
-        _const5 = GetPath(GetRealFilename(SHEETNAME_COSTUMEDATA));
-        _const6 = GetPath(GetRealFilename(SHEETNAME_COSTUMEUNLOCKCONDITIONDATA));
-        _const7 = GetPath(GetRealFilename(SHEETNAME_AREADATA));
-        _const8 = GetPath(GetRealFilename(SHEETNAME_STAGEMODEDATA));
-        _const9 = GetPath(GetRealFilename(SHEETNAME_STAGEMODEADCOOLTIMEDATA));
-        _const10 = GetPath(GetRealFilename(SHEETNAME_COOLTIMEDATA));
+        _stageDataPath = GetPath(GetRealFilename(SHEETNAME_STAGEDATA));
+        _expertStageDataPath = GetPath(GetRealFilename(SHEETNAME_EXPERTSTAGEDATA));
+        _jumpStageDataPath = GetPath(GetRealFilename(SHEETNAME_JUMPSTAGEDATA));
+        _fieldDataPath = GetPath(GetRealFilename(SHEETNAME_FIELDDATA));
+        _costumeDataPath = GetPath(GetRealFilename(SHEETNAME_COSTUMEDATA));
+        _costumeUnlockConditionDataPath = GetPath(GetRealFilename(SHEETNAME_COSTUMEUNLOCKCONDITIONDATA));
+        _areaDataPath = GetPath(GetRealFilename(SHEETNAME_AREADATA));
+        _stageModeDataPath = GetPath(GetRealFilename(SHEETNAME_STAGEMODEDATA));
+        _stageModeAdCooltimeDataPath = GetPath(GetRealFilename(SHEETNAME_STAGEMODEADCOOLTIMEDATA));
+        _cooltimeDataPath = GetPath(GetRealFilename(SHEETNAME_COOLTIMEDATA));
 
-        _const11 = GetPath(GetRealFilename(SHEETNAME_LOCALTEXTDATA));
-        _const12 = GetPath(GetRealFilename(SHEETNAME_LOCALCOSTUMETEXTDATA));
+        _localTextDataPath = GetPath(GetRealFilename(SHEETNAME_LOCALTEXTDATA));
+        _localCostumeTextDataPath = GetPath(GetRealFilename(SHEETNAME_LOCALCOSTUMETEXTDATA));
 
-        if(File.Exists(_const1)
+        if(File.Exists(_stageDataPath)
             && PlayerPrefs.GetInt("DATA_VERSION", 0) < _dataVersion)
         {
             PlayerPrefs.SetInt("DATA_VERSION", _dataVersion);
 
-            File.Delete(_const1);
-            File.Delete(_const2);
-            File.Delete(_const3);
-            File.Delete(_const10);
-            File.Delete(_const5);
-            File.Delete(_const4);
-            File.Delete(_const6);
-            File.Delete(_const11);
-            File.Delete(_const12);
-            File.Delete(_const7);
-            File.Delete(_const8);
-            File.Delete(_const9);
+            File.Delete(_stageDataPath);
+            File.Delete(_expertStageDataPath);
+            File.Delete(_jumpStageDataPath);
+            File.Delete(_cooltimeDataPath);
+            File.Delete(_costumeDataPath);
+            File.Delete(_fieldDataPath);
+            File.Delete(_costumeUnlockConditionDataPath);
+            File.Delete(_localTextDataPath);
+            File.Delete(_localCostumeTextDataPath);
+            File.Delete(_areaDataPath);
+            File.Delete(_stageModeDataPath);
+            File.Delete(_stageModeAdCooltimeDataPath);
         }
     }
 
@@ -558,8 +554,7 @@ public class GLManager{
                 fileBytes = BrivaRix.GLSecurity.DecryptBytesByLCAES(fileBytes);
             }
 
-            string _fileString = Encoding.UTF8.GetString(fileBytes);
-	        return _fileString;
+	        return Encoding.UTF8.GetString(fileBytes);
 	    }
 	    else
 	        return null;
@@ -716,26 +711,26 @@ public class GLManager{
 	{
 		if(!Application.loadedLevelName.Equals("StageSelect"))
 		{
-        	saveDataTableList[0]["saveValue"] = GameManager._instance._highScore;
-        	saveDataTableList[1]["saveValue"] = GameManager._instance._coin;
-        	saveDataTableList[5]["saveValue"] = CostumeManager._instance._selectedCostumeId;
+        	saveDataTableList[(int)E.SAVEDATATYPE.HIGHSCORE]["saveValue"] = GameManager._instance._highScore;
+        	saveDataTableList[(int)E.SAVEDATATYPE.COIN]["saveValue"] = GameManager._instance._coin;
+        	saveDataTableList[(int)E.SAVEDATATYPE.SELECTEDCOSTUMEID]["saveValue"] = CostumeManager._instance._selectedCostumeId;
 		}
-        saveDataTableList[2]["saveValue"] = LabelManager._instance._giftIndex;
-        saveDataTableList[3]["saveValue"] = LabelManager._instance._giftTimeString;
-        saveDataTableList[4]["saveValue"] = LabelManager._instance._rateCheckString;
-        saveDataTableList[6]["saveValue"] = StoreManager._instance.GetSrializedOwnedCostumesID();
+        saveDataTableList[(int)E.SAVEDATATYPE.GIFTINDEX]["saveValue"] = LabelManager._instance._giftIndex;
+        saveDataTableList[(int)E.SAVEDATATYPE.GIFTTIME]["saveValue"] = LabelManager._instance._giftTimeString;
+        saveDataTableList[(int)E.SAVEDATATYPE.RATE]["saveValue"] = LabelManager._instance._rateCheckString;
+        saveDataTableList[(int)E.SAVEDATATYPE.OWNEDCOSTUMESID]["saveValue"] = StoreManager._instance.GetSrializedOwnedCostumesID();
 
-        tempString = string.Empty;
-        ParseTableListToCSV(saveDataTableList, out tempString, saveKeyList);
-		SaveFileToStorage(SHEETNAME_SAVEDATA, Encoding.UTF8.GetBytes(tempString), _prefix, _extension);
+        saveCsvText = string.Empty;
+        ParseTableListToCSV(saveDataTableList, out saveCsvText, saveKeyList);
+		SaveFileToStorage(SHEETNAME_SAVEDATA, Encoding.UTF8.GetBytes(saveCsvText), _prefix, _extension);
 	}
 	
 	public static void SaveDataForGotcha() {
-		saveDataTableList[1]["saveValue"] = GotchaManager._instance.coin;
+		saveDataTableList[(int)E.SAVEDATATYPE.COIN]["saveValue"] = GotchaManager._instance.coin;
 
-        tempString = string.Empty;
-        ParseTableListToCSV(saveDataTableList, out tempString, saveKeyList);
-		SaveFileToStorage(SHEETNAME_SAVEDATA, Encoding.UTF8.GetBytes(tempString), _prefix, _extension);
+        saveCsvText = string.Empty;
+        ParseTableListToCSV(saveDataTableList, out saveCsvText, saveKeyList);
+		SaveFileToStorage(SHEETNAME_SAVEDATA, Encoding.UTF8.GetBytes(saveCsvText), _prefix, _extension);
 	}
 	
 	public static void SaveDataForGotcha(Dictionary<int, string> saveData) {
@@ -743,9 +738,9 @@ public class GLManager{
 			saveDataTableList[_kv.Key]["saveValue"] = _kv.Value;
 		}
         
-        tempString = string.Empty;
-        ParseTableListToCSV(saveDataTableList, out tempString, saveKeyList);
-		SaveFileToStorage(SHEETNAME_SAVEDATA, Encoding.UTF8.GetBytes(tempString), _prefix, _extension);
+        saveCsvText = string.Empty;
+        ParseTableListToCSV(saveDataTableList, out saveCsvText, saveKeyList);
+		SaveFileToStorage(SHEETNAME_SAVEDATA, Encoding.UTF8.GetBytes(saveCsvText), _prefix, _extension);
 	}
 	
 	public static bool ParseTableListToCSV(

@@ -82,7 +82,7 @@ public class GotchaManager : MonoBehaviour {
 
   bool _isNew;
   public bool AddOwnedCostumeById(int costumeId) {
-    string _ownedCostumesStr = GLManager.saveDataTableList[6]["saveValue"].ToString();
+    string _ownedCostumesStr = GLManager.saveDataTableList[(int)E.SAVEDATATYPE.OWNEDCOSTUMESID]["saveValue"].ToString();
     string[] _ownedCostumesArr = _ownedCostumesStr.Split (',');
     List<string> _ownedCostumesList = new List<string> (_ownedCostumesArr);
 
@@ -114,7 +114,7 @@ public class GotchaManager : MonoBehaviour {
   }
 
   public bool IsOwendCostume(int id) {
-    string _ownedCostumesStr = GLManager.saveDataTableList[6]["saveValue"].ToString();
+    string _ownedCostumesStr = GLManager.saveDataTableList[(int)E.SAVEDATATYPE.OWNEDCOSTUMESID]["saveValue"].ToString();
     string[] _ownedCostumesArr = _ownedCostumesStr.Split (',');
     List<string> _ownedCostumesList = new List<string> (_ownedCostumesArr);
 

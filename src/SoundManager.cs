@@ -233,7 +233,7 @@ public class SoundManager : MonoBehaviour
         }
         else if (_pauseStatus == _b)
         {
-            _date = GLManager.saveDataTableList[3]["saveValue"].ToString().Split(':');
+            _date = GLManager.saveDataTableList[(int)E.SAVEDATATYPE.GIFTTIME]["saveValue"].ToString().Split(':');
             _curTime = System.DateTime.Now;
             _giftTime = new System.DateTime(int.Parse(_date[0]), int.Parse(_date[1]), int.Parse(_date[2]), int.Parse(_date[3]), int.Parse(_date[4]), int.Parse(_date[5]));
             _compareTime = _giftTime - _curTime;
