@@ -141,13 +141,13 @@ public class ParticleManager : MonoBehaviour
                 _rainParticle.Stop();
                 _rainParticle.Clear();
                 _rainParticle.gameObject.SetActive(false);
-                _rainParticle.transform.localEulerAngles = _windPowerAngle[0];
+                _rainParticle.transform.localEulerAngles = _windPowerAngle[(int)E.PARTICLE_WIND_INDEX.DEFAULT];
                 break;
             case E.PARTICLE_TYPE.SNOW:
                 _snowParticle.Stop();
                 _snowParticle.Clear();
                 _snowParticle.gameObject.SetActive(false);
-                _snowParticle.transform.localEulerAngles = _windPowerAngle[0];
+                _snowParticle.transform.localEulerAngles = _windPowerAngle[(int)E.PARTICLE_WIND_INDEX.DEFAULT];
                 break;
             case E.PARTICLE_TYPE.SPACE:
                 _spaceObj.SetActive(false);

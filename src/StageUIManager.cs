@@ -440,7 +440,7 @@ public class StageUIManager : MonoBehaviour
             _areas[(_curArea - 3)].SetActive(false);
             _areas[(_curArea - 3)].transform.parent = _readyParentObj.transform;
         }
-        this._targetPos.x -= 17.778f;
+        this._targetPos.x -= _moveDistance;
         SoundManager._instance.PlaySFX(E.SFXTYPE.SM_PAGE);
         this._areas[this._curArea].SendMessage("DrawPathWithAnimation");
         iTween.MoveTo(_areaParentObj, iTween.Hash(new object[]
@@ -460,7 +460,7 @@ public class StageUIManager : MonoBehaviour
 
     public void MoveToNext()
     {
-        MoveToNext(new Action(this.CompleteItween));
+        MoveToNext(CompleteItween);
     }
     public void MoveToPrev(Action completeCallback)
     {
@@ -483,7 +483,7 @@ public class StageUIManager : MonoBehaviour
         if (this._curArea != 0)
         {
             this._tempPos = this._areas[this._curArea].transform.position;
-            this._tempPos.x -= 17.778f;
+            this._tempPos.x -= _moveDistance;
             this._areas[(this._curArea - 1)].transform.position = this._tempPos;
             this._areas[(this._curArea - 1)].transform.parent = this._areaParentObj.transform;
             this._areas[(this._curArea - 1)].SetActive(true);
@@ -493,7 +493,7 @@ public class StageUIManager : MonoBehaviour
             this._areas[(this._curArea + 3)].SetActive(false);
             this._areas[(this._curArea + 3)].transform.parent = this._readyParentObj.transform;
         }
-        this._targetPos.x += 17.778f;
+        this._targetPos.x += _moveDistance;
         SoundManager._instance.PlaySFX(E.SFXTYPE.SM_PAGE);
         this._areas[this._curArea].SendMessage("DrawPathWithAnimation");
         iTween.MoveTo(_areaParentObj, iTween.Hash(new object[]
@@ -513,7 +513,7 @@ public class StageUIManager : MonoBehaviour
     
     public void MoveToPrev()
     {
-        MoveToPrev(new Action(this.CompleteItween));
+        MoveToPrev(CompleteItween);
     }
 
     private void CompleteItween()
@@ -527,10 +527,9 @@ public class StageUIManager : MonoBehaviour
     {
         List<Area> aLst = new List<Area>();
 
-        // get Areas andd convert to GameObject
+        // get Areas and convert to GameObject
         _readyParentObj.GetComponentsInChildren<Area>(true, aLst);
-        List<GameObject> gObjLst = aLst.ConvertAll<GameObject>((Area a) => a.gameObject);
-        _areas = gObjLst.ToArray();
+        _areas = aLst.ConvertAll<GameObject>((Area a) => a.gameObject).ToArray();
 
         // SetAreaGroup in StageUtility
         StageUtility.SetAreaGroupData(_readyParentObj.GetComponent<AreaGroup>());
@@ -546,7 +545,7 @@ public class StageUIManager : MonoBehaviour
         if (this._curArea != 0)
         {
             this._tempPos = this._areas[this._curArea].transform.position;
-            this._tempPos.x -= 17.778f;
+            this._tempPos.x -= _moveDistance;
             this._areas[this._curArea - 1].transform.position = this._tempPos;
             this._areas[this._curArea - 1].transform.parent = this._areaParentObj.transform;
             this._areas[this._curArea - 1].SetActive(true);
@@ -558,7 +557,7 @@ public class StageUIManager : MonoBehaviour
         if (this._curArea != this._lastArea)
         {
             this._tempPos = this._areas[this._curArea].transform.position;
-            this._tempPos.x += 17.778f;
+            this._tempPos.x += _moveDistance;
             this._areas[(this._curArea + 1)].transform.position = this._tempPos;
             this._areas[(this._curArea + 1)].transform.parent = this._areaParentObj.transform;
             this._areas[(this._curArea + 1)].SetActive(true);

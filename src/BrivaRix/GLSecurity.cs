@@ -47,9 +47,7 @@ namespace BrivaRix {
             myRijndael.Padding = PaddingMode.PKCS7;
             
             ICryptoTransform decryptor = myRijndael.CreateDecryptor();
-            byte[] _decrypted = decryptor.TransformFinalBlock(_encrypted, 0, _encrypted.Length);
-            
-            return _decrypted;
+            return decryptor.TransformFinalBlock(_encrypted, 0, _encrypted.Length);
         }
     }
 }
