@@ -364,10 +364,8 @@ public class BallManager : MonoBehaviour
 
     public IEnumerator PracticeJudge(bool _isSuccess, Collider2D _coll)
     {
-        bool b = true;
         _heightManager.CheckStop();
-        var a = _isSuccess;
-        if (a == false)
+        if (!_isSuccess)
         {
             _gameManager._isBallFlying = false;
             _ballCollider.enabled = false;
@@ -383,7 +381,7 @@ public class BallManager : MonoBehaviour
             yield return new WaitForSeconds(0.2f);
             _stageManager.StartCoroutine(_stageManager.CoSetPractice());
         }
-        else if (a == b)
+        else
         {
             _gameManager._isBallFlying = false;
             SoundManager._instance.PlayHoleCupSFX();

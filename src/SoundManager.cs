@@ -117,22 +117,21 @@ public class SoundManager : MonoBehaviour
         _waterfallAudioSource.volume = 0.0f;
     }
 
-    public void SetWaterfallSound(bool _b)
+    public void SetWaterfallSound(bool _isOn)
     {
         if(PlayerPrefs.GetString("SOUND_SFX_ONOFF", "TRUE").Equals("FALSE"))
         {
             return;
         }
-        bool _onoff = true;
         if (_waterfallCoroutine != null)
             StopCoroutine(_waterfallCoroutine);
-        if (_b == _onoff)
+        if (_isOn)
         {
             if (_waterfallAudioSource.volume >= 0.25f)
                 return;
             _waterfallCoroutine = StartCoroutine(CoWaterfallSoundIn());
         }
-        else if (_b != _onoff)
+        else
         {
             if (_waterfallAudioSource.volume <= 0.0f)
                 return;
@@ -225,13 +224,12 @@ public class SoundManager : MonoBehaviour
 
     public void OnApplicationPause(bool _pauseStatus)
     {
-        bool _b = true;
         if (!_pauseStatus)
         {
             
             DradaVan.LocalNotification.CancelAllLocalNotifications();
         }
-        else if (_pauseStatus == _b)
+        else
         {
             _date = GLManager.saveDataTableList[(int)E.SAVEDATATYPE.GIFTTIME]["saveValue"].ToString().Split(':');
             _curTime = System.DateTime.Now;

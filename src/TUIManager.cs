@@ -51,7 +51,7 @@ public class TUIManager : MonoBehaviour
 	public bool 			_isBloackBackKey = false;
 
 	private bool 			_isCanTouchPlayButton;
-	private Color			_tempColor = new Color(1f,1f,1f,0f);
+	private Color			_titleColor = new Color(1f,1f,1f,0f);
 	private Color32			_greenColor = new Color32(26,188,156,255);
 	private E.POPUP_TYPE 	_curPopupType;
 	private bool 			_isShowPopup;
@@ -84,17 +84,17 @@ public class TUIManager : MonoBehaviour
 
 	private IEnumerator CoTitleAlphaOn()
 	{
-		while(_tempColor.a < 1f)
+		while(_titleColor.a < 1f)
 		{
-			_tempColor.a += 0.05f;
+			_titleColor.a += 0.05f;
 
-			_titleImage.color = _tempColor;
+			_titleImage.color = _titleColor;
 
 			yield return new WaitForSeconds(0.025f);
 		}
 
-		_tempColor.a = 1f;
-		_titleImage.color = _tempColor;
+		_titleColor.a = 1f;
+		_titleImage.color = _titleColor;
 	}
 
 	private IEnumerator CoTitleUp()
@@ -284,19 +284,15 @@ public class TUIManager : MonoBehaviour
 
 	void Update ()
 	{
-		bool b = true;
-
 		if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown (KeyCode.B))
 		{
 			if (_isBloackBackKey)
 				return;
 
-			bool c = _isShowPopup;
-
-			if (!c) {
+			if (!_isShowPopup) {
 				OpenPopup(E.POPUP_TYPE.EXIT);
 			}
-			else if (c == b) {
+			else {
 				ClosePopup();
 			}
 		}
@@ -345,15 +341,12 @@ public class TUIManager : MonoBehaviour
 
 	void OnApplicationPause(bool _pauseStatus)
 	{
-		bool b = true;
 		if (_pauseStatus == true)
 		{
-			bool c = _isShowPopup;
-
-			if (!c) {
+			if (!_isShowPopup) {
 
 			}
-			else if (c == b) {
+			else {
 
 			}
 		}
