@@ -94,7 +94,7 @@ public class GotchaManager : MonoBehaviour {
       _ownedCostumesStr = string.Join (",", _ownedCostumesList.ToArray ());
 
       Dictionary<int, string> _saveData = new Dictionary<int, string> () {
-	{ 6, _ownedCostumesStr }
+	{ (int)E.SAVEDATATYPE.OWNEDCOSTUMESID, _ownedCostumesStr }
       };
       GLManager.SaveDataForGotcha (_saveData);
     }
@@ -118,17 +118,16 @@ public class GotchaManager : MonoBehaviour {
     string[] _ownedCostumesArr = _ownedCostumesStr.Split (',');
     List<string> _ownedCostumesList = new List<string> (_ownedCostumesArr);
 
-    bool _ownedCostume = _ownedCostumesList.Contains (id.ToString ());
-    return _ownedCostume;
+    return _ownedCostumesList.Contains (id.ToString ());
   }
 
   bool _isBackBlock;
   public bool SetSelectedCostumeId(int costumeId) {
-    int _selectedCostumeId = int.Parse (GLManager.saveDataTableList [5] ["saveValue"].ToString ());
+    int _selectedCostumeId = int.Parse (GLManager.saveDataTableList [(int)E.SAVEDATATYPE.SELECTEDCOSTUMEID] ["saveValue"].ToString ());
     bool _isNewCostume = _selectedCostumeId != costumeId;
     if (_isNewCostume) {
       Dictionary<int, string> _saveData = new Dictionary<int, string> () {
-	{ 5, costumeId.ToString () }
+	{ (int)E.SAVEDATATYPE.SELECTEDCOSTUMEID, costumeId.ToString () }
       };
       GLManager.SaveDataForGotcha (_saveData);
     }
@@ -145,7 +144,7 @@ public class GotchaManager : MonoBehaviour {
   }
 
   void Start () {
-    coin = int.Parse (GLManager.saveDataTableList [1] ["saveValue"].ToString ());
+    coin = int.Parse (GLManager.saveDataTableList [(int)E.SAVEDATATYPE.COIN] ["saveValue"].ToString ());
   }
 
   void Update () {
@@ -160,8 +159,7 @@ public class GotchaManager : MonoBehaviour {
   }
 
   int GetCostumeGrade(int costumeId) {
-    int _grade = int.Parse (GLManager.costumeDataTableList [costumeId] ["Cos_Grade"].ToString ());
-    return _grade;
+    return int.Parse (GLManager.costumeDataTableList [costumeId] ["Cos_Grade"].ToString ());
   }
 
   public void ShowPollenParticle() {
@@ -223,13 +221,13 @@ public class GotchaManager : MonoBehaviour {
   IEnumerator ZoomInCamera(float delayTime) {
     float _cameraSize = Camera.main.orthographicSize;
     float _cameraAspect = Camera.main.aspect;
-    float _apsect16_9 = 16f / 9f;
-    float _apsect4_3 = 4f / 3f;
+    float _aspect16_9 = 16f / 9f;
+    float _aspect4_3 = 4f / 3f;
     float _realCameraZoomInTargetValue = _targetValueDefault;
-    if (Mathf.Approximately (_cameraAspect, _apsect16_9)) {
+    if (Mathf.Approximately (_cameraAspect, _aspect16_9)) {
       _realCameraZoomInTargetValue = _targetValue16_9;
 	}
-	else if(Mathf.Approximately (_cameraAspect, _apsect4_3)) {
+	else if(Mathf.Approximately (_cameraAspect, _aspect4_3)) {
       _realCameraZoomInTargetValue = _targetValue4_3;
     }
 
@@ -266,18 +264,18 @@ public class GotchaManager : MonoBehaviour {
     coin -= 500;
 
     // Select a random costume
-    int _radomCostumeId = DontDestroyManager.instance._probabilityGotchaManager.GetElementByProbability ();
-    int _costumeGrade   = GetCostumeGrade (_radomCostumeId);
+    int _randomCostumeId = DontDestroyManager.instance._probabilityGotchaManager.GetElementByProbability ();
+    int _costumeGrade   = GetCostumeGrade (_randomCostumeId);
     _resultPotGemMaterial.mainTexture = _resultPotGems [_costumeGrade - 1];
 
     // Display new effect
-    _isNew = IsOwendCostume (_radomCostumeId) == false;
+    _isNew = IsOwendCostume (_randomCostumeId) == false;
     _newEffect.SetActive (_isNew);
 
     // Update
-    AddOwnedCostumeById (_radomCostumeId);
+    AddOwnedCostumeById (_randomCostumeId);
 
-    gotchaCostumeId = _radomCostumeId;
+    gotchaCostumeId = _randomCostumeId;
   }
 
   public void onClickReGotchaButton() {
@@ -294,7 +292,7 @@ public class GotchaManager : MonoBehaviour {
   public void onClickShareButton () {
     Debug.Log ("[GotchaManager] OnClickShareButton");
 
-    string _screenshotName = string.Format ("Lonely One");
+    string _screenshotName = "Lonely One";
     string _shareComment = string.Format ("I got {0} in #LonelyOne http://game.example/share", gotchaCostumeName);
 
     ShareManager.ShowNativeSharePopupWithImage (_screenshotName, _shareComment);

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using static E;
-using RectTransform = UnityEngine.RectTransform;
 
 public class JumpManager : MonoBehaviour
 {

@@ -39,7 +39,7 @@ public class StageModeManager : MonoBehaviour
     private float _gravityScale = 0.99f;
     [HideInInspector]
     public string _rewardValue = string.Empty;
-    private UnityEngine.Object _tempObj;
+    private UnityEngine.Object _fieldPrefab;
     private GameObject _fieldGameObject;
 
     void Awake() { _instance = this; }
@@ -60,8 +60,8 @@ public class StageModeManager : MonoBehaviour
         // 필드 만들기
         for (int i = 0; i < _fields.Length; i++)
         {
-            _tempObj = Resources.Load(string.Format("{0}Field_{1}", _prefabPath, _fields[i]));
-            _fieldGameObject = Instantiate(_tempObj, Vector3.zero, Quaternion.identity) as GameObject;
+            _fieldPrefab = Resources.Load(string.Format("{0}Field_{1}", _prefabPath, _fields[i]));
+            _fieldGameObject = Instantiate(_fieldPrefab, Vector3.zero, Quaternion.identity) as GameObject;
             _fieldGameObject.transform.parent = _stageManager._fieldObj.transform;
             _fieldGameObject.transform.localPosition = new Vector3(i * 20, 0);
             _fieldGameObject.SetActive(true);
@@ -278,13 +278,13 @@ public class StageModeManager : MonoBehaviour
         if (DataIOUtil.GetCurStageClearValue().Equals("TRUE"))
             return;
 
-        int _i = DataIOUtil.GetCurRewardType();
+        int _rewardType = DataIOUtil.GetCurRewardType();
 
         // 보상이 없는 스테이지
-        if (_i == -1)
+        if (_rewardType == (int)E.REWARD_TYPE.NONE)
             return;
 
-        switch (_i)
+        switch (_rewardType)
         {
             // 보상이 코인일 경우
             case (int)E.REWARD_TYPE.COIN:
@@ -297,11 +297,11 @@ public class StageModeManager : MonoBehaviour
             // 보상이 코스튬일 경우
             case (int)E.REWARD_TYPE.COSTUME:
                 _costumeRewardObj.SetActive(true);
-                int _c = DataIOUtil.GetCurRewardValue();
-                _rewardTitleText.text = DataIOUtil.GetCostumeName(_c);
-                _costumeRewardImage.sprite = DontDestroyManager.instance._imageContainerManager._costumeTumbSprites[_c];
-                StoreManager._instance.RestoreCostume(_c);
-                _rewardValue = DataIOUtil.GetCostumeName(_c);
+                int _costumeId = DataIOUtil.GetCurRewardValue();
+                _rewardTitleText.text = DataIOUtil.GetCostumeName(_costumeId);
+                _costumeRewardImage.sprite = DontDestroyManager.instance._imageContainerManager._costumeTumbSprites[_costumeId];
+                StoreManager._instance.RestoreCostume(_costumeId);
+                _rewardValue = DataIOUtil.GetCostumeName(_costumeId);
                 break;
         }
         _uiManager.OpenPopup(E.POPUP_TYPE.STAGEMODE_REWARD);
