@@ -63,9 +63,9 @@ public class ProbabilityGotchaManager : MonoBehaviour
     {
         _probabilityGenerator.Clear();
 
-        string[] _ownItemList = GLManager.saveDataTableList[(int)E.SAVEDATATYPE.OWNEDCOSTUMESID]["saveValue"].ToString().Split(',');
-        List<string> _ownItemList2 = new List<string>(_ownItemList);
-        List<int> _ownedCostumeIds = _ownItemList2.ConvertAll<int>(s => int.Parse(s));
+        string[] _ownedCostumeIdTexts = GLManager.saveDataTableList[(int)E.SAVEDATATYPE.OWNEDCOSTUMESID]["saveValue"].ToString().Split(',');
+        List<string> _ownedCostumeIdList = new List<string>(_ownedCostumeIdTexts);
+        List<int> _ownedCostumeIds = _ownedCostumeIdList.ConvertAll<int>(s => int.Parse(s));
 
         for (int i = 0; i < GLManager.costumeDataTableList.Count; i++)
         {

@@ -2,7 +2,7 @@ using DradaVan;
 using UnityEngine;
 using Xunit;
 
-// the first commit's helpers through the SDK stand-ins
+// the game's own helpers through the SDK stand-ins
 [Collection("engine")]
 public class ServiceTests
 {
