@@ -239,18 +239,14 @@ public class GLManager{
 
         _string = _string.Substring(0, _firstIndex);
 
-        string[] _array = _string.Split('\t');
-
-        return _array.Length;
+        return _string.Split('\t').Length;
     }
     
     
     private static int GetDataCountFromTSV(string _fileName) {
         byte[] _bytes = GetBytesDataFromTSV(_fileName);      
         string _string = BytesToString(_bytes);
-        string[] _array = _string.Split('\n');
-                
-        return _array.Length;
+        return _string.Split('\n').Length;
     }
 
 
@@ -269,9 +265,7 @@ public class GLManager{
 
         string _string = BytesToString(_bytes);
 
-        string[] _array = _string.Split('\n');
-
-        return _array.Length;
+        return _string.Split('\n').Length;
     }
 
     private static byte[] GetBytesDataFromResources(string _fileName) {
@@ -300,9 +294,7 @@ public class GLManager{
 
         _string = _string.Substring(0, _firstIndex);
 
-        string[] _array = _string.Split('\t');
-
-        return _array.Length;
+        return _string.Split('\t').Length;
     }
 
     private static bool CheckTSVExist(string _fileName) {

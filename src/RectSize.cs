@@ -4,7 +4,6 @@ public class RectSize : MonoBehaviour {
     public RectTransform _canvasRect;
 
     void Start() {
-        RectTransform _myRect = GetComponent<RectTransform>();
-        _myRect.sizeDelta = _canvasRect.sizeDelta;
+        GetComponent<RectTransform>().sizeDelta = _canvasRect.sizeDelta;
     }
 }

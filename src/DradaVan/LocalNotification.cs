@@ -10,9 +10,7 @@ namespace DradaVan {
 		/// <param name="message">Message.</param>
 		/// <param name="seconds">노티 띄울락 신호까지 걸릴 시간(초).</param>
 		public static int ScheduleLocalNotification(string title, string message, int seconds) {
-			int _notificationID = -1;
-			_notificationID = SA_Singleton<AndroidNotificationManager>.instance.ScheduleLocalNotification (title, message, seconds);
-			return _notificationID;
+			return SA_Singleton<AndroidNotificationManager>.instance.ScheduleLocalNotification (title, message, seconds);
 		}
 
 		/// <summary>
