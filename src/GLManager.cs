@@ -380,33 +380,19 @@ public class GLManager{
     }
 
     public static void VersionCheckAndDelete() {
-        string _stageDataPath = string.Empty;
-        string _expertStageDataPath = string.Empty;
-        string _jumpStageDataPath = string.Empty;
-        string _fieldDataPath = string.Empty;
-        string _costumeDataPath = string.Empty;
-        string _costumeUnlockConditionDataPath = string.Empty;
-        string _areaDataPath = string.Empty;
+        string _stageDataPath = GetPath(GetRealFilename(SHEETNAME_STAGEDATA));
+        string _expertStageDataPath = GetPath(GetRealFilename(SHEETNAME_EXPERTSTAGEDATA));
+        string _jumpStageDataPath = GetPath(GetRealFilename(SHEETNAME_JUMPSTAGEDATA));
+        string _fieldDataPath = GetPath(GetRealFilename(SHEETNAME_FIELDDATA));
+        string _costumeDataPath = GetPath(GetRealFilename(SHEETNAME_COSTUMEDATA));
+        string _costumeUnlockConditionDataPath = GetPath(GetRealFilename(SHEETNAME_COSTUMEUNLOCKCONDITIONDATA));
+        string _areaDataPath = GetPath(GetRealFilename(SHEETNAME_AREADATA));
+        string _stageModeDataPath = GetPath(GetRealFilename(SHEETNAME_STAGEMODEDATA));
+        string _stageModeAdCooltimeDataPath = GetPath(GetRealFilename(SHEETNAME_STAGEMODEADCOOLTIMEDATA));
+        string _cooltimeDataPath = GetPath(GetRealFilename(SHEETNAME_COOLTIMEDATA));
 
-        string _stageModeDataPath = string.Empty;
-        string _stageModeAdCooltimeDataPath = string.Empty;
-        string _cooltimeDataPath = string.Empty;
-        string _localTextDataPath = string.Empty;
-        string _localCostumeTextDataPath = string.Empty;
-
-        _stageDataPath = GetPath(GetRealFilename(SHEETNAME_STAGEDATA));
-        _expertStageDataPath = GetPath(GetRealFilename(SHEETNAME_EXPERTSTAGEDATA));
-        _jumpStageDataPath = GetPath(GetRealFilename(SHEETNAME_JUMPSTAGEDATA));
-        _fieldDataPath = GetPath(GetRealFilename(SHEETNAME_FIELDDATA));
-        _costumeDataPath = GetPath(GetRealFilename(SHEETNAME_COSTUMEDATA));
-        _costumeUnlockConditionDataPath = GetPath(GetRealFilename(SHEETNAME_COSTUMEUNLOCKCONDITIONDATA));
-        _areaDataPath = GetPath(GetRealFilename(SHEETNAME_AREADATA));
-        _stageModeDataPath = GetPath(GetRealFilename(SHEETNAME_STAGEMODEDATA));
-        _stageModeAdCooltimeDataPath = GetPath(GetRealFilename(SHEETNAME_STAGEMODEADCOOLTIMEDATA));
-        _cooltimeDataPath = GetPath(GetRealFilename(SHEETNAME_COOLTIMEDATA));
-
-        _localTextDataPath = GetPath(GetRealFilename(SHEETNAME_LOCALTEXTDATA));
-        _localCostumeTextDataPath = GetPath(GetRealFilename(SHEETNAME_LOCALCOSTUMETEXTDATA));
+        string _localTextDataPath = GetPath(GetRealFilename(SHEETNAME_LOCALTEXTDATA));
+        string _localCostumeTextDataPath = GetPath(GetRealFilename(SHEETNAME_LOCALCOSTUMETEXTDATA));
 
         if(File.Exists(_stageDataPath)
             && PlayerPrefs.GetInt("DATA_VERSION", 0) < _dataVersion)
