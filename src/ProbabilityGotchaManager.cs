@@ -63,9 +63,7 @@ public class ProbabilityGotchaManager : MonoBehaviour
     {
         _probabilityGenerator.Clear();
 
-        string[] _ownedCostumeIdTexts = GLManager.saveDataTableList[(int)E.SAVEDATATYPE.OWNEDCOSTUMESID]["saveValue"].ToString().Split(',');
-        List<string> _ownedCostumeIdList = new List<string>(_ownedCostumeIdTexts);
-        List<int> _ownedCostumeIds = _ownedCostumeIdList.ConvertAll<int>(s => int.Parse(s));
+        int[] _ownedCostumeIds = DataIOUtil.GetOwnedCostumeIds();
 
         for (int i = 0; i < GLManager.costumeDataTableList.Count; i++)
         {
