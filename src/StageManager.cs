@@ -257,8 +257,11 @@ public class StageManager : MonoBehaviour {
 			break;
 		}
 		// the loop's group, for a jump from below it too: the first whose maximum reaches the loop start stage
-		for(int i = GLManager.jumpStageDataTableList.Count - 1; i >= 0 && int.Parse(GLManager.jumpStageDataTableList[i]["stage_maximum"].ToString()) >= _loopStartStage; i--){
-			_jumpLoopStartStageGroupId = i;
+		for(int i = 0; i < GLManager.jumpStageDataTableList.Count; i++){
+			if(int.Parse(GLManager.jumpStageDataTableList[i]["stage_maximum"].ToString()) >= _loopStartStage){
+				_jumpLoopStartStageGroupId = i;
+				break;
+			}
 		}
 		_randomValue = Random.Range(1, 101);
 		if(_randomValue <= _stageFirstLevelPer){
